@@ -1,15 +1,15 @@
 using System;
 using Microsoft.Xna.Framework;
-using Weldebex.Lib.Vellevio.Graphics;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Factories;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics.Contacts;
+using Weldebex.Lib.Vrtc.Graphics;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts;
 using Microsoft.Xna.Framework.Graphics;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics;
-using Weldebex.Lib.Vellevio.Core;
-using Weldebex.Lib.Vellevio.Physics.Farseer;
-using Weldebex.Lib.Vellevio;
-using Weldebex.Lib.Vellevio.Info;
-using Weldebex.Lib.Vellevio.Core.Entities;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
+using Weldebex.Lib.Vrtc.Core;
+using Weldebex.Lib.Vrtc.Physics.Farseer;
+using Weldebex.Lib.Vrtc;
+using Weldebex.Lib.Vrtc.Info;
+using Weldebex.Lib.Vrtc.Core.Entities;
 
 namespace Weldebex.App.CartoonPhysics {
 	public class Crate_Nitro:ExplosiveItemBase {

@@ -1,15 +1,15 @@
 using System;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics;
-using Weldebex.Lib.Vellevio.Core;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Factories;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics.Contacts;
-using Weldebex.Lib.Vellevio.Physics.Farseer;
-using Weldebex.Lib.Vellevio.Graphics;
-using Weldebex.Lib.Vellevio;
-using Weldebex.Lib.Vellevio.Info;
-using Weldebex.Lib.Vellevio.Core.Entities;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
+using Weldebex.Lib.Vrtc.Core;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts;
+using Weldebex.Lib.Vrtc.Physics.Farseer;
+using Weldebex.Lib.Vrtc.Graphics;
+using Weldebex.Lib.Vrtc;
+using Weldebex.Lib.Vrtc.Info;
+using Weldebex.Lib.Vrtc.Core.Entities;
 namespace Weldebex.App.CartoonPhysics {
 	public class Exp_RedBarrel:ExplosiveItemBase {
 		public static CrtnTexturePack Textures = new CrtnTexturePack();
@@ -23,7 +23,7 @@ namespace Weldebex.App.CartoonPhysics {
 			ItemMaterialType = ItemMaterialType.Metal;
 			PhysicsBody = BodyFactory.CreateRectangle(world, ConvertUnits.ToSimUnits(48), ConvertUnits.ToSimUnits(72), 1.0f, ConvertUnits.ToSimUnits(Position));
 			PhysicsBody.Mass			= 12;
-			PhysicsBody.BodyType		= Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics.BodyType.Static;
+			PhysicsBody.BodyType		= Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Static;
 			PhysicsBody.Restitution		= 0.25f;
 			PhysicsBody.FixedRotation	= true;
 

@@ -1,13 +1,13 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics;
-using Weldebex.Lib.Vellevio.Core;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
+using Weldebex.Lib.Vrtc.Core;
 using Microsoft.Xna.Framework.Graphics;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Factories;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics.Contacts;
-using Weldebex.Lib.Vellevio.Graphics;
-using Weldebex.Lib.Vellevio.Info;
-using Weldebex.Lib.Vellevio.Core.Entities;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts;
+using Weldebex.Lib.Vrtc.Graphics;
+using Weldebex.Lib.Vrtc.Info;
+using Weldebex.Lib.Vrtc.Core.Entities;
 
 namespace Weldebex.App.CartoonPhysics {
 	public class PinBall_TriBouncer:ItemBase {

@@ -3,15 +3,15 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using System;
 using System.Linq;
-using Weldebex.Lib.Vellevio.Core;
-using Weldebex.Lib.Vellevio.Screens;
-using Weldebex.Lib.Vellevio.Core.Debug;
+using Weldebex.Lib.Vrtc.Core;
+using Weldebex.Lib.Vrtc.Screens;
+using Weldebex.Lib.Vrtc.Core.Debug;
 using System.Reflection;
-using Weldebex.Lib.Vellevio.GUI;
-using Weldebex.Lib.Vellevio.GUI.Controls;
+using Weldebex.Lib.Vrtc.GUI;
+using Weldebex.Lib.Vrtc.GUI.Controls;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework.Audio;
-using Weldebex.Lib.Vellevio.Utilities;
+using Weldebex.Lib.Vrtc.Utilities;
 using Weldebex.App.CartoonPhysics.GUI.Controls;
 
 namespace Weldebex.App.CartoonPhysics
@@ -49,7 +49,7 @@ namespace Weldebex.App.CartoonPhysics
 
                     host.Echo(string.Format("Running on Level '{0}' to '{1}'", start, end));
 
-                    Weldebex.Lib.Vellevio.Screens.Async.vxLoadingScreen.Load(Engine, true, PlayerIndex.One, new LevelContentGen(start, end, true));
+                    Weldebex.Lib.Vrtc.Screens.Async.vxLoadingScreen.Load(Engine, true, PlayerIndex.One, new LevelContentGen(start, end, true));
                 });
 
             Engine.DebugSystem.DebugCommandUI.RegisterCommand("lvldump",
@@ -68,7 +68,7 @@ namespace Weldebex.App.CartoonPhysics
         }
         public override void MainEntryPoint()
         {
-            Weldebex.Lib.Vellevio.Screens.Async.vxLoadAssetsScreen.Load(Engine, true, null, 
+            Weldebex.Lib.Vrtc.Screens.Async.vxLoadAssetsScreen.Load(Engine, true, null, 
                 new LevelStart(),
                 new MainvxMenuBaseScreen()
                 );
@@ -584,14 +584,14 @@ namespace Weldebex.App.CartoonPhysics
             GraphicsDeviceManager.ApplyChanges();
 
             vxScrollPanelSpliter.DoUnderline = false;
-            Weldebex.Lib.Vellevio.Screens.Menus.vxSettingsMenuScreen.HasControlsSettings = false;
-            Weldebex.Lib.Vellevio.Screens.Menus.vxSettingsMenuScreen.HasLanguageSettings = false;
+            Weldebex.Lib.Vrtc.Screens.Menus.vxSettingsMenuScreen.HasControlsSettings = false;
+            Weldebex.Lib.Vrtc.Screens.Menus.vxSettingsMenuScreen.HasLanguageSettings = false;
 
             Engine.InputManager.CursorSprite = Content.Load<Texture2D>("Gui/Cursor/Cursor");
             Engine.InputManager.CursorSpriteClicked = Content.Load<Texture2D>("Gui/Cursor/Cursor_Clicked");
         }
 
-        public override void AddSettingsScreens(Lib.Vellevio.Screens.Menus.vxSettingsMenuScreen SettingsMenuScreen)
+        public override void AddSettingsScreens(Lib.Vrtc.Screens.Menus.vxSettingsMenuScreen SettingsMenuScreen)
         {
             vxMenuEntry CreditMenuEntry = new vxMenuEntry(SettingsMenuScreen, "Credit");
             CreditMenuEntry.Clicked += (sender, e) =>

@@ -1,14 +1,14 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Weldebex.Lib.Vellevio.Utilities;
-using Weldebex.Lib.Vellevio.Utilities.Extensions;
-using Weldebex.Lib.Vellevio.Graphics;
-using Weldebex.Lib.Vellevio;
-using Weldebex.Lib.Vellevio.GUI.Interop;
-using Weldebex.Lib.Vellevio.GUI;
-using Weldebex.Lib.Vellevio.GUI.Controls;
-using Weldebex.Lib.Vellevio.Screens.Menus;
-using Weldebex.Lib.Vellevio.Core.Input.Events;
+using Weldebex.Lib.Vrtc.Utilities;
+using Weldebex.Lib.Vrtc.Utilities.Extensions;
+using Weldebex.Lib.Vrtc.Graphics;
+using Weldebex.Lib.Vrtc;
+using Weldebex.Lib.Vrtc.GUI.Interop;
+using Weldebex.Lib.Vrtc.GUI;
+using Weldebex.Lib.Vrtc.GUI.Controls;
+using Weldebex.Lib.Vrtc.Screens.Menus;
+using Weldebex.Lib.Vrtc.Core.Input.Events;
 
 namespace Weldebex.App.CartoonPhysics {
 	public class SandboxSelectScreen:CustomvxMenuBaseScreen {

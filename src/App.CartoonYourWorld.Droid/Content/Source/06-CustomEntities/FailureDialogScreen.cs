@@ -13,7 +13,6 @@ using Weldebex.Lib.Vrtc.Scene;
 using Weldebex.Lib.Vrtc.Localisation;
 using vxl = Weldebex.Lib.Vrtc.Localisation.vxCultureManager;
 using LocStrings = Weldebex.App.CartoonPhysics.LocalisedStrings;
-using FarseerPhysics.DebugViews;
 using Microsoft.Xna.Framework.Input;
 using Weldebex.Lib.Vrtc.AssetLoaders;
 using Microsoft.Xna.Framework.Audio;

@@ -7,7 +7,6 @@ using Weldebex.App.CartoonPhysics.Collections;
 using Weldebex.Lib.Vrtc.Core;
 using Weldebex.Lib.Vrtc.Physics.Farseer;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
-using FarseerPhysics.DebugViews;
 using Weldebex.Lib.Vrtc.Mathematics;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
 using Weldebex.Lib.Vrtc.Graphics.Animation;

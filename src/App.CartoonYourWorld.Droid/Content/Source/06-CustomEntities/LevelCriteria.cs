@@ -10,7 +10,6 @@ using Weldebex.Lib.Vrtc.Core;
 using Weldebex.Lib.Vrtc.Physics.Farseer;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
-using FarseerPhysics.DebugViews;
 using Weldebex.Lib.Vrtc.Core.Input;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints;

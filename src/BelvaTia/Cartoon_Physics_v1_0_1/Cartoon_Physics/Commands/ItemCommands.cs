@@ -8,7 +8,6 @@ using Weldebex.Lib.Vrtc.Physics.Particles.Rigid;
 using Weldebex.Lib.Vrtc.Utility;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;

@@ -9,7 +9,6 @@ using Weldebex.Lib.Vrtc.Core.Entities;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -21,7 +20,6 @@ using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
 using Weldebex.Lib.Vrtc.Graphics.Animation;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Controllers;
 
-using Algorithms;
 
 namespace Weldebex.App.CartoonPhysics
 {

@@ -1,21 +1,20 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Graphics;
-using Weldebex.Lib.Vellevio.Core;
-using Weldebex.Lib.Vellevio.Core.AssetManagement;
-using Weldebex.Lib.Vellevio.Core.CollisionManagement;
-using Weldebex.Lib.Vellevio.Core.Constants;
-using Weldebex.Lib.Vellevio.Core.Entities;
-using Weldebex.Lib.Vellevio.Core.Input;
-using Weldebex.Lib.Vellevio.Core.Inputs;
-using Weldebex.Lib.Vellevio.Core.Mathematics;
-using Weldebex.Lib.Vellevio.Graphics.Animation;
-using Weldebex.Lib.Vellevio.Physics.Farseer;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Factories;
-using Weldebex.Lib.Vellevio.Physics.Farseer.Dynamics.Contacts;
-using VellevioMath = Weldebex.Lib.Vellevio.Core.Mathematics.vxMath;
-using GameStateManagement;
+using Weldebex.Lib.Vrtc.Core;
+using Weldebex.Lib.Vrtc.Core.AssetManagement;
+using Weldebex.Lib.Vrtc.Core.CollisionManagement;
+using Weldebex.Lib.Vrtc.Core.Constants;
+using Weldebex.Lib.Vrtc.Core.Entities;
+using Weldebex.Lib.Vrtc.Core.Input;
+using Weldebex.Lib.Vrtc.Core.Inputs;
+using Weldebex.Lib.Vrtc.Core.Mathematics;
+using Weldebex.Lib.Vrtc.Graphics.Animation;
+using Weldebex.Lib.Vrtc.Physics.Farseer;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
+using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts;
+using VellevioMath = Weldebex.Lib.Vrtc.Core.Mathematics.vxMath;
 
 namespace Weldebex.App.CartoonPhysics
 {
