@@ -30,7 +30,7 @@ namespace Weldebex.App.CartoonPhysics
         }
 
         public Joints_Pulley(vxEngine Engine, World world, Vector2 position)
-            : base(Engine, world, position, Textures.Diagram)
+            : base(Engine, world, position, Textures.Diagram, null)
         {
             ItemType = ItemTypes.Joints_Pulley;
             FirstMessage = "Select an item with a Gear!";

@@ -161,7 +161,7 @@ namespace Weldebex.App.CartoonPhysics
                         Force = (DistanceJoint).GetReactionForce((float)gameTime.ElapsedGameTime.TotalSeconds).Length();
                     }
 
-                    if (CurrentLevel.SimulationStatus != GameSimulationState.Running)
+                    if (CurrentLevel.SimulationStatus != SimulationStatus.Running)
                         Force = 0;
                 }
             }

@@ -43,7 +43,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
         {
-            if (this.CurrentLevel.SimulationStatus == GameSimulationState.Running && fixtureB.Body.BodyType != BodyType.Static)
+            if (this.CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 this.entities.Add((ItemBase)fixtureB.Body.UserData);
                 fixtureB.Body.IgnoreGravity = true;
@@ -53,7 +53,7 @@ namespace Weldebex.App.CartoonPhysics
 
         void HandleOnSeparation(Fixture fixtureA, Fixture fixtureB)
         {
-            if (this.CurrentLevel.SimulationStatus == GameSimulationState.Running && fixtureB.Body.BodyType != BodyType.Static)
+            if (this.CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 this.entities.Remove((ItemBase)fixtureB.Body.UserData);
                 fixtureB.Body.IgnoreGravity = false;
@@ -75,7 +75,7 @@ namespace Weldebex.App.CartoonPhysics
                 }
             }
 
-            if (this.SimulationStatus == GameSimulationState.Running)
+            if (this.SimulationStatus == SimulationStatus.Running)
             {
                 this.detector.Position = (this.PhysicsBody.Position - ConvertUnits.ToSimUnits(Direction * detectorOffset));
                 this.detector.Rotation = this.PhysicsBody.Rotation;

@@ -31,6 +31,12 @@ namespace Android.App
     public class Activity
     {
         protected virtual void OnCreate(Android.OS.Bundle savedInstanceState) { }
+
+        // What Android does when it starts the activity.
+        public void PerformCreate(Android.OS.Bundle savedInstanceState)
+        {
+            OnCreate(savedInstanceState);
+        }
         public void SetContentView(Android.Views.View view) { }
     }
 }

@@ -97,7 +97,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.Update(gameTime);
 
-            if (CurrentLevel.SimulationStatus != SimulationStatus.LevelBuilding && isParticle)
+            if (CurrentLevel.SimulationStatus != SimulationStatus.Running && isParticle)
             {
                 Dispose(true);
             }

@@ -54,10 +54,10 @@ namespace Weldebex.App.CartoonPhysics
         public override void TurnOn()
         {
             base.TurnOn();
-            if (!EnginesOn && CurrentLevel.SimulationStatus == SimulationStatus.LevelBuilding)
+            if (!EnginesOn && CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 EnginesOn = true;
-                if (CurrentLevel.SimulationStatus == SimulationStatus.LevelBuilding)
+                if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
                 {
                     base.Texture = LaunchedTexture;
                     new Prjtl_Rocket(

@@ -499,7 +499,7 @@ namespace Weldebex.App.CartoonPhysics
                         case ItemTypes.Hmn_WifeBomb:
                             break;
                         default:
-                            if (this.SimulationStatus == SimulationStatuses.Stopped)
+                            if (this.SimulationStatus == SimulationStatus.Running)
                             {
                                 nearestItem.Temperature += 1;
                             }

@@ -51,10 +51,10 @@ namespace Weldebex.App.CartoonPhysics {
 		public override void Update(GameTime gameTime) {
 			base.Update(gameTime);
 
-			if (SimulationStatus== CrtnApp.SimulationStatus.Running) {
+			if (SimulationStatus== SimulationStatus.Running) {
 				i++;
 			}
-			if (Acceleration.Length()>21 && SimulationStatus==CrtnApp.SimulationStatus.Running && i>30) {
+			if (Acceleration.Length()>21 && SimulationStatus==SimulationStatus.Running && i>30) {
 				Explode(this);
 			}
 			PreviousPosition							=Position;

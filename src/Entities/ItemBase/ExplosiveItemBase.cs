@@ -112,7 +112,7 @@ namespace Weldebex.App.CartoonPhysics {
 		public override void Explode(ItemBase sender) {
 			base.Explode(sender);
 
-			if (CurrentLevel.SimulationStatus == CrtnApp.SimulationStatus.Running && IsExplosive && !HasExploded) {
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running && IsExplosive && !HasExploded) {
 				StopAnimation();
 
 				this.ItemStatus		=  ItemStatus.Broken;

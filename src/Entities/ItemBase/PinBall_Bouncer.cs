@@ -1,6 +1,7 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
+using Weldebex.Lib.Vrtc.Physics.Farseer;
 using Microsoft.Xna.Framework.Graphics;
 using Weldebex.Lib.Vrtc.Core;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
@@ -47,7 +48,7 @@ namespace Weldebex.App.CartoonPhysics {
 
 		bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact) {
 			PlaySound(false);	
-			if (CurrentLevel.SimulationStatus == CrtnApp.SimulationStatus.Running) {
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running) {
 				Alpha_Alt=1;
 			}
 			return true;

@@ -40,7 +40,7 @@ namespace Weldebex.App.CartoonPhysics {
 			float rotation							= PhysicsBody.Rotation;
 			PhysicsBody.Dispose();
 
-			if (ItemDirection == ItemDirections.Left) {
+			if (ItemDirection == ItemDirection.Left) {
 				PhysicsBody							= base.GetBodyFromTexture(Texture_Mirror,PhysicsSimulation,BodyType.Static);
 			} else {
 				PhysicsBody							= base.GetBodyFromTexture(Textures.Main,PhysicsSimulation,BodyType.Static);	
@@ -60,7 +60,7 @@ namespace Weldebex.App.CartoonPhysics {
 		bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact) {
 			sndfxwait								=0;
 			PlaySound(this, PinBall_Bouncer.SndFx_PnBll_Bncr, 1);
-			if (CurrentLevel.SimulationStatus == CrtnApp.SimulationStatus.Running) {
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running) {
 				Alpha_Alt							=1;
 			}
 			return true;

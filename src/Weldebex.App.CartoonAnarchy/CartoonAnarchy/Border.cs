@@ -157,7 +157,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             var gd = Engine.GraphicsDevice;
             var linebatch = Engine.LineBatch;
-            Alpha = vxMathHelper.Smooth(Alpha, CurrentLevel.SimulationStatus == _SimulationStatus.StartUp ? 0f : 0.35f, 5f);
+            Alpha = vxMathHelper.Smooth(Alpha, CurrentLevel.SimulationStatus == SimulationStatus.NotStarted ? 0f : 0.35f, 5f);
 
             spriteBatch.Begin(SpriteSortMode.Deferred, null, SamplerState.LinearWrap, null, null, null, _camera.View);
             DrawBorderBackground(PlayTexture, (Color.Black * 0.75f) * (1 - Alpha)); // Draw border & viewbox
@@ -178,7 +178,7 @@ namespace Weldebex.App.CartoonPhysics
         private void DrawBlockText(string Title, string Text, Rectangle rectangle)
         {
             var Draw = Engine.SpriteBatch;
-            TitleBlockAlpha = vxMathHelper.Smooth( TitleBlockAlpha, CurrentLevel.SimulationStatus == _SimulationStatus.StartUp ? 0f : 0.5f,8f );
+            TitleBlockAlpha = vxMathHelper.Smooth( TitleBlockAlpha, CurrentLevel.SimulationStatus == SimulationStatus.NotStarted ? 0f : 0.5f,8f );
             TtlBlkColour = Color.White * TitleBlockAlpha;
             // Title small
             Draw.DrawString(Engine.InternalAssets.Fonts.ViewerFont, Title, rectangle.Location.ToVector2() + TtlBlkPding, TtlBlkColour,0f, Vector2.Zero, TtlBlkScale, SpriteEffects.None, 0f);

@@ -52,7 +52,7 @@ namespace Weldebex.App.CartoonPhysics
 
         public override void Update(GameTime gameTime)
         {
-            if (CurrentLevel.SimulationStatus == SimulationStatus.LevelBuilding)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 PhysicsBody.ApplyForce(new Vector2(
                     -(float)Math.Sin(PhysicsBody.Rotation),
@@ -69,7 +69,7 @@ namespace Weldebex.App.CartoonPhysics
                     this.Position, off);
             }
 
-            if (CurrentLevel.SimulationStatus != SimulationStatus.LevelBuilding && isParticle)
+            if (CurrentLevel.SimulationStatus != SimulationStatus.Running && isParticle)
                 Dispose(true);
             base.Update(gameTime);
         }

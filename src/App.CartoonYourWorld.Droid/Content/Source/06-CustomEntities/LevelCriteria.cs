@@ -142,7 +142,7 @@ namespace Weldebex.App.CartoonPhysics
 
 		public virtual bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
 		{
-			if (CurrentLevel.SimulationStatus == LevelStatus.STOPPED)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 				CollidingBodiesCount++;
 				Alpha_Req = 0.50f;
@@ -253,7 +253,7 @@ namespace Weldebex.App.CartoonPhysics
 			Rectangle backgroundRect = new Rectangle((int)(drawpos.X - (iWidth / 2) - iOffset), (int)(drawpos.Y - (iHieght / 2) - (iOffset * 2) - (Height) + Math.Cos(i) * iOffset),
 				iWidth + (iOffset * 2), iHieght + (iOffset * 2));
 
-			lablealpha = vxMathHelper.Smooth(lablealpha, CurrentLevel.SimulationStatus == LevelStatus.STOPPED ? 0 : 1, 8);
+			lablealpha = vxMathHelper.Smooth(lablealpha, CurrentLevel.SimulationStatus == SimulationStatus.Running ? 0 : 1, 8);
 			
 			Engine.SpriteBatch.Draw(Engine.InternalAssets.Textures.Blank, backgroundRect, Color.Black*0.75f*lablealpha);
 			Engine.SpriteBatch.Draw(Texture_CriteriaArrow_Dwn, 
@@ -281,7 +281,7 @@ namespace Weldebex.App.CartoonPhysics
 		{
 			base.CharacterOnCollision(fixtureA, fixtureB, contact);
 
-			if (CurrentLevel.SimulationStatus == LevelStatus.STOPPED)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 				if (EntityCriteriaMet == false)
 				{

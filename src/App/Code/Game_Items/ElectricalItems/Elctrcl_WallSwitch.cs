@@ -44,7 +44,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private bool Body_OnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
         {
-            if (CurrentLevel.SimulationStatus == SimulationStatus.NotStarted)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 var item = ItemBase.GetItem(fixtureB.Body);
                 if (item != null && item.IsCollidable)

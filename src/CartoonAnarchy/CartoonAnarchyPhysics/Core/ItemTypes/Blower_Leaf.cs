@@ -101,7 +101,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.FlipDirection();
             this.WindForce.Direction = new Vector2(1, 0);
-            if (this.ItemDirection == Direction.Left)
+            if (this.ItemDirection == ItemDirection.Left)
                 this.WindForce.Direction = new Vector2(-1, 0);
         }
 

@@ -1,5 +1,6 @@
 using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics;
 using Weldebex.Lib.Vrtc.Physics.Farseer.Factories;
+using Weldebex.Lib.Vrtc.Physics.Farseer;
 using Weldebex.Lib.Vrtc;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
@@ -43,7 +44,7 @@ namespace Weldebex.App.CartoonPhysics
         public override void Update(GameTime gameTime)
         {
             base.Update(gameTime);
-            if (SimulationStatus == SimulationStates.Simulation)
+            if (SimulationStatus == SimulationStatus.Running)
                 if (IsOn)
                 {
                     Count++;

@@ -93,7 +93,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             count++;
 
-            if (CurrentLevel.SimulationStatus == Status.Drawing)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 if (count > 200)
                 {

@@ -357,7 +357,7 @@ namespace Weldebex.App.CartoonPhysics
 
         }
 
-        public ItemBase(vxEngine Engine, Texture2D texture, World world, Vector2 position, bool Dynamic)
+        public ItemBase(vxEngine Engine, Texture2D texture, World world, Vector2 position, bool Dynamic = false)
             : base(Engine, texture, world, position)
         {
             _itemType = ItemTypes.Item_None;
@@ -687,7 +687,7 @@ namespace Weldebex.App.CartoonPhysics
                     {
                         if (CurrentLevel.SimulationStatus != SimulationStatus.Running)
                         {
-                            if (CurrentLevel.SnapMode == SnapModeStatus.On)
+                            if (CurrentLevel.SnapMode == SnapMode.On)
                             {
                                 PhysicsBody.Position = vxMathHelper.RoundVector2(PhysicsBody.Position, 0.25f);
 

@@ -37,7 +37,7 @@ namespace Weldebex.App.CartoonPhysics
 		public override void Update(GameTime gameTime)
 		{
 			base.Update(gameTime);
-			if (CurrentLevel.SimulationStatus != SimulationStatusType.Running)
+			if (CurrentLevel.SimulationStatus != SimulationStatus.Running)
 			{
 				if (isParticle)
 				{

@@ -55,7 +55,7 @@ public class Env_LnchPd_Trgr : ItemBase
 
 		bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts.Contact contact)
 		{
-			if (CurrentLevel.SimulationStatus == SimulationStatusType.Running && fixtureB.Body.BodyType!= BodyType.Static)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType!= BodyType.Static)
 			{
 
 				entities.Add((ItemBase)fixtureB.Body.UserData);
@@ -86,7 +86,7 @@ public class Env_LnchPd_Trgr : ItemBase
 		
 		void HandleOnSeparation(Fixture fixtureA, Fixture fixtureB)
 		{
-			if (CurrentLevel.SimulationStatus == SimulationStatusType.Running && fixtureB.Body.BodyType != BodyType.Static)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
 			{
 				entities.Remove((ItemBase)fixtureB.Body.UserData);
 			}

@@ -58,7 +58,7 @@ namespace Weldebex.App.CartoonPhysics
 		public override void TurnOn()
 		{
 			base.TurnOn();
-			if (!HasFired && CurrentLevel.SimulationStatus == SimulationStatusType.Running)
+			if (!HasFired && CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 				
 					HasFired = true;

@@ -108,7 +108,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts.Contact contact)
         {
-            if (CurrentLevel.SimulationStatus == vxSimulationStatus.IsRunning && fixtureB.Body.BodyType != BodyType.Static)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 entities.Add((ItemBase)fixtureB.Body.UserData);
             }
@@ -118,7 +118,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private void HandleOnSeparation(Fixture fixtureA, Fixture fixtureB)
         {
-            if (CurrentLevel.SimulationStatus == vxSimulationStatus.IsRunning && fixtureB.Body.BodyType != BodyType.Static)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 entities.Remove((ItemBase)fixtureB.Body.UserData);
             }
@@ -139,7 +139,7 @@ namespace Weldebex.App.CartoonPhysics
                 }
             }
 
-            if (SimulationStatus == vxSimulationStatus.IsRunning)
+            if (SimulationStatus == SimulationStatus.Running)
             {
                 detector.Position = (PhysicsBody.Position - ConvertUnits.ToSimUnits(Direction * detectorOffset));
                 detector.Rotation = PhysicsBody.Rotation;
@@ -304,7 +304,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.Update(gameTime);
 
-            if (IsOn && ballCount < MaxBallCount && CurrentLevel.SimulationStatus == vxSimulationStatus.IsRunning)
+            if (IsOn && ballCount < MaxBallCount && CurrentLevel.SimulationStatus == SimulationStatus.Running)
                 {
                 timeCount++;
                 if (timeCount == 10)
@@ -418,7 +418,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts.Contact contact)
         {
-            if (CurrentLevel.SimulationStatus == vxSimulationStatus.IsRunning && fixtureB.Body.BodyType != BodyType.Static)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 if (WormholeExit != null)
                 {
@@ -551,7 +551,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts.Contact contact)
         {
-            if (CurrentLevel.SimulationStatus == vxSimulationStatus.IsRunning)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 if ((fixtureB.Body.UserData as ItemBase).ItemType == ItemTypes.Envr_Spikes)
     {

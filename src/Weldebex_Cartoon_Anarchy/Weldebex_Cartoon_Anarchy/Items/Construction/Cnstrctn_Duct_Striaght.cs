@@ -66,7 +66,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
         {
-            if (CurrentLevel.SimulationStatus == SimulationStatus.Static)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 CollidingBodiesCount ++;
                 Alpha_Req = 0.5f;

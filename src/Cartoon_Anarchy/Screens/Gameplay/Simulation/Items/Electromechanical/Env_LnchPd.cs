@@ -133,7 +133,7 @@ namespace Weldebex.App.CartoonPhysics
         private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
         {
 
-            if (CurrentLevel.SimulationStatus == Simulation.SimulationStatus.Stopped)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
                 if (fixtureB.Body.BodyType != BodyType.Static)
                 {
                     entities.Add((ItemBase)fixtureB.Body.UserData);
@@ -144,7 +144,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private void HandleOnSeparation(Fixture fixtureA, Fixture fixtureB)
         {
-            if (CurrentLevel.SimulationStatus == Simulation.SimulationStatus.Stopped)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
                 if (fixtureB.Body.BodyType != BodyType.Static)
                 {
                     entities.Remove((ItemBase)fixtureB.Body.UserData);
@@ -166,7 +166,7 @@ namespace Weldebex.App.CartoonPhysics
                 }
             }
 
-            if (SimulationStatus == Simulation.SimulationStatus.Stopped)
+            if (SimulationStatus == SimulationStatus.Stopped)
             {
                 detector.Position = PhysicsBody.Position;
                 detector.Rotation = PhysicsBody.Rotation;

@@ -142,7 +142,7 @@ namespace Weldebex.App.CartoonPhysics
         private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
         {
 
-            if (CurrentLevel.SimulationStatus == Simulation.SimulationStatus.Stopped)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 contact.TangentSpeed = TangentSpeed;
                 contacts.Add(contact);

@@ -66,7 +66,7 @@ namespace Weldebex.App.CartoonPhysics
         public override void Update(Microsoft.Xna.Framework.GameTime gameTime)
         {
             Trigger.Position = Position + GetRotatedVector(Rotation - MathHelper.PiOver2) * 40;
-            if(CurrentLevel.SimulationStatus== vxEnumSimulationStatus.IsRunning)
+            if(CurrentLevel.SimulationStatus== SimulationStatus.Running)
             {
                 if (Trigger.IsTriggered)
                 {
@@ -80,7 +80,7 @@ namespace Weldebex.App.CartoonPhysics
                         PhysicsBody.ApplyForce(dirn * -3500);
 
                         snd_spray.Volume = Engine.Settings.Audio.SoundEffectVolume *
-                                            CurrentScene.TransitionAlpha;
+                                            CurrentLevel.TransitionAlpha;
 
                         if (snd_spray.State != SoundState.Playing)
                             try

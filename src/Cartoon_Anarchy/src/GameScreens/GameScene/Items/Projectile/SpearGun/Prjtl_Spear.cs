@@ -44,7 +44,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (!IsStuck)
             {
-                ItemBase objA = GetItem(fixtureB.Body);
+                ItemBase objA = ItemBase.GetItem(fixtureB.Body);
                 if (objA != null)
                 {
                     switch (objA.ItemType)

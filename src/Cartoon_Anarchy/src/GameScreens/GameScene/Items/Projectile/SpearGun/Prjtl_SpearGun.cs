@@ -38,7 +38,7 @@ namespace Weldebex.App.CartoonPhysics
         public override void Update(GameTime gameTime)
         {
             base.Update(gameTime);
-            if (SimulationStatus == vxEnumSimulationStatus.IsRunning)
+            if (SimulationStatus == SimulationStatus.Running)
             {
                 if (IsOn)
                 {

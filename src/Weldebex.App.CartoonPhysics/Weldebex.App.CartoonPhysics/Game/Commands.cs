@@ -1,0 +1,163 @@
+using Microsoft.Xna.Framework;
+using Weldebex.Lib.Vrtc.Commands;
+using Weldebex.Lib.Vrtc.Core;
+
+namespace Weldebex.App.CartoonPhysics
+{
+    public class BaseCommand : vxCommand
+    {
+        public vxEngine Engine;
+
+        public string Tag = "";
+
+        public LevelBase CurrentLevel { get { return (LevelBase)Engine.Current2DSceneBase; } }
+
+        public BaseCommand(vxEngine Engine)
+        {
+            this.Engine = Engine;
+        }
+
+        public ItemBase GetItemFromID(string id)
+        {
+            foreach (ItemBase item in CurrentLevel.List_ItemBase)
+            {
+                if (item.ID == id)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+
+        // Places an item as the toolbox does; outside the editing mode it is taken from the level's allowed items
+        public ItemBase PlaceItem(ItemTypes key, Vector2 position)
+        {
+            ItemBase item = CurrentLevel.AddNewItem(key, position);
+
+            if (item != null && CurrentLevel.SimulationStatus != SimulationStatus.Editing && CurrentLevel.ItemRegister.ContainsKey(key))
+            {
+                CurrentLevel.ItemRegister[key].TotalAllowed = MathHelper.Max(0, CurrentLevel.ItemRegister[key].TotalAllowed - 1);
+            }
+            return item;
+        }
+    }
+
+    public class cmdOnItemMove : BaseCommand
+    {
+        string id;
+        Vector2 InitPosition;
+        Vector2 NewPosition;
+
+        public cmdOnItemMove(vxEngine Engine, string id, Vector2 InitPosition, Vector2 NewPosition) : base(Engine)
+        {
+            this.id = id;
+            this.InitPosition = InitPosition;
+            this.NewPosition = NewPosition;
+            Tag = "Move: " + id;
+        }
+
+        public override void Do()
+        {
+            base.Do();
+            ItemBase d = GetItemFromID(id);
+
+            if (d != null)
+            {
+                d.Position = NewPosition;
+            }
+        }
+
+        public override void Undo()
+        {
+            base.Undo();
+            ItemBase d = GetItemFromID(id);
+
+            if (d != null)
+            {
+                d.Position = InitPosition;
+            }
+        }
+    }
+
+    public class cmdOnNewItem : BaseCommand
+    {
+        ItemTypes key;
+        Vector2 position;
+        string id;
+
+        public cmdOnNewItem(vxEngine Engine, ItemTypes key, Vector2 position) : base(Engine)
+        {
+            this.key = key;
+            this.position = position;
+            Tag = "New: " + key;
+        }
+
+        public override void Do()
+        {
+            base.Do();
+            ItemBase d = PlaceItem(key, position);
+
+            if (d != null)
+            {
+                id = d.ID;
+            }
+        }
+
+        public override void Undo()
+        {
+            base.Undo();
+            ItemBase d = GetItemFromID(id);
+
+            if (d != null)
+            {
+                d.DisposeEntity();
+            }
+        }
+    }
+
+    public class cmdOnItemDelete : BaseCommand
+    {
+        string id;
+        ItemTypes key;
+        Vector2 position;
+        float rotation;
+        ItemDirection direction;
+
+        public cmdOnItemDelete(vxEngine Engine, ItemBase item) : base(Engine)
+        {
+            id = item.ID;
+            key = item.ItemType;
+            position = item.Position;
+            rotation = item.Rotation;
+            direction = item.ItemDirection;
+            Tag = "Delete: " + id;
+        }
+
+        public override void Do()
+        {
+            base.Do();
+            ItemBase d = GetItemFromID(id);
+
+            if (d != null)
+            {
+                d.DisposeEntity();
+            }
+        }
+
+        public override void Undo()
+        {
+            base.Undo();
+            ItemBase d = PlaceItem(key, position);
+
+            if (d != null)
+            {
+                d.Rotation = rotation;
+                if (direction == ItemDirection.Left)
+                {
+                    d.FlipDirection();
+                }
+                id = d.ID;
+            }
+        }
+    }
+}

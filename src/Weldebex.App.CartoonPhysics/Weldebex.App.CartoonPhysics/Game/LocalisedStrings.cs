@@ -1,0 +1,6 @@
+namespace Weldebex.App.CartoonPhysics
+{
+    public static class LocalisedStrings
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace Weldebex.App.CartoonPhysics.Collections
+{
+    internal static class NamespaceMarker { }
+}
