@@ -110,6 +110,7 @@ namespace Weldebex.Lib.Vrtc.Core
 
         public void Draw(GameTime gameTime)
         {
+            InputManager.BeginDraw();
             var pp = GraphicsDevice.PresentationParameters;
             if (MainRenderTarget == null || MainRenderTarget.Width != pp.BackBufferWidth || MainRenderTarget.Height != pp.BackBufferHeight)
             {
@@ -129,6 +130,7 @@ namespace Weldebex.Lib.Vrtc.Core
             DebugSystem.DebugCommandUI.Draw();
             InputManager.DrawCursor(SpriteBatch);
             SpriteBatch.End();
+            InputManager.EndDraw();
         }
 
         public Texture2D TakeScreenshot()

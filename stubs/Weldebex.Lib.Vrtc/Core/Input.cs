@@ -18,6 +18,7 @@ namespace Weldebex.Lib.Vrtc.Core.Input
     {
         public MouseState MouseState, PreviousMouseState;
         public KeyboardState KeyboardState, PreviousKeyboardState;
+        private KeyboardState keysDown;
         public TouchCollection TouchCollection;
         public Vector2 Cursor, PreviousCursor;
         public bool ShowCursor = true;
@@ -26,6 +27,8 @@ namespace Weldebex.Lib.Vrtc.Core.Input
         private readonly StringBuilder typed = new StringBuilder();
         private readonly List<Keys> keysPressed = new List<Keys>();
         private static int buttonsPressed;
+        private int pressesSinceDraw, releasesSinceDraw, drawPresses, drawReleases;
+        private bool drawing;
 
         public vxInputManager(Game game)
         {
@@ -57,19 +60,25 @@ namespace Weldebex.Lib.Vrtc.Core.Input
         public void Update()
         {
             PreviousMouseState = MouseState;
-            PreviousKeyboardState = KeyboardState;
+            PreviousKeyboardState = keysDown;
             PreviousCursor = Cursor;
             MouseState m = Mouse.GetState();
             MouseState = new MouseState(m.X, m.Y, m.ScrollWheelValue, Latched(m.LeftButton, 1), Latched(m.MiddleButton, 2), Latched(m.RightButton, 3), m.XButton1, m.XButton2);
             buttonsPressed = 0;
-            KeyboardState = new KeyboardState(Keyboard.GetState().GetPressedKeys().Union(keysPressed).ToArray());
+            KeyboardState = keysDown = new KeyboardState(Keyboard.GetState().GetPressedKeys().Union(keysPressed).ToArray());
             keysPressed.Clear();
             TouchCollection = TouchPanel.GetState();
             Cursor = TouchCollection.Count > 0 ? TouchCollection[0].Position : MouseState.Position.ToVector2();
+            for (int b = 0; b < 3; b++)
+            {
+                if (IsNewMouseButtonPress((MouseButtons)b)) pressesSinceDraw |= 1 << b;
+                if (IsNewMouseButtonRelease((MouseButtons)b)) releasesSinceDraw |= 1 << b;
+            }
             TypedText = typed.ToString();
             typed.Clear();
         }
 
+        // The keys go to nobody else this frame; still held next frame, they are not new presses.
         public void BlockKeyboard()
         {
             KeyboardState = PreviousKeyboardState = new KeyboardState();
@@ -85,10 +94,22 @@ namespace Weldebex.Lib.Vrtc.Core.Input
 
         public bool IsMouseButtonPressed(MouseButtons button) => Button(MouseState, button) == ButtonState.Pressed;
 
-        public bool IsNewMouseButtonPress(MouseButtons button) =>
+        // GUI items that the game updates while drawing see the presses and releases made since the last drawn frame,
+        // as they would at full frame rate when the fixed time step runs several updates for one draw.
+        public void BeginDraw()
+        {
+            drawing = true;
+            drawPresses = pressesSinceDraw;
+            drawReleases = releasesSinceDraw;
+            pressesSinceDraw = releasesSinceDraw = 0;
+        }
+
+        public void EndDraw() { drawing = false; }
+
+        public bool IsNewMouseButtonPress(MouseButtons button) => drawing ? (drawPresses & 1 << (int)button) != 0 :
             Button(MouseState, button) == ButtonState.Pressed && Button(PreviousMouseState, button) == ButtonState.Released;
 
-        public bool IsNewMouseButtonRelease(MouseButtons button) =>
+        public bool IsNewMouseButtonRelease(MouseButtons button) => drawing ? (drawReleases & 1 << (int)button) != 0 :
             Button(MouseState, button) == ButtonState.Released && Button(PreviousMouseState, button) == ButtonState.Pressed;
 
         public bool IsNewTouchPressed() => TouchCollection.Count > 0 && TouchCollection[0].State == TouchLocationState.Pressed;

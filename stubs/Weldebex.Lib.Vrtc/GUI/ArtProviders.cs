@@ -134,7 +134,7 @@ namespace Weldebex.Lib.Vrtc.GUI.ArtProviders
 
     public class vxMessageBoxArtProvider : vxArtProviderBase
     {
-        public Color TitleTextColour = Color.White, TitleBackgroundColour = Color.White;
+        public Color TitleTextColour = Color.White, TitleBackgroundColour = Color.Black * 0.75f;
         public Texture2D TitleBackgroundImage;
         public Vector2 TitlePadding = new Vector2(10), TitleShadowPadding = new Vector2(4), TitlePosition;
         public bool DoTitleTextShadow;

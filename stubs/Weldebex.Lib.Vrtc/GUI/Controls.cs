@@ -209,7 +209,15 @@ namespace Weldebex.Lib.Vrtc.GUI.Controls
     public class vxImage : vxGUIBaseItem
     {
         public Texture2D Texture;
-        public float ImageAlpha = 1, ReqImageAlpha = 1, ReqAlphaStep;
+        public float ReqImageAlpha = 1, ReqAlphaStep;
+        float imageAlpha = 1;
+
+        // Setting the alpha sets where it rests; ReqImageAlpha then fades it over ReqAlphaStep updates.
+        public float ImageAlpha
+        {
+            get { return imageAlpha; }
+            set { imageAlpha = value; }
+        }
 
         public vxImage(vxEngine engine, Texture2D texture, Vector2 position)
             : this(engine, texture, position, texture.Width, texture.Height) { }
@@ -230,7 +238,7 @@ namespace Weldebex.Lib.Vrtc.GUI.Controls
         public override void Update()
         {
             base.Update();
-            if (ReqAlphaStep > 0) ImageAlpha += (ReqImageAlpha - ImageAlpha) / ReqAlphaStep;
+            if (ReqAlphaStep > 0) imageAlpha += (ReqImageAlpha - imageAlpha) / ReqAlphaStep;
         }
 
         public override void Draw()

@@ -152,6 +152,18 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Common
             return true;
         }
 
+        // The distance from a point inside a convex part to its nearest edge.
+        public static float Inradius(Vector2[] p, Vector2 at)
+        {
+            float r = float.MaxValue;
+            for (int i = 0; i < p.Length; i++)
+            {
+                Vector2 e = p[(i + 1) % p.Length] - p[i];
+                if (e.LengthSquared() > 1e-10f) r = Math.Min(r, Math.Abs(Cross(Vector2.Normalize(e), at - p[i])));
+            }
+            return r;
+        }
+
         // Segment p1-p2 against a part: the fraction along it and the surface normal of the first hit.
         public static bool RayCast(Vector2[] p, float r, Vector2 p1, Vector2 p2, out float fraction, out Vector2 normal)
         {
@@ -176,9 +188,11 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Common
                 if (Math.Abs(den) < 1e-10f) continue;
                 float f = Cross(e0 - p1, e) / den, u = Cross(e0 - p1, d) / den;
                 if (f < 0 || f > 1 || u < 0 || u > 1 || f >= fraction) continue;
+                Vector2 n = Vector2.Normalize(new Vector2(-e.Y, e.X));
+                // a ray leaving a solid part (it starts inside or on it) does not hit it
+                if (p.Length > 2 && Vector2.Dot(n, e0 - Centre(p)) * Vector2.Dot(n, d) >= 0) continue;
                 fraction = f;
-                normal = Vector2.Normalize(new Vector2(-e.Y, e.X));
-                if (Vector2.Dot(normal, d) > 0) normal = -normal;
+                normal = Vector2.Dot(n, d) > 0 ? -n : n;
             }
             return fraction <= 1;
         }

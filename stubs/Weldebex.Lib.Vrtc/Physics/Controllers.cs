@@ -61,7 +61,8 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Controllers
         }
     }
 
-    // Pulls the dynamic bodies between MinRadius and MaxRadius of each added body, by Strength * m1 * m2 / r^2.
+    // Pulls the dynamic bodies between MinRadius and MaxRadius of each added body: Strength * m1 * m2 * d / r^2
+    // along the offset d, i.e. fading as 1 / r.
     public class GravityController : Controller
     {
         readonly List<Body> _bodies = new List<Body>();
@@ -87,7 +88,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Controllers
                     Vector2 d = source.Position - body.Position;
                     float r = d.Length();
                     if (body == source || r > MaxRadius || r < MinRadius || r < 1e-4f) continue;
-                    body.ApplyForce(d / r * Strength * body.Mass * source.Mass / (r * r));
+                    body.ApplyForce(d * Strength * body.Mass * source.Mass / (r * r));
                 }
         }
     }

@@ -26,8 +26,8 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         internal virtual void SolveVelocity(float dt) { }
         internal virtual void SolvePosition() { }
 
-        static float M(Body b) { return b == null ? 0 : b.InvMass; }
-        static float I(Body b) { return b == null ? 0 : b.InvInertia; }
+        protected static float M(Body b) { return b == null ? 0 : b.InvMass; }
+        protected static float I(Body b) { return b == null ? 0 : b.InvInertia; }
         static Vector2 V(Body b, Vector2 r) { return b == null ? Vector2.Zero : b.VelocityAt(r); }
         protected static Vector2 R(Body b, Vector2 local) { return b == null ? Vector2.Zero : Geo.Rotate(local, b.Rotation); }
 
@@ -178,16 +178,34 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
             ReferenceAngle = bodyB.Rotation - bodyA.Rotation;
         }
 
+        // Point and angle are held together (one 3x3 solve), so a long lever arm stays rigid.
         internal override void SolveVelocity(float dt)
         {
-            if (AngleMass > 0) Spin(-RelativeSpin / AngleMass);
-            HoldPoint();
+            if (AngleMass <= 0) { HoldPoint(); return; }
+            Vector2 rA = R(BodyA, LocalAnchorA), rB = R(BodyB, LocalAnchorB);
+            Vector3 impulse = Block(rA, rB, new Vector3(RelativeVelocity(rA, rB), RelativeSpin));
+            Apply(rA, rB, new Vector2(impulse.X, impulse.Y));
+            Spin(impulse.Z);
         }
 
         internal override void SolvePosition()
         {
-            if (AngleMass > 0) Turn((ReferenceAngle - RelativeAngle) / AngleMass);
-            PullPoint();
+            if (AngleMass <= 0) { PullPoint(); return; }
+            Vector2 gap = Gap(out Vector2 rA, out Vector2 rB);
+            Vector3 impulse = Block(rA, rB, new Vector3(gap, RelativeAngle - ReferenceAngle));
+            Shift(rA, rB, new Vector2(impulse.X, impulse.Y));
+            Turn(impulse.Z);
+        }
+
+        // The impulse (point x, y and angle) that changes the relative anchor velocity and spin (or offset and angle) by -c.
+        Vector3 Block(Vector2 rA, Vector2 rB, Vector3 c)
+        {
+            float mA = M(BodyA), mB = M(BodyB), iA = I(BodyA), iB = I(BodyB);
+            float a11 = mA + mB + rA.Y * rA.Y * iA + rB.Y * rB.Y * iB, a12 = -rA.Y * rA.X * iA - rB.Y * rB.X * iB, a13 = -rA.Y * iA - rB.Y * iB;
+            float a22 = mA + mB + rA.X * rA.X * iA + rB.X * rB.X * iB, a23 = rA.X * iA + rB.X * iB, a33 = iA + iB;
+            var k = new Matrix(a11, a12, a13, 0, a12, a22, a23, 0, a13, a23, a33, 0, 0, 0, 0, 1);
+            if (Math.Abs(k.Determinant()) < 1e-12f) return Vector3.Zero;
+            return -Vector3.Transform(c, Matrix.Invert(k));
         }
     }
 

@@ -125,8 +125,10 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics
                 if (b.BodyType == BodyType.Static) continue;
                 Vector2 move = b.LinearVelocity * dt;
                 if (move.Length() > MaxTranslation) b.LinearVelocity *= MaxTranslation / move.Length();
+                Vector2 from = b.Position;
                 b.Position += b.LinearVelocity * dt;
                 b.Rotation += b.AngularVelocity * dt;
+                if (b.BodyType == BodyType.Dynamic) Sweep(b, from);
             }
 
             for (int i = 0; i < PositionIterations; i++)
@@ -163,6 +165,34 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics
             foreach (var c in _contacts.Values.Where(c => !touching.Contains(c)).ToList()) End(c);
             return _contacts.Values.Where(c => c.Enabled && !c.FixtureA.IsSensor && !c.FixtureB.IsSensor
                 && c.FixtureA.Body.World == this && c.FixtureB.Body.World == this).ToList();
+        }
+
+        // A body moving further in a step than it is thick stops where it meets a static one (no tunnelling):
+        // it is left just inside it, so the next step's contact takes it as a touch.
+        void Sweep(Body b, Vector2 from)
+        {
+            Vector2 move = b.Position - from;
+            float reach = float.MaxValue, length = move.Length();
+            Fixture own = b.FixtureList.FirstOrDefault(f => !f.IsSensor);
+            if (own == null) return;
+            own.Update();
+            foreach (var part in own.Parts)
+                reach = Math.Min(reach, part.Length == 1 ? own.PartRadius : Geo.Inradius(part, b.Position));
+            if (length <= reach) return;
+            Vector2 dir = move / length, end = b.Position + dir * reach;
+            float best = 1;
+            foreach (var s in BodyList)
+            {
+                if (s.BodyType == BodyType.Dynamic) continue;
+                foreach (var f in s.FixtureList)
+                {
+                    if (f.IsSensor || !own.ShouldCollide(f)) continue;
+                    f.Update();
+                    foreach (var part in f.Parts)
+                        if (Geo.RayCast(part, f.PartRadius, from, end, out float fr, out _) && fr < best) best = fr;
+                }
+            }
+            if (best < 1) b.Position = from + (end - from) * best - dir * reach * 0.9f;
         }
 
         bool Joined(Body a, Body b)

@@ -40,9 +40,13 @@ namespace Weldebex.Lib.Vrtc.Core.Scenes
             GUIManager = new vxGuiManager(Engine);
         }
 
+        float pauseAlpha;
+
+        // A scene stays drawn in full under the screens that cover it (menus, pause); it only dims by pauseAlpha.
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
+            base.Update(gameTime, otherScreenHasFocus, false);
+            pauseAlpha = MathHelper.Clamp(pauseAlpha + (coveredByOtherScreen ? 1 : -1) * (float)gameTime.ElapsedGameTime.TotalSeconds * 4, 0, 1);
             if (!IsPausable || !(otherScreenHasFocus || coveredByOtherScreen))
                 UpdateScene(gameTime, otherScreenHasFocus, coveredByOtherScreen);
         }
@@ -87,8 +91,8 @@ namespace Weldebex.Lib.Vrtc.Core.Scenes
             spriteBatch.End();
 
             spriteBatch.Begin();
-            if (DimOnCover && TransitionPosition > 0)
-                spriteBatch.Draw(Engine.InternalAssets.Textures.Blank, Engine.GraphicsDevice.Viewport.Bounds, Color.Black * 0.5f * TransitionPosition);
+            if (DimOnCover && Math.Max(TransitionPosition, pauseAlpha) > 0)
+                spriteBatch.Draw(Engine.InternalAssets.Textures.Blank, Engine.GraphicsDevice.Viewport.Bounds, Color.Black * 0.5f * Math.Max(TransitionPosition, pauseAlpha));
             if (ShowGUI)
                 DrawGUIItems();
             spriteBatch.End();

@@ -61,7 +61,7 @@ namespace Weldebex.Lib.Vrtc.GUI.Dialogs
                     || (button == CancelButton && buttonTypes == vxEnumButtonTypes.OK))
                     continue;
                 x -= button.Width;
-                button.Position = new Vector2(x, bounds.Bottom - button.Height - ArtProvider.Padding.Y);
+                button.Position = new Vector2(x, bounds.Bottom - button.Height);
                 button.Bounds = new Rectangle((int)x, (int)button.Position.Y, button.Width, button.Height);
                 x -= 10;
                 InternalvxGUIManager.Add(button);

@@ -26,7 +26,7 @@ namespace Weldebex.App.CartoonPhysics
             this.Engine = Engine;
             this.LevelCriteria = LevelCriteria;
             var ttex = LevelCriteriaEntity.AddCriteriaPropertyTexture;
-            if (LevelCriteria.ItemType != ItemTypes.None)
+            if (LevelCriteria.ItemType != ItemTypes.Item_None)
             {
                 ttex = CurrentLevel.TextureRegister[LevelCriteria.ItemType];
             }

@@ -22,7 +22,9 @@ namespace Weldebex.App.CartoonPhysics.GUI.Controls
         public override void Draw()
         {
             Text = "Items Used: " + ItemCount;
+            UpdateBounds();
             Position = new Vector2(Engine.GraphicsDevice.Viewport.Width - Width - 10, Engine.GraphicsDevice.Viewport.Height - Height - 10);
+            UpdateBounds();
             base.Draw();
         }
     }

@@ -40,7 +40,8 @@ namespace Weldebex.App.CartoonPhysics
                 InternalvxGUIManager.Add(new vxImage(Engine, CurrentLevel.fullScreenShot, new Vector2(bounds.Right - ArtProvider.Padding.X - CurrentLevel.fullScreenShot.Width, origin.Y)));
             }
 
-            TitleLabel = new vxLabel(Engine, "Title: " + LevelFile.Title, origin);
+            height = rowHeight;
+            TitleLabel = new vxLabel(Engine, "Title: " + LevelFile.Title, origin + new Vector2(0, height)) { Colour_Text = Color.Black };
             InternalvxGUIManager.Add(TitleLabel);
             height += rowHeight;
 
@@ -65,7 +66,7 @@ namespace Weldebex.App.CartoonPhysics
             Rectangle bounds = ArtProvider.BoundingGUIRectangle;
             Vector2 position = new Vector2(bounds.X + ArtProvider.Padding.X, bounds.Y + ArtProvider.Padding.Y + height);
             vxIncrementControl control = new vxIncrementControl(Engine, text, position, value, min, max, step,
-                vxEngine.GetScaledSize(Engine.GUITheme.Font.MeasureString(text).X / 2 + 10));
+                vxEngine.GetScaledSize(Engine.GUITheme.Font.MeasureString(text).X / 2 + 10)) { Colour_Text = Color.Black };
             control.ValueChanged += (sender, e) => setValue((int)e.NewValue);
             InternalvxGUIManager.Add(control);
             height += vxEngine.GetScaledSize(64);

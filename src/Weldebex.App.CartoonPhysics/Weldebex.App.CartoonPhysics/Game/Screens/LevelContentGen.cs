@@ -28,6 +28,7 @@ namespace Weldebex.App.CartoonPhysics
             this.End = End;
             this.CloseAtEnd = CloseAtEnd;
             this.IsSolution = IsSolution;
+            ShowGUI = false;
         }
 
         static string GetLevelPath(int levelNumber, bool solution)
@@ -94,9 +95,7 @@ namespace Weldebex.App.CartoonPhysics
 
         void SaveScreenshot(string name)
         {
-            ShowGUI = false;
             Texture2D shot = Engine.TakeScreenshot();
-            ShowGUI = true;
 
             string folder = Path.Combine(Engine.PathToSandbox, "lvlref");
             Directory.CreateDirectory(folder);
