@@ -19,7 +19,7 @@ namespace CartoonPhysics.Tests
     public class EditorTests
     {
         // The editor toolbar, in the order LevelBase lays it out.
-        const int New = 0, Open = 1, SaveAs = 3, Undo = 5, Redo = 6, TestLevel = 8, Settings = 9, Toolbox = 11, Snap = 15, Mirror = 16, Trash = 17;
+        const int New = 0, Open = 1, SaveAs = 3, Undo = 5, Redo = 6, TestLevel = 8, Settings = 9, Toolbox = 11, Snap = 15, Mirror = 16, Lock = 17, Trash = 18;
 
         static LevelBase OpenSandbox(GameHost host)
         {
@@ -98,6 +98,24 @@ namespace CartoonPhysics.Tests
                 Assert.Equal(ItemTypes.Ball_BowlingBall, again.ItemType);
                 Assert.Equal(new Vector2(256, 128), again.Position);
                 Assert.False(level.CommandManager.CanRedo);
+            });
+        }
+
+        [Fact]
+        public void LockKeepsTheSelectedItemInPlaceUntilUnlocked()
+        {
+            GameHost.Run(host =>
+            {
+                LevelBase level = OpenSandbox(host);
+                ItemBase crate = Place(host, level, ItemTypes.Crate_Metal, new Vector2(0, 0));
+                Select(level, crate);
+                host.Click(Tool(level, Lock));
+                Assert.True(crate.IsLocked);
+                level.OnNewMainInputDown(crate.PhysicsBody.Position);
+                host.Frames(2);
+                Assert.Equal(Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Static, crate.PhysicsBody.BodyType);
+                host.Click(Tool(level, Lock));
+                Assert.False(crate.IsLocked);
             });
         }
 
@@ -268,10 +286,14 @@ namespace CartoonPhysics.Tests
 
                 host.Click(Tool(level, New));
                 ClickMessageBoxButton(host, host.WaitFor<vxMessageBox>(), "OK");
-                for (int i = 0; i < 300 && host.Screen<LevelBase>() == level; i++)
+                LevelBase fresh = null;
+                for (int i = 0; i < 300 && (fresh == null || fresh == level); i++)
+                {
                     host.Frames(1);
-                Assert.NotSame(level, host.Screen<LevelBase>());
-                Assert.Empty(host.Screen<LevelBase>().List_ItemBase);
+                    fresh = host.Screen<LevelBase>();
+                }
+                Assert.NotSame(level, fresh);
+                Assert.Empty(fresh.List_ItemBase);
             });
         }
 

@@ -1394,6 +1394,7 @@ namespace Weldebex.App.CartoonPhysics
             TogglePanRotToolbarItem.Clicked += TogglePanRotToolbarItem_Clicked;
             ToggleSnapToolbarItem.Clicked += ToggleSnapToolbarItem_Clicked;
             MirrorItemToolbarItem.Clicked += MirrorItemToolbarItem_Clicked;
+            LockItemToolbarItem.Clicked += (sender, e) => SelectedItem.IsLocked = !SelectedItem.IsLocked;
             TrashItemToolbarItem.Clicked += TrashItemToolbarItem_Clicked;
             PauseButtonToolbarItem.Clicked += PauseBtn_Clicked;
 
@@ -1416,6 +1417,7 @@ namespace Weldebex.App.CartoonPhysics
             toolbar.AddItem(TogglePanRotToolbarItem);
             toolbar.AddItem(ToggleSnapToolbarItem);
             toolbar.AddItem(MirrorItemToolbarItem);
+            toolbar.AddItem(LockItemToolbarItem);
             toolbar.AddItem(TrashItemToolbarItem);
             toolbar.AddItem(new vxToolbarSpliter(Engine, 10) { Texture = spacer, Height = TBHeight, Color_Normal = Color.White });
             toolbar.AddItem(PauseButtonToolbarItem);
