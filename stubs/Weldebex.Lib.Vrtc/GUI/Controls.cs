@@ -216,7 +216,7 @@ namespace Weldebex.Lib.Vrtc.GUI.Controls
         public float ImageAlpha
         {
             get { return imageAlpha; }
-            set { imageAlpha = value; }
+            set { imageAlpha = ReqImageAlpha = value; }
         }
 
         public vxImage(vxEngine engine, Texture2D texture, Vector2 position)

@@ -959,7 +959,7 @@ namespace Weldebex.App.CartoonPhysics
 
                     int x = previousStarCount % sectionStarIncrememnt;
 
-                    if ((starCount % sectionStarIncrememnt < x))
+                    if ((starCount % sectionStarIncrememnt < x) && starCount / sectionStarIncrememnt + 1 <= LevelSelectScreen.MaxChapterNumber)
                     {
                         int tstCnt = starCount / sectionStarIncrememnt + 1;
 
