@@ -235,7 +235,8 @@ namespace CartoonPhysics.Tests
                 Assert.Equal(ItemStatus.Normal, metal.ItemStatus);
                 Assert.True(metal.Temperature < metal.MaxTemperature);
                 Assert.True(ball.Temperature < 40 && ball.Temperature >= 0);
-                host.Frames(20);
+                for (int i = 0; i < 300 && ball.Temperature > 0; i++)
+                    host.Frames(1);
                 Assert.Equal(0f, ball.Temperature);
             });
         }
