@@ -21,16 +21,6 @@ namespace CartoonPhysics.Tests
         // The editor toolbar, in the order LevelBase lays it out.
         const int New = 0, Open = 1, SaveAs = 3, Undo = 5, Redo = 6, TestLevel = 8, Settings = 9, Toolbox = 11, Snap = 15, Mirror = 16, Lock = 17, Trash = 18;
 
-        static LevelBase OpenSandbox(GameHost host)
-        {
-            host.Click(host.Screen<MainvxMenuBaseScreen>().MenuEntries.First(e => e.Text == "Sandbox"));
-            LevelBase level = host.WaitFor<LevelBase>();
-            host.Frames(5);
-            host.Screen<SandboxTutorialScreen>()?.ExitScreen();
-            host.Frames(20);
-            return level;
-        }
-
         static vxGUIBaseItem Tool(LevelBase level, int index) { return level.toolbar.ToolbarItems[index]; }
 
         static EightBitSandBoxButton ToolboxButton(LevelBase level, ItemTypes type)
@@ -72,7 +62,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 Assert.Equal(SimulationStatus.Editing, level.SimulationStatus);
                 Assert.Empty(level.List_ItemBase);
 
@@ -106,7 +96,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 ItemBase crate = Place(host, level, ItemTypes.Crate_Metal, new Vector2(0, 0));
                 Select(level, crate);
                 host.Click(Tool(level, Lock));
@@ -129,7 +119,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 host.Click(Tool(level, Settings));
                 var settings = host.WaitFor<EditorLevelPropertiesDialog>();
 
@@ -159,7 +149,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 var zone = (LevelCriteriaEntity)Place(host, level, ItemTypes.LevelCriteriaEntity, new Vector2(0, 192));
                 ItemBase ball = Place(host, level, ItemTypes.Ball_BowlingBall, new Vector2(0, 0));
 
@@ -194,7 +184,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 var zone = (LevelCriteriaEntity)Place(host, level, ItemTypes.FailureCriteriaEntity, new Vector2(0, 192));
                 ItemBase ball = Place(host, level, ItemTypes.Ball_Baseball, new Vector2(0, 0));
                 AddCriterion(host, level, zone, ItemTypes.Ball_Baseball);
@@ -230,7 +220,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 Place(host, level, ItemTypes.Cnstrctn_Plank_Wood128, new Vector2(-128, 64));
                 ItemBase ball = Place(host, level, ItemTypes.Ball_TennisBall, new Vector2(96, -32));
                 Select(level, ball);
@@ -276,7 +266,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 Place(host, level, ItemTypes.Crate_Wooden, new Vector2(0, 0));
                 host.Click(Tool(level, New));
                 ClickMessageBoxButton(host, host.WaitFor<vxMessageBox>(), "Cancel");
@@ -303,7 +293,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 ItemBase plank = Place(host, level, ItemTypes.Cnstrctn_Plank_Wood96, new Vector2(32, 32));
                 level.CommandManager.Add(new cmdOnItemRotate(host.Engine, plank.ID, 0, MathHelper.PiOver2));
                 Select(level, plank);
@@ -330,7 +320,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 ItemBase crate = Place(host, level, ItemTypes.Crate_Metal, new Vector2(70, -50));
                 Select(level, crate);
 
@@ -359,7 +349,7 @@ namespace CartoonPhysics.Tests
                 {
                     foreach (var s in stats) s.LevelScore = 0;
                     for (int i = 1; i <= 6; i++) stats[i].LevelScore = 3;
-                    LevelBase level = OpenSandbox(host);
+                    LevelBase level = host.OpenSandbox();
                     Assert.False(ToolboxButton(level, ItemTypes.Ball_Boulder).ForceDisable);
                     Assert.False(ToolboxButton(level, ItemTypes.Elctrcl_Motor).ForceDisable);
                     Assert.True(ToolboxButton(level, ItemTypes.Exp_Dynamite).ForceDisable);
@@ -369,7 +359,7 @@ namespace CartoonPhysics.Tests
 
                     for (int i = 7; i <= 16; i++) stats[i].LevelScore = 3;
                     host.BackToTitle();
-                    level = OpenSandbox(host);
+                    level = host.OpenSandbox();
                     Assert.DoesNotContain(level.GUIManager.Items.OfType<vxScrollPanel>().SelectMany(p => p.Items).OfType<EightBitSandBoxButton>(), b => b.ForceDisable);
                 }
                 finally

@@ -94,6 +94,18 @@ namespace CartoonPhysics.Tests
             return screen;
         }
 
+        // The main menu's Sandbox entry: the empty editor level, its first-visit tutorial closed.
+        public LevelBase OpenSandbox()
+        {
+            Click(Screen<MainvxMenuBaseScreen>().MenuEntries.First(e => e.Text == "Sandbox"));
+            for (int i = 0; i < 300 && Screen<LevelBase>()?.GamePlayType != GamePlayType.Editor; i++)
+                Frames(1);
+            Frames(5);
+            Screen<SandboxTutorialScreen>()?.ExitScreen();
+            Frames(20);
+            return Screen<LevelBase>();
+        }
+
         // A click on a GUI item, as the engine raises it after a press and release inside the item.
         public void Click(vxGUIBaseItem item)
         {

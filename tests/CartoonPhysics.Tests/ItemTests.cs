@@ -11,18 +11,6 @@ namespace CartoonPhysics.Tests
     // game joins two items (both bodies, then CreateJoint), run with the level's own Run button handler.
     public class ItemTests
     {
-        static LevelBase OpenSandbox(GameHost host)
-        {
-            var menu = host.Screen<MainvxMenuBaseScreen>();
-            host.Click(menu.MenuEntries.First(e => e.Text == "Sandbox"));
-            for (int i = 0; i < 300 && host.Screen<LevelBase>()?.GamePlayType != GamePlayType.Editor; i++)
-                host.Frames(1);
-            host.Frames(5);
-            host.Screen<SandboxTutorialScreen>()?.ExitScreen();
-            host.Frames(20);
-            return host.Screen<LevelBase>();
-        }
-
         static T Join<T>(LevelBase level, ItemTypes type, ItemBase a, ItemBase b) where T : JointBase
         {
             var joint = (T)level.AddNewItem(type, (a.Position + b.Position) / 2);
@@ -44,7 +32,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                var level = OpenSandbox(host);
+                var level = host.OpenSandbox();
                 var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
                 level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
                 var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(0, 100));
@@ -77,7 +65,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                var level = OpenSandbox(host);
+                var level = host.OpenSandbox();
                 var button = level.AddNewItem(ItemTypes.Elctrcl_PushButton, new Vector2(-400, 100));
                 var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(0, 100));
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, button, motor);
@@ -100,7 +88,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                var level = OpenSandbox(host);
+                var level = host.OpenSandbox();
                 var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
                 level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
                 var tennisGun = level.AddNewItem(ItemTypes.Prjtl_TnsBllGn, new Vector2(-100, 100));
@@ -131,7 +119,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                var level = OpenSandbox(host);
+                var level = host.OpenSandbox();
                 var blackHole = level.AddNewItem(ItemTypes.Sci_BlckHl, new Vector2(-300, 100));
                 var whiteHole = level.AddNewItem(ItemTypes.Sci_WhtHl, new Vector2(300, -100));
                 var pulled = level.AddNewItem(ItemTypes.Ball_BowlingBall, new Vector2(-420, 100));
@@ -157,7 +145,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                var level = OpenSandbox(host);
+                var level = host.OpenSandbox();
                 var beam = level.AddNewItem(ItemTypes.Sci_TrctrBm, new Vector2(0, 0));
                 var lifted = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(0, 60));
                 var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
@@ -183,7 +171,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                var level = OpenSandbox(host);
+                var level = host.OpenSandbox();
                 var platform = level.AddNewItem(ItemTypes.Cnstrctn_Stlpltfrm_0, new Vector2(0, -200));
                 var onRope = level.AddNewItem(ItemTypes.Ball_BowlingBall, new Vector2(150, -100));
                 var onMount = level.AddNewItem(ItemTypes.Ball_BowlingBall, new Vector2(-150, -100));
@@ -214,7 +202,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                var level = OpenSandbox(host);
+                var level = host.OpenSandbox();
                 var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
                 level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
                 var laser = level.AddNewItem(ItemTypes.Sci_Laser, new Vector2(0, 344));

@@ -16,17 +16,6 @@ namespace CartoonPhysics.Tests
     {
         const int TestLevel = 8;
 
-        static LevelBase OpenSandbox(GameHost host)
-        {
-            host.Click(host.Screen<MainvxMenuBaseScreen>().MenuEntries.First(e => e.Text == "Sandbox"));
-            for (int i = 0; i < 300 && host.Screen<LevelBase>()?.GamePlayType != GamePlayType.Editor; i++)
-                host.Frames(1);
-            host.Frames(5);
-            host.Screen<SandboxTutorialScreen>()?.ExitScreen();
-            host.Frames(20);
-            return host.Screen<LevelBase>();
-        }
-
         static vxButtonImage Button(LevelBase level, string name)
         {
             return (vxButtonImage)typeof(LevelBase).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level);
@@ -35,7 +24,7 @@ namespace CartoonPhysics.Tests
         // The editor's test button, then the Run button, as the user starts the simulation in the sandbox.
         static LevelBase Run(GameHost host, params (ItemTypes type, float x, float y)[] items)
         {
-            LevelBase level = OpenSandbox(host);
+            LevelBase level = host.OpenSandbox();
             foreach (var i in items)
                 level.AddNewItem(i.type, new Vector2(i.x, i.y));
             host.Frames(2);
@@ -246,7 +235,7 @@ namespace CartoonPhysics.Tests
         {
             GameHost.Run(host =>
             {
-                LevelBase level = OpenSandbox(host);
+                LevelBase level = host.OpenSandbox();
                 var crate = (Crate_Wooden)level.AddNewItem(ItemTypes.Crate_Wooden, new Vector2(-200, 0));
                 var metal = (Crate_Metal)level.AddNewItem(ItemTypes.Crate_Metal, new Vector2(0, 0));
                 var nitro = (Crate_Nitro)level.AddNewItem(ItemTypes.Crate_Nitro, new Vector2(200, 0));
