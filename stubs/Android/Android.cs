@@ -5,8 +5,8 @@ namespace Android.OS { public class Bundle { } }
 namespace Android.Views { public class View { } }
 namespace Android.Content.PM
 {
-    public enum LaunchMode { Multiple, SingleTop, SingleTask, SingleInstance }
-    public enum ScreenOrientation { Unspecified, Landscape, Portrait, User, UserLandscape }
+    public enum LaunchMode { SingleInstance }
+    public enum ScreenOrientation { UserLandscape }
     [Flags] public enum ConfigChanges { Keyboard = 0x10, KeyboardHidden = 0x20, Orientation = 0x80, ScreenSize = 0x400 }
 }
 namespace Android.Runtime

@@ -98,6 +98,8 @@ namespace CartoonPhysics.Tests
             {
                 LevelBase level = host.OpenSandbox();
                 ItemBase crate = Place(host, level, ItemTypes.Crate_Metal, new Vector2(0, 0));
+                host.Click(Tool(level, Lock));
+                Assert.False(crate.IsLocked, "Lock with nothing selected does nothing");
                 Select(level, crate);
                 host.Click(Tool(level, Lock));
                 Assert.True(crate.IsLocked);
@@ -132,6 +134,8 @@ namespace CartoonPhysics.Tests
 
                 host.Click(settings.InternalvxGUIManager.Items.OfType<vxButton>().First(b => b.Text == "Allowed Items"));
                 var items = host.WaitFor<LevelItemPropertiesDialog>();
+                var rows = ((vxScrollPanel)typeof(LevelItemPropertiesDialog).GetField("ScrollPanel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(items)).Items;
+                Assert.Equal(level.ItemRegister.Keys.Where(k => k != ItemTypes.Item_None), rows.OfType<LevelPropertiesDialogItem>().Select(r => r.ItemType));
                 var buttons = items.InternalvxGUIManager.Items.OfType<vxButton>().ToList();
                 host.Click(buttons.First(b => b.Text == "Zero All"));
                 Assert.All(level.ItemRegister.Values, s => Assert.Equal(0, s.TotalAllowed));

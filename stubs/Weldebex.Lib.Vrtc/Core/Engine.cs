@@ -82,7 +82,7 @@ namespace Weldebex.Lib.Vrtc.Core
         {
             Game = game;
             GameVersion = version;
-            string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), title);
+            string root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), title);
             PathToSandbox = Path.Combine(root, "Sandbox");
             TempDirectory = Path.Combine(PathToSandbox, "temp");
             LogDirectory = Path.Combine(root, "Logs");

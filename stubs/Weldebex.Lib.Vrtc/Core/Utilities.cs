@@ -97,6 +97,12 @@ namespace Weldebex.Lib.Vrtc.Core
             return texture;
         }
 
+        // Where a rectangle of this size, scaled, stands centred in the other one.
+        public static Vector2 Center(this Rectangle rectangle, Rectangle within, float scale)
+        {
+            return within.Center.ToVector2() - rectangle.Size.ToVector2() * scale / 2;
+        }
+
         public static Rectangle GetBorder(this Rectangle rectangle, int size)
         {
             return new Rectangle(rectangle.X - size, rectangle.Y - size, rectangle.Width + 2 * size, rectangle.Height + 2 * size);

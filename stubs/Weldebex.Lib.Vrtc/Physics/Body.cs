@@ -9,7 +9,7 @@ using Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts;
 namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics
 {
     public enum BodyType { Static, Kinematic, Dynamic }
-    [Flags] public enum Category { None = 0, All = int.MaxValue, Cat1 = 1 }
+    [Flags] public enum Category { All = int.MaxValue, Cat1 = 1 }
     public delegate bool OnCollisionEventHandler(Fixture fixtureA, Fixture fixtureB, Contact contact);
     public delegate void OnSeparationEventHandler(Fixture fixtureA, Fixture fixtureB);
     public delegate void AfterCollisionEventHandler(Fixture fixtureA, Fixture fixtureB, Contact contact, ContactVelocityConstraint impulse);

@@ -187,7 +187,7 @@ namespace Weldebex.Lib.Vrtc.Core.Entities
 }
 namespace Weldebex.Lib.Vrtc.Core.Entities.Particles
 {
-    public enum vxEnumParticleLayer { Background, Foreground, BackgroundObjects = Background, ForegroundObjects = Foreground }
+    public enum vxEnumParticleLayer { Background, Foreground, BackgroundObjects = Background }
 
     public class vxParticle2D : Weldebex.Lib.Vrtc.Core.Entities.vxEntity2D
     {

@@ -1394,7 +1394,7 @@ namespace Weldebex.App.CartoonPhysics
             TogglePanRotToolbarItem.Clicked += TogglePanRotToolbarItem_Clicked;
             ToggleSnapToolbarItem.Clicked += ToggleSnapToolbarItem_Clicked;
             MirrorItemToolbarItem.Clicked += MirrorItemToolbarItem_Clicked;
-            LockItemToolbarItem.Clicked += (sender, e) => SelectedItem.IsLocked = !SelectedItem.IsLocked;
+            LockItemToolbarItem.Clicked += LockItemToolbarItem_Clicked;
             TrashItemToolbarItem.Clicked += TrashItemToolbarItem_Clicked;
             PauseButtonToolbarItem.Clicked += PauseBtn_Clicked;
 
@@ -1613,6 +1613,17 @@ namespace Weldebex.App.CartoonPhysics
                 if (List_ItemBase[i].ItemSelectionState != ItemSelectionState.UnSelected)
                 {
                     List_ItemBase[i].FlipDirection();
+                }
+            }
+        }
+
+        void LockItemToolbarItem_Clicked(object sender, vxGuiItemClickEventArgs e)
+        {
+            for (int i = 0; i < List_ItemBase.Count; i++)
+            {
+                if (List_ItemBase[i].ItemSelectionState != ItemSelectionState.UnSelected)
+                {
+                    List_ItemBase[i].IsLocked = !List_ItemBase[i].IsLocked;
                 }
             }
         }

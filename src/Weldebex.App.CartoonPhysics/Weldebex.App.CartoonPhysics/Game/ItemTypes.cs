@@ -100,7 +100,6 @@ namespace Weldebex.App.CartoonPhysics
         MysticalObjects_Spike3,
         MysticalObjects_Spike4,
         MysticalObjects_Spike5,
-        None,
         Prjtl_FireExtngshr_Trigger,
         Prjtl_Flr,
     }

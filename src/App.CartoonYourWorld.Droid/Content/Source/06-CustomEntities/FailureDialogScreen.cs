@@ -86,7 +86,7 @@ namespace Weldebex.App.CartoonPhysics
 
 					//...then the failed item rendered, partly obscured by X
 			vxImage failItemImage = new vxImage(Engine, ItemTexture,
-				backgroundBounds.Center.ToVector2() - ItemTexture.Bounds.Size.ToVector2() * vxEngine.ScreenSizeScaler / 2)
+				ItemTexture.Bounds.Center(backgroundBounds, vxEngine.ScreenSizeScaler))
 			{
 				DoShadow = true,
 			};
@@ -95,7 +95,7 @@ namespace Weldebex.App.CartoonPhysics
 			GUIManager.Add(failItemImage);
 
 			vxImage failXImage = new vxImage(Engine, Texture,
-				backgroundBounds.Center.ToVector2() - Texture.Bounds.Size.ToVector2() * vxEngine.ScreenSizeScaler / 2)
+				Texture.Bounds.Center(backgroundBounds, vxEngine.ScreenSizeScaler))
 			{
 				DoShadow = true,
 			};

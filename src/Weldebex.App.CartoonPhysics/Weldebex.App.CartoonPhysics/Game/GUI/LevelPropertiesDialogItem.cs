@@ -4,6 +4,8 @@ using Weldebex.Lib.Vrtc.GUI.Controls;
 
 namespace Weldebex.App.CartoonPhysics
 {
+    // A row of the allowed-items dialog: the item's icon, name and count. An entry with no icon (Item_None) throws here,
+    // and the dialog leaves its row out.
     public class LevelPropertiesDialogItem : vxScrollPanelItem
     {
         public ItemTypes ItemType;
@@ -13,7 +15,7 @@ namespace Weldebex.App.CartoonPhysics
         vxButtonImage AddButton, MinusButton;
 
         public LevelPropertiesDialogItem(vxEngine Engine, ItemTypes ItemType)
-            : base(Engine, "", Vector2.Zero, null, 0)
+            : base(Engine, "", Vector2.Zero, ((LevelBase)Engine.Current2DSceneBase).TextureRegister[ItemType], 0)
         {
             this.ItemType = ItemType;
             Height = 72;
@@ -33,10 +35,6 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.Draw();
 
-            if (CurrentLevel.TextureRegister.ContainsKey(ItemType))
-            {
-                Engine.SpriteBatch.Draw(CurrentLevel.TextureRegister[ItemType], new Rectangle((int)Position.X + 4, (int)Position.Y + 4, Height - 8, Height - 8), Color.White * Alpha);
-            }
             Engine.SpriteBatch.DrawString(Engine.GUITheme.Font, CurrentLevel.ItemRegister[ItemType].Name, Position + new Vector2(Height + 6, 20), Color.Black * Alpha);
 
             MinusButton.Position = Position + new Vector2(Width - 200, 12);

@@ -58,7 +58,6 @@ namespace Weldebex.App.CartoonPhysics
             else if (FrameCount > 60 * 60)
             {
                 vxConsole.WriteLine(string.Format("Level {0}: the solution met no success criteria", LevelNumber));
-                SaveScreenshot("Success");
                 LoadNextLevel();
             }
         }
