@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
@@ -72,10 +73,31 @@ namespace CartoonPhysics.Tests
             Frames(30);
         }
 
+        // One game update a frame: with IsFixedTimeStep, RunOneFrame runs an update for every 1/60 s that has passed,
+        // so the time since the last frame is forgotten first.
         public void Frames(int count)
         {
             for (int i = 0; i < count; i++)
+            {
+                Game.ResetElapsedTime();
                 Game.RunOneFrame();
+            }
+        }
+
+        // Runs frames until the condition holds, at most maxFrames of them; returns whether it came to hold.
+        public bool Until(Func<bool> condition, int maxFrames = 300)
+        {
+            for (int i = 0; i < maxFrames && !condition(); i++)
+                Frames(1);
+            return condition();
+        }
+
+        // The editor's test button, then the Run button: the simulation starts as the user starts it in the sandbox.
+        public void TestAndRun(LevelBase level)
+        {
+            Click(level.toolbar.ToolbarItems[8]);
+            Click((vxGUIBaseItem)typeof(LevelBase).GetField("_toggleSimBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level));
+            Assert.Equal(SimulationStatus.Running, level.SimulationStatus);
         }
 
         public T Screen<T>() where T : vxGameBaseScreen

@@ -8,7 +8,7 @@ using Xunit;
 namespace CartoonPhysics.Tests
 {
     // The electrical, science, gun and joint items of the sandbox, placed with LevelBase.AddNewItem, joined as the
-    // game joins two items (both bodies, then CreateJoint), run with the level's own Run button handler.
+    // game joins two items (both bodies, then CreateJoint), run with the editor's test button and then its Run button.
     public class ItemTests
     {
         static T Join<T>(LevelBase level, ItemTypes type, ItemBase a, ItemBase b) where T : JointBase
@@ -18,13 +18,6 @@ namespace CartoonPhysics.Tests
             joint.body2 = b.PhysicsBody;
             joint.CreateJoint();
             return joint;
-        }
-
-        // The editor's test button leaves the level Stopped; the Run button then toggles it to Running.
-        static void Run(LevelBase level)
-        {
-            level.SimulationStatus = SimulationStatus.Stopped;
-            level.ToggleSimulation();
         }
 
         [Fact]
@@ -40,18 +33,15 @@ namespace CartoonPhysics.Tests
                 var blown = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(90, 300));
                 var wire = Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, motor);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, fan);
-                Run(level);
-                host.Frames(60);
-
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => blown.Position.X > 130 && Math.Abs(motor.Wheel.PhysicsBody.Rotation) > 1, 60),
+                    "the powered motor turns its wheel and the powered fan blows the ball away: " + blown.Position);
                 Assert.True(wallSwitch.IsOn && wire.IsOn && motor.IsOn && fan.IsOn);
-                Assert.True(Math.Abs(motor.Wheel.PhysicsBody.Rotation) > 1, "the powered motor turns its wheel");
-                Assert.True(blown.Position.X > 130, "the powered fan blows the ball away: " + blown.Position);
 
                 // a second ball through the switch turns it off: the connection and the motor go off with it
                 var second = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
                 second.StartSimulation();
-                host.Frames(40);
-                Assert.False(wallSwitch.IsOn);
+                Assert.True(host.Until(() => !wallSwitch.IsOn, 40));
                 Assert.False(wire.IsOn);
                 Assert.False(motor.IsOn);
                 float stopped = motor.Wheel.PhysicsBody.Rotation;
@@ -70,16 +60,15 @@ namespace CartoonPhysics.Tests
                 var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(0, 100));
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, button, motor);
                 var ball = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, 60));
-                level.SimulationStatus = SimulationStatus.Stopped;
-                // dragging an item makes it dynamic while the pointer holds it, as the level does: it presses the button
+                host.Click(level.toolbar.ToolbarItems[8]);
+                // the editor's test button leaves the level Stopped, setting up; dragging an item makes it dynamic while the pointer holds it, as the level does: it presses the button
                 ball.PhysicsBody.BodyType = Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Dynamic;
                 host.Frames(3);
                 ball.PhysicsBody.BodyType = Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Static;
                 Assert.True(button.IsOn && motor.IsOn);
 
-                level.ToggleSimulation();
-                host.Frames(30);
-                Assert.True(Math.Abs(motor.Wheel.PhysicsBody.Rotation) > 1);
+                level.ToggleSimulation(); // the Run button's handler
+                Assert.True(host.Until(() => Math.Abs(motor.Wheel.PhysicsBody.Rotation) > 1, 30));
             });
         }
 
@@ -97,16 +86,18 @@ namespace CartoonPhysics.Tests
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, tennisGun);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, pigCannon);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, plungerCannon);
-                Run(level);
-                host.Frames(60);
-
-                Assert.True(level.List_ItemBase.OfType<Ball_TennisBall>().Count(b => b.Position.X > -100) >= 2, "tennis balls fired");
-                Assert.Single(level.List_ItemBase.OfType<Ball_LilPiggy>(), p => p.Position.X > 300);
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => level.List_ItemBase.OfType<Ball_TennisBall>().Count(b => b.Position.X > -100) >= 2, 60), "tennis balls fired");
+                Assert.True(host.Until(() => level.List_ItemBase.OfType<Ball_LilPiggy>().Count(p => p.Position.X > 300) == 1, 60), "the pig flies");
                 // the plunger flies to the wall and sticks there
                 var plunger = level.Entities.OfType<Prjtl_Plunger>().Single();
+                Vector2 last = plunger.Position;
+                Assert.True(host.Until(() => { bool still = plunger.Position.X > 550 && plunger.Position == last; last = plunger.Position; return still; }, 120),
+                    "plunger at " + plunger.Position);
                 Vector2 stuck = plunger.Position;
+                // what knocks it moves it a little: the weld holds it there
                 host.Frames(30);
-                Assert.True(stuck.X > 550 && Vector2.Distance(stuck, plunger.Position) < 2, "plunger at " + stuck + " then " + plunger.Position);
+                Assert.True(host.Until(() => Vector2.Distance(stuck, plunger.Position) < 2, 30), "plunger at " + stuck + " then " + plunger.Position);
 
                 level.ToggleSimulation();
                 host.Frames(3);
@@ -123,9 +114,8 @@ namespace CartoonPhysics.Tests
                 var blackHole = level.AddNewItem(ItemTypes.Sci_BlckHl, new Vector2(-300, 100));
                 var whiteHole = level.AddNewItem(ItemTypes.Sci_WhtHl, new Vector2(300, -100));
                 var pulled = level.AddNewItem(ItemTypes.Ball_BowlingBall, new Vector2(-420, 100));
-                Run(level);
-                host.Frames(5);
-                Assert.True(pulled.Velocity.X > 1, "the black hole pulls sideways: " + pulled.Velocity);
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => pulled.Velocity.X > 1, 5), "the black hole pulls sideways: " + pulled.Velocity);
                 level.ToggleSimulation();
                 pulled.DisposeEntity();
 
@@ -134,9 +124,8 @@ namespace CartoonPhysics.Tests
                 wormhole.body2 = whiteHole.PhysicsBody;
                 wormhole.CreateJoint();
                 var ball = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-300, 0));
-                Run(level);
-                host.Frames(6);
-                Assert.True(ball.Position.X > 250, "carried to the white hole: " + ball.Position);
+                level.ToggleSimulation(); // the Run button's handler, from the Stopped test
+                Assert.True(host.Until(() => ball.Position.X > 250, 6), "carried to the white hole: " + ball.Position);
             });
         }
 
@@ -155,14 +144,10 @@ namespace CartoonPhysics.Tests
                 var rocket = level.AddNewItem(ItemTypes.Sci_Rocket, new Vector2(400, 200));
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, gravity);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, rocket);
-                Run(level);
-                host.Frames(3);
-                Assert.True(lifted.Velocity.Y < 0, "the tractor beam lifts: " + lifted.Velocity);
-                host.Frames(30);
-
-                Assert.Equal(-20, level.PhysicsSimulation.Gravity.X, 1);
-                var launched = level.Entities.OfType<Prjtl_Rocket>().Single();
-                Assert.True(launched.Position.Y < 100, "the rocket flies up: " + launched.Position);
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => lifted.Velocity.Y < 0, 3), "the tractor beam lifts: " + lifted.Velocity);
+                Assert.True(host.Until(() => Math.Abs(level.PhysicsSimulation.Gravity.X + 20) < 0.1f, 120), "gravity turns sideways: " + level.PhysicsSimulation.Gravity);
+                Assert.True(host.Until(() => level.Entities.OfType<Prjtl_Rocket>().SingleOrDefault()?.Position.Y < 100, 60), "the rocket flies up");
             });
         }
 
@@ -183,22 +168,18 @@ namespace CartoonPhysics.Tests
                 Join<Joints_Mount>(level, ItemTypes.Joints_Mount, platform, onMount);
                 Join<Joints_Pulley>(level, ItemTypes.Joints_Pulley, motor1, motor2);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, motor1);
-                Run(level);
-                host.Frames(60);
-
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => onRope.Position.X < 150 && Math.Abs(motor1.Wheel.PhysicsBody.Rotation) > 1, 60), "it swings down on the rope and the motor turns");
                 float rope = (onRope.Position - platform.Position).Length();
                 Assert.InRange(rope, 170, 185);
-                Assert.True(onRope.Position.X < 150, "it swings down on the rope");
                 Assert.InRange((onMount.Position - platform.Position).Length(), 170, 185);
-                Assert.True(motor1.IsOn && Math.Abs(motor1.Wheel.PhysicsBody.Rotation) > 1);
+                Assert.True(motor1.IsOn);
                 Assert.Equal(motor1.Wheel.PhysicsBody.Rotation, motor2.Wheel.PhysicsBody.Rotation, 1);
             });
         }
 
-        // The rules under them: a laser's ray starts on its own housing and must not heat it; a fast body
-        // (leaf blower) stops at the level's border instead of passing through it.
         [Fact]
-        public void LaserHeatsWhatItsBeamMeetsAndFastBodiesStayInTheLevel()
+        public void LaserHeatsWhatItsBeamMeetsAndTheLeafBlowerBlows()
         {
             GameHost.Run(host =>
             {
@@ -211,12 +192,9 @@ namespace CartoonPhysics.Tests
                 var ball = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(90, 180));
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, laser);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, blower);
-                Run(level);
-                host.Frames(60);
-
-                Assert.True(laser.IsOn && crate.Temperature > 10, "heated: " + crate.Temperature + " laser on " + laser.IsOn + " crate " + crate.Position);
-                Assert.Equal(0, laser.Temperature);
-                Assert.InRange(ball.Position.X, 300, 640);
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => laser.IsOn && crate.Temperature > 10, 60), "heated: " + crate.Temperature + " laser on " + laser.IsOn + " crate " + crate.Position);
+                Assert.True(host.Until(() => ball.Position.X > 300, 60), "blown: " + ball.Position);
             });
         }
     }

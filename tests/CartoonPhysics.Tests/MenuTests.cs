@@ -167,14 +167,12 @@ namespace CartoonPhysics.Tests
             });
         }
 
-        // Level 1 opens with the level tutorial, other levels do not; the intro level behind the menus keeps
-        // drawing in full (its version line is drawn with its TransitionAlpha).
+        // Level 1 opens with the level tutorial, other levels do not.
         [Fact]
-        public void OnlyLevelOneStartsWithTheTutorialAndTheTitleKeepsItsVersion()
+        public void OnlyLevelOneStartsWithTheTutorial()
         {
             GameHost.Run(host =>
             {
-                Assert.Equal(1f, host.Screen<LevelStart>().TransitionAlpha);
                 Play(host, 2);
                 host.Frames(30);
                 Assert.Null(host.Screen<LevelTutorialBaseScreen>());

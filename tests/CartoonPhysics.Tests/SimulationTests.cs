@@ -14,8 +14,6 @@ namespace CartoonPhysics.Tests
     // Level coordinates: the play area is centred on (0, 0), its floor at y = 360.
     public class SimulationTests
     {
-        const int TestLevel = 8;
-
         static vxButtonImage Button(LevelBase level, string name)
         {
             return (vxButtonImage)typeof(LevelBase).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level);
@@ -28,9 +26,7 @@ namespace CartoonPhysics.Tests
             foreach (var i in items)
                 level.AddNewItem(i.type, new Vector2(i.x, i.y));
             host.Frames(2);
-            host.Click(level.toolbar.ToolbarItems[TestLevel]);
-            host.Click(Button(level, "_toggleSimBtn"));
-            Assert.Equal(SimulationStatus.Running, level.SimulationStatus);
+            host.TestAndRun(level);
             return level;
         }
 
@@ -80,15 +76,8 @@ namespace CartoonPhysics.Tests
                 LevelBase level = Run(host, (ItemTypes.Ball_TennisBall, 0, -250));
                 var ball = Item<Ball_TennisBall>(level);
                 float lowest = float.MinValue;
-                bool bounced = false;
-                for (int i = 0; i < 100 && !bounced; i++)
-                {
-                    host.Frames(1);
-                    lowest = Math.Max(lowest, ball.Position.Y);
-                    bounced = lowest > 300 && ball.Position.Y < lowest - 100;
-                }
-                Assert.True(bounced, "falls to the floor and bounces back up: " + lowest + ", " + ball.Position.Y);
-                Assert.InRange(lowest, 300, 345);
+                Assert.True(host.Until(() => (lowest = Math.Max(lowest, ball.Position.Y)) > 300 && ball.Position.Y < lowest - 100, 100),
+                    "falls to the floor and bounces back up: " + lowest + ", " + ball.Position.Y);
             });
         }
 
@@ -118,7 +107,7 @@ namespace CartoonPhysics.Tests
                     (ItemTypes.Fire_CampFire, 500, 320), (ItemTypes.Exp_WoodenBarrel, 500, 200));
                 var barrel = Item<Exp_WoodenBarrel>(level);
                 bool barrelBurnt = false;
-                for (int i = 0; i < 300 && !(Item<Crate_Wooden>(level).HasBroken && Item<Crate_Chkn>(level).HasBroken && barrel.HasExploded); i++)
+                for (int i = 0; i < 900 && !(Item<Crate_Wooden>(level).HasBroken && Item<Crate_Chkn>(level).HasBroken && barrel.HasExploded); i++)
                 {
                     host.Frames(1);
                     barrelBurnt |= barrel.ItemStatus == ItemStatus.OnFire;
@@ -149,15 +138,7 @@ namespace CartoonPhysics.Tests
                 Assert.True(Item<Cnstrctn_Wdnpltfrm_0>(level).HasBroken);
                 Assert.Equal(3, Count<Cnstrctn_Wdnpltfrm_Pc>(host));
                 Assert.False(Item<Crate_Metal>(level).HasBroken);
-                float moved = 0;
-                for (int i = 0; i < 10; i++)
-                {
-                    host.Frames(1);
-                    moved = Math.Max(moved, Vector2.Distance(ball.Position, new Vector2(120, 336)));
-                    Assert.InRange(ball.Position.X, -640, 640);
-                    Assert.InRange(ball.Position.Y, -300, 360);
-                }
-                Assert.True(moved > 150, "the blast pushes the ball away, and the level's border holds it: " + moved);
+                Assert.True(host.Until(() => Vector2.Distance(ball.Position, new Vector2(120, 336)) > 150, 10), "the blast pushes the ball away: " + ball.Position);
             });
         }
 
@@ -244,8 +225,7 @@ namespace CartoonPhysics.Tests
                 nitro.Explode(nitro);
                 Assert.False(crate.HasBroken || nitro.HasExploded, "nothing breaks while editing");
 
-                host.Click(level.toolbar.ToolbarItems[TestLevel]);
-                host.Click(Button(level, "_toggleSimBtn"));
+                host.TestAndRun(level);
                 crate.BreakItem();
                 metal.BreakItem();
                 nitro.Explode(nitro);

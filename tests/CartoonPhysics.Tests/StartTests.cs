@@ -32,12 +32,15 @@ namespace CartoonPhysics.Tests
             start.Environment["XDG_DATA_HOME"] = GameHost.UserFolder + "-process";
             using (Process game = Process.Start(start))
             {
-                game.OutputDataReceived += (s, e) => { };
+                // the intro level behind the main menu says when it has loaded; the menu comes in with it
+                var introLoaded = new ManualResetEventSlim();
+                game.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains("Finished Loading File")) introLoaded.Set(); };
                 game.BeginOutputReadLine();
                 try
                 {
+                    Assert.True(introLoaded.Wait(60000), "the intro level loads");
                     Xdotool("search --sync --name \"The Chaotic Workshop\"");
-                    Thread.Sleep(4000);
+                    Thread.Sleep(1000);
                     Xdotool("mousemove 0 0");
                     Xdotool("search --name \"The Chaotic Workshop\" mousemove --window %1 689 551 click 1");
                     Xdotool("key Escape");
