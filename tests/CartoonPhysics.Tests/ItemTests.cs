@@ -61,7 +61,8 @@ namespace CartoonPhysics.Tests
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, button, motor);
                 var ball = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, 60));
                 host.Click(level.toolbar.ToolbarItems[8]);
-                // the editor's test button leaves the level Stopped, setting up; dragging an item makes it dynamic while the pointer holds it, as the level does: it presses the button
+                // the editor's test button leaves the level Stopped, setting up; dragging an item makes it dynamic
+                // while the pointer holds it, as the level does: it presses the button
                 ball.PhysicsBody.BodyType = Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Dynamic;
                 host.Frames(3);
                 ball.PhysicsBody.BodyType = Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Static;
