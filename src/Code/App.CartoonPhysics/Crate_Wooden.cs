@@ -134,7 +134,7 @@ namespace Weldebex.App.CartoonPhysics
             {
                 this.PlaySound(false);
             }
-            if (((ItemBase)fixtureB.Body.UserData).ItemType == ItemTypes.Prjtl_Flr)
+            if ((fixtureB.Body.UserData as ItemBase)?.ItemType == ItemTypes.Prjtl_Flr)
             {
                 this.Temperature = MaxTemperature * 2f;
                 ((vxEntity)(ItemBase)fixtureB.Body.UserData).DisposeEntity();

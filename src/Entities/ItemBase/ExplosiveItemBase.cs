@@ -70,7 +70,7 @@ namespace Weldebex.App.CartoonPhysics {
 		}
 
 		public virtual bool Body_OnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact) {
-			if (((ItemBase)fixtureB.Body.UserData).ItemType == ItemTypes.Prjtl_Flr) {
+			if ((fixtureB.Body.UserData as ItemBase)?.ItemType == ItemTypes.Prjtl_Flr) {
 				Temperature = MaxTemperature * 2;
 				((vxEntity)(ItemBase)fixtureB.Body.UserData).DisposeEntity();
 			}

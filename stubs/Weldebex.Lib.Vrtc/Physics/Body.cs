@@ -161,11 +161,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics
             bool accept = true;
             if (OnCollision != null)
                 foreach (OnCollisionEventHandler h in OnCollision.GetInvocationList())
-                {
-                    // a handler that fails (e.g. on a border or particle body) leaves the contact as it is
-                    try { accept &= h(own, other, contact); }
-                    catch (Exception e) { Weldebex.Lib.Vrtc.Utilities.vxConsole.WriteLine(h.Method.DeclaringType.Name + "." + h.Method.Name + ": " + e.Message); }
-                }
+                    accept &= h(own, other, contact);
             return accept;
         }
 

@@ -287,7 +287,7 @@ namespace Weldebex.App.CartoonPhysics
 				{
 					foreach (LevelCriteria CriteriaItem in CriteriaList)
 					{
-						if (((ItemBase)fixtureB.Body.UserData).ItemType == CriteriaItem.ItemType)
+						if ((fixtureB.Body.UserData as ItemBase)?.ItemType == CriteriaItem.ItemType)
 						{
 							EntityCriteriaMet = true;
 							CurrentLevel.AddFailureScreen(((ItemBase)fixtureB.Body.UserData).ItemType);

@@ -147,7 +147,7 @@ namespace Weldebex.App.CartoonPhysics
                         break;
                 }
             }
-            if (((ItemBase)fixtureB.Body.UserData).ItemType == ItemTypes.Prjtl_Flr)
+            if ((fixtureB.Body.UserData as ItemBase)?.ItemType == ItemTypes.Prjtl_Flr)
             {
                 Temperature = MaxTemperature * 2;
                 ((ItemBase)fixtureB.Body.UserData).DisposeEntity();

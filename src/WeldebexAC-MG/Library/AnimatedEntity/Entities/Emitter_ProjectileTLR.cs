@@ -553,7 +553,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
-                if ((fixtureB.Body.UserData as ItemBase).ItemType == ItemTypes.Envr_Spikes)
+                if ((fixtureB.Body.UserData as ItemBase)?.ItemType == ItemTypes.Envr_Spikes)
     {
                     PopBalloon();
                 }
