@@ -139,7 +139,7 @@ namespace Weldebex.App.CartoonPhysics
                 "Farseer Physics Library", "", "https://farseerphysics.codeplex.com/"));
 
             vxTabPageControl _tabTexturesControl = new vxTabPageControl(_tabControl, "Textures");
-            _tabLibsControl.Opacity = 0.25f;
+            _tabTexturesControl.Opacity = 0.25f;
             _tabControl.Add(_tabTexturesControl);
 
             vxScrollPanel _CSP3_1 = new vxScrollPanel(Engine, new Vector2(0), _tabLibsControl.Bounds.Width, _tabLibsControl.Bounds.Height);
@@ -222,7 +222,7 @@ namespace Weldebex.App.CartoonPhysics
 
             Texture2D _soundCreditImg = Engine.Game.Content.Load<Texture2D>("credits/snd/image");
             vxTabPageControl _tabSoundControl = new vxTabPageControl(_tabControl, "Sound");
-            _tabLibsControl.Opacity = 0.25f;
+            _tabSoundControl.Opacity = 0.25f;
             _tabControl.Add(_tabSoundControl);
 
             vxScrollPanel _CSP4_1 = new vxScrollPanel(Engine, new Vector2(0), _tabLibsControl.Bounds.Width, _tabLibsControl.Bounds.Height);

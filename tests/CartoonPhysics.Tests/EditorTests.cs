@@ -191,9 +191,12 @@ namespace CartoonPhysics.Tests
                 LevelBase level = host.OpenSandbox();
                 var zone = (LevelCriteriaEntity)Place(host, level, ItemTypes.FailureCriteriaEntity, new Vector2(0, 192));
                 ItemBase ball = Place(host, level, ItemTypes.Ball_Baseball, new Vector2(0, 0));
+                ItemBase crate = Place(host, level, ItemTypes.Crate_Wooden, new Vector2(0, 192));
                 AddCriterion(host, level, zone, ItemTypes.Ball_Baseball);
                 host.Click(Tool(level, TestLevel));
                 level.ToggleSimulation();
+                // the broken crate's pieces that fall through the zone are no items: the zone passes them by
+                crate.BreakItem();
                 for (int i = 0; i < 300 && host.Screen<FailureDialog>() == null; i++)
                     host.Frames(1);
                 Assert.NotNull(host.Screen<FailureDialog>());

@@ -117,7 +117,7 @@ namespace Weldebex.App.CartoonPhysics
 
             List<VertexPositionColor> strongLines = new List<VertexPositionColor>();
             int maxsmth = (int)Math.Max(halfSimWidth, halfSimHeight);
-            for (int i = -maxsmth * 2; i < maxsmth * 4; i++)
+            for (int i = -maxsmth * 2; i <= maxsmth * 2; i++)
             {
                 Color col = GameColours.LightConstructionLine;
                 if (i % 4 == 0)

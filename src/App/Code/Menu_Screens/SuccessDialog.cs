@@ -206,20 +206,20 @@ namespace Weldebex.App.CartoonPhysics
 
             if (LevelInfo.StarScore > 0)
             {
-                Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star, new Vector2(centerXPosition - spacing, yPosition + 10 * vxEngine.ScreenSizeScaler), null, Color.White, -MathHelper.PiOver4 / 2, new Vector2(45), Math.Max(0, star_scale_1*vxEngine.ScreenSizeScaler), SpriteEffects.None, 1);
+                Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star, new Vector2(centerXPosition - spacing, yPosition + 10 * vxEngine.ScreenSizeScaler), null, Color.White, -MathHelper.PiOver4 / 2, new Vector2(45), Math.Max(0, star_scale_1), SpriteEffects.None, 1);
             }
 
             Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star_empty, new Vector2(centerXPosition, yPosition), null, Color.White, 0f, new Vector2(45), 1f*vxEngine.ScreenSizeScaler, SpriteEffects.None, 1);
 
             if (LevelInfo.StarScore > 1)
             {
-                Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star, new Vector2(centerXPosition, yPosition), null, Color.White, 0f, new Vector2(45), Math.Max(0, star_scale_2 * vxEngine.ScreenSizeScaler), SpriteEffects.None, 1);
+                Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star, new Vector2(centerXPosition, yPosition), null, Color.White, 0f, new Vector2(45), Math.Max(0, star_scale_2), SpriteEffects.None, 1);
             }
 
             Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star_empty, new Vector2(centerXPosition + spacing, yPosition + 10 * vxEngine.ScreenSizeScaler), null, Color.White, MathHelper.PiOver4 / 2, new Vector2(45), 0.75f*vxEngine.ScreenSizeScaler, SpriteEffects.None, 1);
             if (LevelInfo.StarScore > 2)
             {
-                Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star, new Vector2(centerXPosition + spacing, yPosition + 10 * vxEngine.ScreenSizeScaler), null, Color.White, MathHelper.PiOver4 / 2, new Vector2(45), Math.Max(0, star_scale_3 * vxEngine.ScreenSizeScaler), SpriteEffects.None, 1);
+                Engine.SpriteBatch.Draw(LevelBase.Texture_btn_star, new Vector2(centerXPosition + spacing, yPosition + 10 * vxEngine.ScreenSizeScaler), null, Color.White, MathHelper.PiOver4 / 2, new Vector2(45), Math.Max(0, star_scale_3), SpriteEffects.None, 1);
             }
 
             Engine.SpriteBatch.End();

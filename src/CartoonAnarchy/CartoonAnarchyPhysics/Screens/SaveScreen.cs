@@ -144,6 +144,7 @@ namespace Weldebex.App.CartoonPhysics
             Color[] colors = Level.LevelFile.Thumbnail;
             Texture2D thumb = colors.ToTexture2D(Engine.GraphicsDevice);
             thumb.SaveToDisk(Temporay_Save_Path + @"/tumbnail.png", vxExtensions.ImageType.PNG);
+            thumb.Dispose();
             Level.GeneralFileInfo.Initialise(Engine);
             Level.GeneralFileInfo.Version = 1;
             Level.GeneralFileInfo.Save(Temporay_Save_Path);
@@ -151,11 +152,13 @@ namespace Weldebex.App.CartoonPhysics
             if (!Level.DoDumpFile)
             {
                 string Save_Path = path + "/" + Level.FileName + ".sbx";
+                // the old file goes only once the new one is written
+                vxIO.CompressDirectory(Temporay_Save_Path, Save_Path + ".new", null);
                 //If it doesn't exist, don't delete it.
                 if (System.IO.File.Exists(Save_Path))
                     new System.IO.FileInfo(Save_Path).Delete(); // delete existing files
 
-                vxIO.CompressDirectory(Temporay_Save_Path, Save_Path, null);
+                System.IO.File.Move(Save_Path + ".new", Save_Path);
                 vxConsole.WriteLine("Finished Save!");
                 vxConsole.WriteLine("File Written Too: " + Save_Path);
                 vxConsole.WriteLine("============================================");

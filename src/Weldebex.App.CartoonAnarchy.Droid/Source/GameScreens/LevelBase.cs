@@ -824,6 +824,10 @@ namespace Weldebex.App.CartoonPhysics
             {
                 List_ItemBase[i].StopSimulation();
             }
+
+            RT_Scene.Dispose();
+            RT_DistortedScene.Dispose();
+            RT_DistortionMap.Dispose();
         }
 
         #region Update Functions
@@ -1883,12 +1887,23 @@ namespace Weldebex.App.CartoonPhysics
 
                 XmlSerializer serilizer = new XmlSerializer(typeof(CartoonPhysicsLevelFile));
                 TextReader textReader = new StreamReader(filePath);
-                XmlReader xmlReader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
-                
-                //Get the desirilased info
-                var abs=((CartoonPhysicsLevelFile)serilizer.Deserialize(xmlReader));
+                CartoonPhysicsLevelFile abs;
+                try
+                {
+                    XmlReader xmlReader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
 
-                textReader.Close();
+                    //Get the desirilased info
+                    abs=((CartoonPhysicsLevelFile)serilizer.Deserialize(xmlReader));
+                }
+                catch (InvalidOperationException)
+                {
+                    // a file that can't be read is left out of the list
+                    continue;
+                }
+                finally
+                {
+                    textReader.Close();
+                }
                 
                 Texture2D thumbnailImg = abs.Thumbnail.ToTexture2D(Engine.GraphicsDevice);
 
@@ -2072,9 +2087,15 @@ namespace Weldebex.App.CartoonPhysics
 
             XmlSerializer serilizer = new XmlSerializer(typeof(CartoonPhysicsLevelFile));
             TextReader textReader = new StreamReader(FilePath);
-            XmlReader xmlReader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
-            LevelFile = ((CartoonPhysicsLevelFile)serilizer.Deserialize(xmlReader));
-            textReader.Close();
+            try
+            {
+                XmlReader xmlReader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
+                LevelFile = ((CartoonPhysicsLevelFile)serilizer.Deserialize(xmlReader));
+            }
+            finally
+            {
+                textReader.Close();
+            }
             
             foreach (ItemStruct itemStruc in LevelFile.item)
             {
