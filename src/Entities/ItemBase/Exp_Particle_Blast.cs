@@ -64,6 +64,8 @@ namespace Weldebex.App.CartoonPhysics {
 		public virtual void Explode() {
 
 			if (ItemStatus == ItemStatus.Normal) {
+				ItemStatus							= ItemStatus.Broken;
+
 				// physics simulation
 				try {
 					_realExplosion.Activate(PhysicsBody.Position, ExplosiveRadius, 20);
