@@ -66,7 +66,7 @@ namespace Weldebex.App.CartoonPhysics
                 {
                     var itm = new Prjtl_Flr(Engine, PhysicsSimulation, base.Position);
                     itm.StartSimulation();
-                    itm.PhysicsBody.Position += ConvertUnits.ToSimUnits(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin((PhysicsBody.Rotation + 125f))) * 50);
+                    itm.PhysicsBody.Position += ConvertUnits.ToSimUnits(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin(PhysicsBody.Rotation)) * 50 * DirectionFactor);
                     itm.PhysicsBody.ApplyForce(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin(PhysicsBody.Rotation)) * 5000 * DirectionFactor);
                 }
             }
