@@ -57,7 +57,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.FlipDirection();
 
-            Origin = new Vector2(base.Texture.Width / 2f - 12, base.Texture.Height / 2f);
+            Origin = new Vector2(base.Texture.Width / 2f - 12 * directionValue, base.Texture.Height / 2f);
             Origin_Dia = Origin;
             directionValue *= -1;
         }
@@ -66,6 +66,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
+                fixtureA.AfterCollision -= this.CharacterAfterCollision;
                 fixtureA.AfterCollision += this.CharacterAfterCollision;
             }
             return true;
