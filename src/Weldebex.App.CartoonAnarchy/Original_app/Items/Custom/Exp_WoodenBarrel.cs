@@ -19,7 +19,7 @@ public class Exp_WoodenBarrel : ExplosiveItemBase
 			: base(Engine, Textures.Main, world, position)
 		{
 			ItemType = ItemTypes.Exp_WoodenBarrel;
-			ItemMaterialType = ItemMaterialType.Metal;
+			ItemMaterialType = ItemMaterialType.Wood;
 			PhysicsBody = BodyFactory.CreateRectangle(world, ConvertUnits.ToSimUnits(48), ConvertUnits.ToSimUnits(72), 1, ConvertUnits.ToSimUnits(Position));
 			PhysicsBody.Mass = 12;
 			PhysicsBody.BodyType = BodyType.Static;
