@@ -84,10 +84,20 @@ namespace CartoonPhysics.Tests
                 var tennisGun = level.AddNewItem(ItemTypes.Prjtl_TnsBllGn, new Vector2(-100, 100));
                 var pigCannon = level.AddNewItem(ItemTypes.Prjtl_PigCannon, new Vector2(100, -100));
                 var plungerCannon = level.AddNewItem(ItemTypes.Prjtl_PlungerCannon, new Vector2(300, 200));
+                var flareGun = level.AddNewItem(ItemTypes.Prjtl_FlrGn, new Vector2(-100, -250));
+                flareGun.FlipDirection();
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, tennisGun);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, pigCannon);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, plungerCannon);
+                Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, flareGun);
                 host.TestAndRun(level);
+                // each shot leaves from the muzzle, on the gun's firing line: the flipped flare gun's to its left
+                Prjtl_Flr flare = null;
+                Assert.True(host.Until(() => (flare = level.Entities.OfType<Prjtl_Flr>().SingleOrDefault()) != null, 60), "the flare is fired");
+                Assert.True(flare.Position.X < -140 && Math.Abs(flare.Position.Y + 250) < 2, "flare at " + flare.Position);
+                Ball_TennisBall shot = null;
+                Assert.True(host.Until(() => (shot = level.List_ItemBase.OfType<Ball_TennisBall>().FirstOrDefault(b => b.Position.X > -100)) != null, 60), "a tennis ball is fired");
+                Assert.True(Math.Abs(shot.Position.Y - 100) < 2, "tennis ball at " + shot.Position);
                 Assert.True(host.Until(() => level.List_ItemBase.OfType<Ball_TennisBall>().Count(b => b.Position.X > -100) >= 2, 60), "tennis balls fired");
                 Assert.True(host.Until(() => level.List_ItemBase.OfType<Ball_LilPiggy>().Count(p => p.Position.X > 300) == 1, 60), "the pig flies");
                 // the plunger flies to the wall and sticks there
@@ -115,10 +125,13 @@ namespace CartoonPhysics.Tests
                 var blackHole = level.AddNewItem(ItemTypes.Sci_BlckHl, new Vector2(-300, 100));
                 var whiteHole = level.AddNewItem(ItemTypes.Sci_WhtHl, new Vector2(300, -100));
                 var pulled = level.AddNewItem(ItemTypes.Ball_BowlingBall, new Vector2(-420, 100));
+                var pushed = level.AddNewItem(ItemTypes.Ball_BowlingBall, new Vector2(420, -100));
                 host.TestAndRun(level);
-                Assert.True(host.Until(() => pulled.Velocity.X > 1, 5), "the black hole pulls sideways: " + pulled.Velocity);
+                Assert.True(host.Until(() => pulled.Velocity.X > 1 && pushed.Velocity.X > 1, 5),
+                    "the black hole pulls sideways: " + pulled.Velocity + ", the white hole pushes away: " + pushed.Velocity);
                 level.ToggleSimulation();
                 pulled.DisposeEntity();
+                pushed.DisposeEntity();
 
                 var wormhole = (Joints_WrmHle)level.AddNewItem(ItemTypes.Joints_WrmHle, Vector2.Zero);
                 wormhole.body1 = blackHole.PhysicsBody;
@@ -143,10 +156,15 @@ namespace CartoonPhysics.Tests
                 var gravity = level.AddNewItem(ItemTypes.Sci_GravityDir, new Vector2(300, 100));
                 gravity.Rotation = MathHelper.PiOver2;
                 var rocket = level.AddNewItem(ItemTypes.Sci_Rocket, new Vector2(400, 200));
+                level.AddNewItem(ItemTypes.Sci_TrctrBm, new Vector2(150, -300));
+                var crate = level.AddNewItem(ItemTypes.Crate_Wooden, new Vector2(150, -240));
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, gravity);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, rocket);
                 host.TestAndRun(level);
                 Assert.True(host.Until(() => lifted.Velocity.Y < 0, 3), "the tractor beam lifts: " + lifted.Velocity);
+                // the crate's broken pieces, no items, fall through the other beam
+                crate.BreakItem();
+                host.Frames(3);
                 Assert.True(host.Until(() => Math.Abs(level.PhysicsSimulation.Gravity.X + 20) < 0.1f, 120), "gravity turns sideways: " + level.PhysicsSimulation.Gravity);
                 Assert.True(host.Until(() => level.Entities.OfType<Prjtl_Rocket>().SingleOrDefault()?.Position.Y < 100, 60), "the rocket flies up");
             });

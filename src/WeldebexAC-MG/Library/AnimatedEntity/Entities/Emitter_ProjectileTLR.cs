@@ -110,7 +110,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
-                entities.Add((ItemBase)fixtureB.Body.UserData);
+                entities.Add(fixtureB.Body.UserData as ItemBase);
             }
 
             return true;
@@ -120,7 +120,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
-                entities.Remove((ItemBase)fixtureB.Body.UserData);
+                entities.Remove(fixtureB.Body.UserData as ItemBase);
             }
         }
 
@@ -165,6 +165,12 @@ namespace Weldebex.App.CartoonPhysics
             base.StopSimulation();
 
             StopAnimation();
+        }
+
+        public override void DisposeEntity()
+        {
+            base.DisposeEntity();
+            detector.Dispose();
         }
     }
 
@@ -315,7 +321,7 @@ namespace Weldebex.App.CartoonPhysics
         
                         PhysicsBody.IgnoreCollisionWith(ball.PhysicsBody);
                         ball.StartSimulation();
-                        ball.PhysicsBody.Position += FlipFactor * ConvertUnits.ToSimUnits(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin(PhysicsBody.Rotation + 125)) * 50);
+                        ball.PhysicsBody.Position += FlipFactor * ConvertUnits.ToSimUnits(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin(PhysicsBody.Rotation)) * 50);
                         ball.PhysicsBody.ApplyForce(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin(PhysicsBody.Rotation)) * 2500 * FlipFactor);
 
                     BounceCount++;
@@ -477,7 +483,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             PhysicsBody.BodyType = BodyType.Static;
             PhysicsBody.FixedRotation = false;
-            GravityController.Strength = 0.5f;
+            GravityController.Strength = -30;
             base.StartSimulation();
         }
 
@@ -564,6 +570,8 @@ namespace Weldebex.App.CartoonPhysics
 
         private void PopBalloon()
         {
+            if (balloonState == BalloonState.Popped)
+                return;
             IsCollidable = false;
             balloonState = BalloonState.Popped;
             HasBroken = true;
