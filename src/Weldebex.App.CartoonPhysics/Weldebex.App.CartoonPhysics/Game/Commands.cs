@@ -29,15 +29,11 @@ namespace Weldebex.App.CartoonPhysics
             return null;
         }
 
-        // Places an item as the toolbox does; outside the editing mode it is taken from the level's allowed items
+        // Places an item as the toolbox does; outside the editing mode the item takes itself from the level's allowed items
         public ItemBase PlaceItem(ItemTypes key, Vector2 position)
         {
             ItemBase item = CurrentLevel.AddNewItem(key, position);
 
-            if (item != null && CurrentLevel.SimulationStatus != SimulationStatus.Editing && CurrentLevel.ItemRegister.ContainsKey(key))
-            {
-                CurrentLevel.ItemRegister[key].TotalAllowed = MathHelper.Max(0, CurrentLevel.ItemRegister[key].TotalAllowed - 1);
-            }
             return item;
         }
     }

@@ -58,6 +58,8 @@ namespace Weldebex.App.CartoonPhysics
 
         private ItemTypes _itemType;
 
+        private bool IsTakenFromAllowed;
+
         public ItemTypes ItemType
         {
             get
@@ -67,6 +69,14 @@ namespace Weldebex.App.CartoonPhysics
             set
             {
                 _itemType = value;
+
+                //Reduce the number of items available for this type, now that the item has it
+                if (CurrentLevel.SimulationStatus != SimulationStatus.Editing && CurrentLevel.ItemRegister.ContainsKey(_itemType))
+                {
+                    IsTakenFromAllowed = CurrentLevel.ItemRegister[_itemType].TotalAllowed > 0;
+                    CurrentLevel.ItemRegister[_itemType].TotalAllowed--;
+                    CurrentLevel.ItemRegister[_itemType].TotalAllowed = MathHelper.Max(0, CurrentLevel.ItemRegister[_itemType].TotalAllowed);
+                }
 
                 if (EntityTextureData.ContainsKey(_itemType))
                 {
@@ -411,10 +421,6 @@ namespace Weldebex.App.CartoonPhysics
             ModifyTextureBounds = new Rectangle(0, 0, ModifyTexture.Width, ModifyTexture.Height);
             ModifyTextureOrigin = new Vector2(ModifyTexture.Width / 2, ModifyTexture.Height / 2);
 
-            //Reduce the number of items available for this type
-            CurrentLevel.ItemRegister[ItemType].TotalAllowed--;
-            CurrentLevel.ItemRegister[ItemType].TotalAllowed = MathHelper.Max(0, CurrentLevel.ItemRegister[ItemType].TotalAllowed);
-
             MaxTemperatureReached += ItemBase_MaxTemperatureReached;
 
             PropertyCount = vxEngine.GetScaledSize(50);
@@ -471,9 +477,9 @@ namespace Weldebex.App.CartoonPhysics
             CurrentLevel.List_ItemBase.Remove(this);
             CurrentLevel.IDRegister.Remove(ID);
 
-            //Readd item to available item list only if simulation is running or stopped
+            //Readd item to available item list only if simulation is running or stopped, and it was taken from it
             // Items are not recalculated if the user is editing the currentlevel 
-            if (CurrentLevel.SimulationStatus != SimulationStatus.Editing && CurrentLevel.ItemRegister.ContainsKey(ItemType))
+            if (IsTakenFromAllowed && CurrentLevel.SimulationStatus != SimulationStatus.Editing && CurrentLevel.ItemRegister.ContainsKey(ItemType))
             {
                 CurrentLevel.ItemRegister[ItemType].TotalAllowed++;
             }
