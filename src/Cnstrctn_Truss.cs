@@ -41,8 +41,8 @@ namespace Weldebex.App.CartoonPhysics
             Origin = new Vector2(Texture.Width/2.0f, Texture.Height/2.0f);
             Origin_Dia = new Vector2(Texture_Dia.Width/2.0f, Texture_Dia.Height/2.0f);
 
-            topcnctr = new Joint_Cnctr(Engine, world, position, this);
-            btmcnctr = new Joint_Cnctr(Engine, world, position, this);
+            topcnctr = new Joint_Cnctr(Engine, world, position + new Vector2(0, -64), this);
+            btmcnctr = new Joint_Cnctr(Engine, world, position + new Vector2(0, 64), this);
 
             var joint1 = new RevoluteJoint(PhysicsBody, topcnctr.PhysicsBody, 
                 ConvertUnits.ToSimUnits(new Vector2(0, -64)), Vector2.Zero, false);

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace CartoonPhysics.Tests
 {
-    // Run, Pause and Stop in the sandbox, and what the balls, crates, explosives, fires and misc items do while running.
+    // Run, Pause and Stop in the sandbox, and what the balls, crates, explosives, fires, construction and misc items do while running.
     // Level coordinates: the play area is centred on (0, 0), its floor at y = 360.
     public class SimulationTests
     {
@@ -33,6 +33,15 @@ namespace CartoonPhysics.Tests
         static T Item<T>(LevelBase level, int n = 0) where T : ItemBase { return level.List_ItemBase.OfType<T>().ElementAt(n); }
 
         static int Count<T>(GameHost host) { return host.Engine.Current2DSceneBase.Entities.OfType<T>().Count(); }
+
+        static T Join<T>(LevelBase level, ItemTypes type, ItemBase a, ItemBase b) where T : JointBase
+        {
+            var joint = (T)level.AddNewItem(type, (a.Position + b.Position) / 2);
+            joint.body1 = a.PhysicsBody;
+            joint.body2 = b.PhysicsBody;
+            joint.CreateJoint();
+            return joint;
+        }
 
         [Fact]
         public void RunPauseAndStopPutEveryItemBack()
@@ -208,6 +217,51 @@ namespace CartoonPhysics.Tests
                 for (int i = 0; i < 300 && ball.Temperature > 0; i++)
                     host.Frames(1);
                 Assert.Equal(0f, ball.Temperature);
+            });
+        }
+
+        // A falling metal crate breaks the brick wall it lands on, a tennis ball does not; Stop mends the wall and
+        // makes the teeter-totter's plank static again.
+        [Fact]
+        public void HeavyBlowBreaksTheBrickWallAndStopMendsItAndSettlesTheTeeterTotter()
+        {
+            GameHost.Run(host =>
+            {
+                LevelBase level = Run(host, (ItemTypes.Cnstrctn_BrickWall, -300, 300), (ItemTypes.Crate_Metal, -300, 0),
+                    (ItemTypes.Cnstrctn_BrickWall, 0, 300), (ItemTypes.Ball_TennisBall, 0, 200), (ItemTypes.Misc_TeeTerTotter, 300, 300));
+                var hit = Item<Cnstrctn_BrickWall>(level);
+                var touched = Item<Cnstrctn_BrickWall>(level, 1);
+                var plank = Item<Misc_TeeTerTotter_Plank>(level);
+                Assert.True(host.Until(() => hit.Broken, 60), "the crate breaks the wall");
+                Assert.True(hit.HasBroken);
+                Assert.Equal(ItemStatus.Broken, hit.ItemStatus);
+                host.Frames(30);
+                Assert.False(touched.Broken || touched.HasBroken, "a tennis ball does not");
+                Assert.Equal(BodyType.Dynamic, plank.PhysicsBody.BodyType);
+
+                host.Click(Button(level, "_toggleSimBtn"));
+                Assert.False(hit.Broken || hit.HasBroken);
+                Assert.Equal(BodyType.Static, plank.PhysicsBody.BodyType);
+            });
+        }
+
+        // A powered motor turns the belt's wheel through the pulley: the belt carries the crate resting on it.
+        [Fact]
+        public void ConveyorBeltCarriesWhatRestsOnItOnceItsWheelTurns()
+        {
+            GameHost.Run(host =>
+            {
+                LevelBase level = host.OpenSandbox();
+                var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
+                level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
+                var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(-100, 100));
+                var belt = level.AddNewItem(ItemTypes.Misc_ConveyorBelt, new Vector2(200, 300));
+                var crate = level.AddNewItem(ItemTypes.Crate_Metal, new Vector2(200, 250));
+                Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, motor);
+                Join<Joints_Pulley>(level, ItemTypes.Joints_Pulley, motor, belt);
+                host.Frames(2);
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => Math.Abs(crate.Position.X - 200) > 40, 90), "carried: " + crate.Position + " motor " + motor.IsOn + " wheel " + motor.Wheel.PhysicsBody.AngularVelocity + " belt wheel " + belt.Wheel.PhysicsBody.AngularVelocity + " speed " + ((Misc_ConveyorBelt)belt).TangentSpeed);
             });
         }
 

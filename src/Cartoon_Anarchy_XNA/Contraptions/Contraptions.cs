@@ -94,6 +94,7 @@ namespace Weldebex.App.CartoonPhysics {
             base.Update(gameTime);
 
             DoorLeft.PhysicsBody.Awake = true;
+            DoorRight.PhysicsBody.Awake = true;
         }
 
         public override void TurnOn() {

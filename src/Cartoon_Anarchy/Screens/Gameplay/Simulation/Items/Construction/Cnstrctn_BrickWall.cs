@@ -39,6 +39,7 @@ namespace Weldebex.App.CartoonPhysics
             PhysicsBody.BodyType = BodyType.Static;
             PhysicsBody.Restitution = 0;
             PhysicsBody.FixedRotation = true;
+            CanBreak = true;
             base.Texture = Textures.Main;
             Texture_Dia = Textures.Diagram;
             Origin = new Vector2(Texture.Width / 2.0f, Texture.Height / 2.0f);
@@ -67,13 +68,26 @@ namespace Weldebex.App.CartoonPhysics
 
                     if (maxImpulse > Strength)
                     {
-                        _break = true;
+                        Broken = true;
+                        BreakItem();
                     }
 
                    
                      
                 }
             }
+        }
+
+        public override void StopSimulation()
+        {
+            base.StopSimulation();
+            Broken = false;
+        }
+
+        public override void DisposeEntity()
+        {
+            PhysicsSimulation.ContactManager.PostSolve -= PostSolve;
+            base.DisposeEntity();
         }
        
     }

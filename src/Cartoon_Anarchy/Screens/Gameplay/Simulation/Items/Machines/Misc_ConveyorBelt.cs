@@ -129,6 +129,11 @@ namespace Weldebex.App.CartoonPhysics
             }
             TangentSpeed = (Wheel.PhysicsBody.AngularVelocity) * (-30) * DirectionFactor;
 
+            foreach (Contact c in contacts)
+            {
+                c.TangentSpeed = TangentSpeed;
+            }
+
 
             previousAngularVelocity = Wheel.PhysicsBody.AngularVelocity;
         }
@@ -153,7 +158,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private void PhysicsBody_OnSeparation(Fixture fixtureA, Fixture fixtureB)
         {
-
+            contacts.RemoveAll(c => (c.FixtureA == fixtureA && c.FixtureB == fixtureB) || (c.FixtureA == fixtureB && c.FixtureB == fixtureA));
         }
 
         public override void Draw()

@@ -44,7 +44,7 @@ namespace Weldebex.App.CartoonPhysics
 
         public override void StopSimulation()
         {
-            PhysicsBody.BodyType = BodyType.Dynamic;
+            PhysicsBody.BodyType = BodyType.Static;
 
             base.StopSimulation();
         }
