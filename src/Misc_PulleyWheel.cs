@@ -26,11 +26,13 @@ namespace Weldebex.App.CartoonPhysics
             Texture = Engine.AssetCreator.TextureFromShape(PhysicsBody.FixtureList[0].Shape, MaterialType.Squares, Color.SandyBrown, 1f);
             Texture_Dia = Engine.AssetCreator.TextureFromShape(PhysicsBody.FixtureList[0].Shape, MaterialType.Squares, Color.Turquoise, 1f);
 
+            Texture.Dispose();
+            Texture_Dia.Dispose();
             Texture = Normal;
             Texture_Dia = Diagram;
 
             Origin = new Vector2(Texture.Width/2.0f, Texture.Height/2.0f);
-            Origin_Dia = new Vector2(Texture.Width/2.0f, Texture.Height/2.0f);
+            Origin_Dia = new Vector2(Texture_Dia.Width/2.0f, Texture_Dia.Height/2.0f);
         }
 
         public override void StartSimulation()

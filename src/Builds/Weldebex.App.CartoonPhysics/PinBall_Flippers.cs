@@ -123,6 +123,7 @@ namespace Weldebex.App.CartoonPhysics
         public override void StartSimulation()
         {
             PhysicsBody.FixedRotation = false;
+            PhysicsBody.Restitution = 0.5f;
             base.StartSimulation();
         }
 

@@ -182,7 +182,7 @@ namespace Weldebex.App.CartoonPhysics
         public override void StopSimulation()
         {
             PhysicsBody.BodyType = BodyType.Dynamic;
-            PhysicsBody.IsSensor = false;
+            PhysicsBody.IsSensor = true;
             base.StopSimulation();
         }
 

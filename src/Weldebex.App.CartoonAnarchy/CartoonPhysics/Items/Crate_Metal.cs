@@ -78,6 +78,7 @@ namespace Weldebex.App.CartoonPhysics
     public override void StartSimulation()
     {
       PhysicsBody.BodyType = BodyType.Dynamic;
+      PhysicsBody.Mass = 10000;
       PhysicsBody.FixedRotation = false;
       base.StartSimulation();
     }

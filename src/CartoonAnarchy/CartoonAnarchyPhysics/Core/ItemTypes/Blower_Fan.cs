@@ -54,6 +54,7 @@ namespace Weldebex.App.CartoonPhysics
             this.Origin = new Vector2(this.Texture.Width / 2.0f, this.Texture.Height / 2.0f);
             this.Origin_Dia = new Vector2(this.Texture_Dia.Width / 2.0f, this.Texture_Dia.Height / 2.0f);
 
+            this.soundInstance.Dispose();
             this.soundInstance = SndFx1.CreateInstance();
             this.soundInstance.IsLooped = true;
 

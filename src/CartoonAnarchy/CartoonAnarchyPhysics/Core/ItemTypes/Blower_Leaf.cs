@@ -60,6 +60,7 @@ namespace Weldebex.App.CartoonPhysics
                                                             new Vector2(0, 0),
                                                             0.03755f,
                                                             true);
+            this.soundInstance.Dispose();
             this.soundInstance = SndFx1.CreateInstance();
             this.soundInstance.IsLooped = true;
         }
