@@ -260,12 +260,12 @@ namespace Weldebex.App.CartoonPhysics
 
             var circleShape = new CircleShape(0.75f, 1);
 
-            PhysicsBody.Position = new Vector2(0.0f, 1.0f);
+            PhysicsBody.Position = ConvertUnits.ToSimUnits(this.Position);
             PhysicsBody.CreateFixture(shape);
 
             _wheel1 = new Body(world);
             _wheel1.BodyType = BodyType.Dynamic;
-            _wheel1.Position = new Vector2(-1.5f, 3.0f);
+            _wheel1.Position = PhysicsBody.Position + new Vector2(-1.5f, 2.0f);
             _wheel1.CreateFixture(circleShape);
             _wheel1.Friction = 0.9f;
             WheelTexture = Texture_Vechicle_Cart_Wheel_Dia;
@@ -274,7 +274,7 @@ namespace Weldebex.App.CartoonPhysics
 
                 _wheel2 = new Body(world);
                 _wheel2.BodyType = BodyType.Dynamic;
-                _wheel2.Position = new Vector2(1.5f, 3.0f);
+                _wheel2.Position = PhysicsBody.Position + new Vector2(1.5f, 2.0f);
                 _wheel2.CreateFixture(circleShape);
                 _wheel2.Friction = 0.9f;
 
@@ -383,7 +383,7 @@ namespace Weldebex.App.CartoonPhysics
 
         public int housingWidth = 72;
 
-        private SoundEffectInstance laserSound = SndFx1.CreateInstance();
+        private SoundEffectInstance laserSound;
 
         private ItemBase nearestItem;
 
@@ -465,7 +465,7 @@ namespace Weldebex.App.CartoonPhysics
                 Vector2 end = start + ConvertUnits.ToSimUnits(
                     new Vector2((float)Math.Cos(Rotation),
                                 (float)Math.Sin(Rotation))) * 1000;
-                point = Vector2.Zero;
+                point = end;
                 var normal = end;
                 bool hitClosest = true;
                 float closeness = float.MaxValue;
@@ -663,6 +663,8 @@ namespace Weldebex.App.CartoonPhysics
         public override void StartSimulation()
         {
             base.StartSimulation();
+            if (this.RopeJoint == null)
+                return;
             if (FirstSet)
             {
                 this.RopeJoint.MaxLength = Vector2.Subtract(body1.Position, body2.Position).Length();
