@@ -80,7 +80,8 @@ namespace Weldebex.App.CartoonPhysics
                  body2.ResetDynamics();
 
             }
-            Joint.Enabled = true;
+            if (DistanceJoint != null)
+                Joint.Enabled = true;
             CanGetForce = 0;
         }
 
