@@ -94,7 +94,7 @@ namespace Weldebex.App.CartoonPhysics
         
             Vector2 Direction = Vector2.Subtract(body1.Position, body2.Position);
 
-            int Length = (int)Direction.Length();
+            float Length = Direction.Length();
 
             Direction.Normalize();
 
@@ -106,6 +106,8 @@ namespace Weldebex.App.CartoonPhysics
             _rj = new RopeJoint(body1, body2, Vector2.Zero, Vector2.Zero, false);
             
             _rj.MaxLength = Length + 0.01F;
+
+            world.AddJoint(_rj);
         }
 
         public override void Update(GameTime gameTime)
@@ -179,8 +181,11 @@ namespace Weldebex.App.CartoonPhysics
 
         public override void PrepForSave()
         {
-            UserDefinedData01 = ((ItemBase)body1.UserData).Name;
-            UserDefinedData02 = ((ItemBase)body2.UserData).Name;
+            if (body1 != null && body2 != null)
+            {
+                UserDefinedData01 = ((ItemBase)body1.UserData).Name;
+                UserDefinedData02 = ((ItemBase)body2.UserData).Name;
+            }
 
             base.PrepForSave();
         }
