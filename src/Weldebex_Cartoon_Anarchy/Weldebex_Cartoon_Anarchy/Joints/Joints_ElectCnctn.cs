@@ -57,8 +57,10 @@ namespace Weldebex.App.CartoonPhysics
         public override void DisposeEntity()
         {
             Engine.Current2DSceneBase.PhysicsSimulation.RemoveJoint(RopeJoint);
-            Item1.ConnectedElectricalItems.Clear();
-            Item2.ConnectedElectricalItems.Clear();
+            Item1?.ConnectedElectricalItems.Remove(Item2);
+            Item2?.ConnectedElectricalItems.Remove(Item1);
+            Item1?.ConnectedElectricalItems.Remove(this);
+            Item2?.ConnectedElectricalItems.Remove(this);
             base.DisposeEntity();
         }
 
