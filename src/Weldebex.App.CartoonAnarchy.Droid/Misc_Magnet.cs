@@ -45,7 +45,8 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (this.CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
-                this.entities.Add((ItemBase)fixtureB.Body.UserData);
+                if (!this.entities.Contains((ItemBase)fixtureB.Body.UserData))
+                    this.entities.Add((ItemBase)fixtureB.Body.UserData);
                 fixtureB.Body.IgnoreGravity = true;
             }
             return true;
@@ -107,6 +108,12 @@ namespace Weldebex.App.CartoonPhysics
 
             base.StopSimulation();
 
+        }
+
+        public override void DisposeEntity()
+        {
+            this.detector.Dispose();
+            base.DisposeEntity();
         }
 
     }
