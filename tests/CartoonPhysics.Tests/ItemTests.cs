@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Weldebex.App.CartoonPhysics;
@@ -26,6 +27,9 @@ namespace CartoonPhysics.Tests
             GameHost.Run(host =>
             {
                 var level = host.OpenSandbox();
+                // a connection placed, then undone before its items are picked
+                level.CommandManager.Add(new cmdOnNewItem(host.Engine, ItemTypes.Joints_ElectCnctn, new Vector2(200, 0)));
+                host.Click(level.toolbar.ToolbarItems[5]);
                 var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
                 level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
                 var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(0, 100));
@@ -33,6 +37,8 @@ namespace CartoonPhysics.Tests
                 var blown = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(90, 300));
                 var wire = Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, motor);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, fan);
+                // a cable from the motor to the fan, deleted as the trash button deletes it: the other cables stay
+                level.CommandManager.Add(new cmdOnItemDelete(host.Engine, Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, motor, fan)));
                 host.TestAndRun(level);
                 Assert.True(host.Until(() => blown.Position.X > 130 && Math.Abs(motor.Wheel.PhysicsBody.Rotation) > 1, 60),
                     "the powered motor turns its wheel and the powered fan blows the ball away: " + blown.Position);
@@ -114,6 +120,12 @@ namespace CartoonPhysics.Tests
                 var level = host.OpenSandbox();
                 var blackHole = level.AddNewItem(ItemTypes.Sci_BlckHl, new Vector2(-300, 100));
                 var whiteHole = level.AddNewItem(ItemTypes.Sci_WhtHl, new Vector2(300, -100));
+                // saved while a wormhole still waits for its holes to be picked
+                level.AddNewItem(ItemTypes.Joints_WrmHle, new Vector2(0, 200));
+                level.FileName = "wormhole";
+                host.Click(level.toolbar.ToolbarItems[2]);
+                Assert.True(host.Until(() => host.Screen<SaveScreen>() == null, 60));
+                Assert.True(File.Exists(Path.Combine(host.Engine.PathToSandbox, "wormhole.sbx")));
                 var pulled = level.AddNewItem(ItemTypes.Ball_BowlingBall, new Vector2(-420, 100));
                 host.TestAndRun(level);
                 Assert.True(host.Until(() => pulled.Velocity.X > 1, 5), "the black hole pulls sideways: " + pulled.Velocity);
@@ -127,6 +139,13 @@ namespace CartoonPhysics.Tests
                 var ball = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-300, 0));
                 level.ToggleSimulation(); // the Run button's handler, from the Stopped test
                 Assert.True(host.Until(() => ball.Position.X > 250, 6), "carried to the white hole: " + ball.Position);
+
+                // the wormhole's rope holds the white hole within its length of the black hole: dragged, it is dynamic
+                level.ToggleSimulation();
+                float length = (whiteHole.Position - blackHole.Position).Length();
+                whiteHole.PhysicsBody.BodyType = Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Dynamic;
+                host.Frames(90);
+                Assert.True((whiteHole.Position - blackHole.Position).Length() < length + 2, "held at " + whiteHole.Position);
             });
         }
 
@@ -153,6 +172,24 @@ namespace CartoonPhysics.Tests
         }
 
         [Fact]
+        public void DeletedMagnetTakesItsFieldWithIt()
+        {
+            GameHost.Run(host =>
+            {
+                var level = host.OpenSandbox();
+                var magnet = level.AddNewItem(ItemTypes.Misc_Magnet, new Vector2(300, -200));
+                host.Frames(2);
+                level.CommandManager.Add(new cmdOnItemDelete(host.Engine, magnet)); // as the trash button deletes it
+                // two balls fall side by side, one of them where the magnet's field rested while setting up
+                var ball = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(0, -200));
+                var beside = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-150, -200));
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => beside.Position.Y > 150, 120));
+                Assert.InRange(ball.Position.Y, beside.Position.Y - 2, beside.Position.Y + 2);
+            });
+        }
+
+        [Fact]
         public void JointsHoldTwoItemsTogether()
         {
             GameHost.Run(host =>
@@ -169,6 +206,9 @@ namespace CartoonPhysics.Tests
                 Join<Joints_Mount>(level, ItemTypes.Joints_Mount, platform, onMount);
                 Join<Joints_Pulley>(level, ItemTypes.Joints_Pulley, motor1, motor2);
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, motor1);
+                level.AddNewItem(ItemTypes.Joints_Rope, new Vector2(-200, 0)); // placed, its items not yet picked
+                level.AddNewItem(ItemTypes.Joints_Mount, new Vector2(200, 0));
+                var cart = level.AddNewItem(ItemTypes.Vehicle_Cart, new Vector2(500, -150));
                 host.TestAndRun(level);
                 Assert.True(host.Until(() => onRope.Position.X < 150 && Math.Abs(motor1.Wheel.PhysicsBody.Rotation) > 1, 60), "it swings down on the rope and the motor turns");
                 float rope = (onRope.Position - platform.Position).Length();
@@ -176,6 +216,7 @@ namespace CartoonPhysics.Tests
                 Assert.InRange((onMount.Position - platform.Position).Length(), 170, 185);
                 Assert.True(motor1.IsOn);
                 Assert.Equal(motor1.Wheel.PhysicsBody.Rotation, motor2.Wheel.PhysicsBody.Rotation, 1);
+                Assert.InRange(cart.Position.X, 450, 550); // the cart runs where it was placed
             });
         }
 
