@@ -109,8 +109,11 @@ namespace Weldebex.App.CartoonPhysics
 
         public override void PrepForSave()
         {
-            UserDefinedData01 = ((ItemBase) body1.UserData).Name;
-            UserDefinedData02 = ((ItemBase) body2.UserData).Name;
+            if (body1 != null && body2 != null)
+            {
+                UserDefinedData01 = ((ItemBase) body1.UserData).Name;
+                UserDefinedData02 = ((ItemBase) body2.UserData).Name;
+            }
             base.PrepForSave();
         }
 

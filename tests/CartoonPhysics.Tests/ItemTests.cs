@@ -130,8 +130,9 @@ namespace CartoonPhysics.Tests
                 var level = host.OpenSandbox();
                 var blackHole = level.AddNewItem(ItemTypes.Sci_BlckHl, new Vector2(-300, 100));
                 var whiteHole = level.AddNewItem(ItemTypes.Sci_WhtHl, new Vector2(300, -100));
-                // saved while a wormhole still waits for its holes to be picked
+                // saved while a wormhole and a rope still wait for what they join to be picked
                 level.AddNewItem(ItemTypes.Joints_WrmHle, new Vector2(0, 200));
+                level.AddNewItem(ItemTypes.Joints_Rope, new Vector2(100, 200));
                 level.FileName = "wormhole";
                 host.Click(level.toolbar.ToolbarItems[2]);
                 Assert.True(host.Until(() => host.Screen<SaveScreen>() == null, 60));
@@ -204,6 +205,26 @@ namespace CartoonPhysics.Tests
                 host.TestAndRun(level);
                 Assert.True(host.Until(() => beside.Position.Y > 150, 120));
                 Assert.InRange(ball.Position.Y, beside.Position.Y - 2, beside.Position.Y + 2);
+            });
+        }
+
+        // A powered motor turns the belt's wheel through the pulley: the belt carries the crate resting on it.
+        [Fact]
+        public void ConveyorBeltCarriesWhatRestsOnItOnceItsWheelTurns()
+        {
+            GameHost.Run(host =>
+            {
+                LevelBase level = host.OpenSandbox();
+                var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
+                level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
+                var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(-100, 100));
+                var belt = level.AddNewItem(ItemTypes.Misc_ConveyorBelt, new Vector2(200, 300));
+                var crate = level.AddNewItem(ItemTypes.Crate_Metal, new Vector2(200, 250));
+                Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, motor);
+                Join<Joints_Pulley>(level, ItemTypes.Joints_Pulley, motor, belt);
+                host.Frames(2);
+                host.TestAndRun(level);
+                Assert.True(host.Until(() => Math.Abs(crate.Position.X - 200) > 40, 90), "carried: " + crate.Position);
             });
         }
 

@@ -34,15 +34,6 @@ namespace CartoonPhysics.Tests
 
         static int Count<T>(GameHost host) { return host.Engine.Current2DSceneBase.Entities.OfType<T>().Count(); }
 
-        static T Join<T>(LevelBase level, ItemTypes type, ItemBase a, ItemBase b) where T : JointBase
-        {
-            var joint = (T)level.AddNewItem(type, (a.Position + b.Position) / 2);
-            joint.body1 = a.PhysicsBody;
-            joint.body2 = b.PhysicsBody;
-            joint.CreateJoint();
-            return joint;
-        }
-
         [Fact]
         public void RunPauseAndStopPutEveryItemBack()
         {
@@ -242,26 +233,6 @@ namespace CartoonPhysics.Tests
                 host.Click(Button(level, "_toggleSimBtn"));
                 Assert.False(hit.Broken || hit.HasBroken);
                 Assert.Equal(BodyType.Static, plank.PhysicsBody.BodyType);
-            });
-        }
-
-        // A powered motor turns the belt's wheel through the pulley: the belt carries the crate resting on it.
-        [Fact]
-        public void ConveyorBeltCarriesWhatRestsOnItOnceItsWheelTurns()
-        {
-            GameHost.Run(host =>
-            {
-                LevelBase level = host.OpenSandbox();
-                var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
-                level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
-                var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(-100, 100));
-                var belt = level.AddNewItem(ItemTypes.Misc_ConveyorBelt, new Vector2(200, 300));
-                var crate = level.AddNewItem(ItemTypes.Crate_Metal, new Vector2(200, 250));
-                Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, wallSwitch, motor);
-                Join<Joints_Pulley>(level, ItemTypes.Joints_Pulley, motor, belt);
-                host.Frames(2);
-                host.TestAndRun(level);
-                Assert.True(host.Until(() => Math.Abs(crate.Position.X - 200) > 40, 90), "carried: " + crate.Position + " motor " + motor.IsOn + " wheel " + motor.Wheel.PhysicsBody.AngularVelocity + " belt wheel " + belt.Wheel.PhysicsBody.AngularVelocity + " speed " + ((Misc_ConveyorBelt)belt).TangentSpeed);
             });
         }
 

@@ -689,7 +689,8 @@ namespace Weldebex.App.CartoonPhysics
         public override void PrepForSave()
         {
             base.PrepForSave();
-            UserDefinedData03 = this.RopeJoint.MaxLength + "";
+            if (this.RopeJoint != null)
+                UserDefinedData03 = this.RopeJoint.MaxLength + "";
 
         }
 

@@ -162,11 +162,14 @@ namespace Weldebex.App.CartoonPhysics
 
         public override void PrepForSave()
         {
-            UserDefinedData01 = ((ItemBase) body1.UserData).Name;
-            UserDefinedData02 = ((ItemBase) body2.UserData).Name;
+            if (body1 != null && body2 != null)
+            {
+                UserDefinedData01 = ((ItemBase) body1.UserData).Name;
+                UserDefinedData02 = ((ItemBase) body2.UserData).Name;
 
-            UserDefinedData04 = ((ItemBase) body1.UserData).ID;
-            UserDefinedData05 = ((ItemBase) body2.UserData).ID;
+                UserDefinedData04 = ((ItemBase) body1.UserData).ID;
+                UserDefinedData05 = ((ItemBase) body2.UserData).ID;
+            }
 
             base.PrepForSave();
         }
