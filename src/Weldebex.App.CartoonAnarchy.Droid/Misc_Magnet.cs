@@ -45,8 +45,8 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (this.CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
-                if (!this.entities.Contains((ItemBase)fixtureB.Body.UserData))
-                    this.entities.Add((ItemBase)fixtureB.Body.UserData);
+                if (!this.entities.Contains(fixtureB.Body.UserData as ItemBase))
+                    this.entities.Add(fixtureB.Body.UserData as ItemBase);
                 fixtureB.Body.IgnoreGravity = true;
             }
             return true;
@@ -56,7 +56,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (this.CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
-                this.entities.Remove((ItemBase)fixtureB.Body.UserData);
+                this.entities.Remove(fixtureB.Body.UserData as ItemBase);
                 fixtureB.Body.IgnoreGravity = false;
             }
         }

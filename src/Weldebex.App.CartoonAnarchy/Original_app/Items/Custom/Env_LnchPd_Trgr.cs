@@ -58,7 +58,7 @@ public class Env_LnchPd_Trgr : ItemBase
 			if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType!= BodyType.Static)
 			{
 
-				entities.Add((ItemBase)fixtureB.Body.UserData);
+				entities.Add(fixtureB.Body.UserData as ItemBase);
 				PlayAnimation(mainAnimation);
 				PlaySound(false);
 			}
@@ -88,7 +88,7 @@ public class Env_LnchPd_Trgr : ItemBase
 		{
 			if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
 			{
-				entities.Remove((ItemBase)fixtureB.Body.UserData);
+				entities.Remove(fixtureB.Body.UserData as ItemBase);
 			}
 
 		}

@@ -136,7 +136,7 @@ namespace Weldebex.App.CartoonPhysics
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
                 if (fixtureB.Body.BodyType != BodyType.Static)
                 {
-                    entities.Add((ItemBase)fixtureB.Body.UserData);
+                    entities.Add(fixtureB.Body.UserData as ItemBase);
                     PlayAnimation(mainAnimation);
                 }
             return true;
@@ -147,7 +147,7 @@ namespace Weldebex.App.CartoonPhysics
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
                 if (fixtureB.Body.BodyType != BodyType.Static)
                 {
-                    entities.Remove((ItemBase)fixtureB.Body.UserData);
+                    entities.Remove(fixtureB.Body.UserData as ItemBase);
 
                 }
         }
