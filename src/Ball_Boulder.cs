@@ -54,17 +54,17 @@ namespace Weldebex.App.CartoonPhysics
                 switch (this.BounceCount % 3)
                 {
                     case 1:
-                        base.PlaySound(this, SndFx1, ((float)(this.Acceleration.Length())) / 10f);
+                        base.PlaySound(this, SndFx1, this.Acceleration.Length() / 10f);
                         PlaySound(this, Ball_BowlingBall.SndFx1, 1f);
                         break;
 
                     case 2:
-                        base.PlaySound(this, SndFx2, ((float)(this.Acceleration.Length())) / 10f);
+                        base.PlaySound(this, SndFx2, this.Acceleration.Length() / 10f);
                         PlaySound(this, Ball_BowlingBall.SndFx2, 1f);
                         break;
 
                     default:
-                        base.PlaySound(this, SndFx3, ((float)(this.Acceleration.Length())) / 10f);
+                        base.PlaySound(this, SndFx3, this.Acceleration.Length() / 10f);
                         PlaySound(this, Ball_BowlingBall.SndFx3, 1f);
                         break;
                 }

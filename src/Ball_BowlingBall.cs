@@ -25,10 +25,9 @@ namespace Weldebex.App.CartoonPhysics
             ItemType = ItemTypes.Ball_BowlingBall;
             this.Texture_Dia = Textures.Diagram;
 
-            Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Body body11 =
+            this.PhysicsBody =
                 Weldebex.Lib.Vrtc.Physics.Farseer.Factories.BodyFactory.CreateCircle(world, 0.75f, 5.0f,
                 ConvertUnits.ToSimUnits(Position));
-            this.PhysicsBody = body11;
 
 
             // Set the physics properties

@@ -64,18 +64,18 @@ namespace Weldebex.App.CartoonPhysics
                 switch (this.BounceCount % 3)
                 {
                     case 1:
-                        base.PlaySound(this, Ball_BowlingBall.SndFx1, ((float)(this.Acceleration.Length())) / 10f);
-                        PlaySound(this, Ball_Boulder.SndFx1, ((float)(this.Acceleration.Length())) / 10f);
+                        base.PlaySound(this, Ball_BowlingBall.SndFx1, this.Acceleration.Length() / 10f);
+                        PlaySound(this, Ball_Boulder.SndFx1, this.Acceleration.Length() / 10f);
                         break;
 
                     case 2:
-                        base.PlaySound(this, Ball_BowlingBall.SndFx2, ((float)(this.Acceleration.Length())) / 10f);
-                        PlaySound(this, Ball_Boulder.SndFx2, ((float)(this.Acceleration.Length())) / 10f);
+                        base.PlaySound(this, Ball_BowlingBall.SndFx2, this.Acceleration.Length() / 10f);
+                        PlaySound(this, Ball_Boulder.SndFx2, this.Acceleration.Length() / 10f);
                         break;
 
                     default:
-                        base.PlaySound(this, Ball_BowlingBall.SndFx3, ((float)(this.Acceleration.Length())) / 10f);
-                        PlaySound(this, Ball_Boulder.SndFx3, ((float)(this.Acceleration.Length())) / 10f);
+                        base.PlaySound(this, Ball_BowlingBall.SndFx3, this.Acceleration.Length() / 10f);
+                        PlaySound(this, Ball_Boulder.SndFx3, this.Acceleration.Length() / 10f);
                         break;
                 }
             }

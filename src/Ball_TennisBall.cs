@@ -32,10 +32,9 @@ namespace Weldebex.App.CartoonPhysics
             this.Texture_Dia = Textures.Diagram;
             ItemType = ItemTypes.Ball_TennisBall;
 
-            Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Body body11 =
+            this.PhysicsBody =
                 Weldebex.Lib.Vrtc.Physics.Farseer.Factories.BodyFactory.CreateCircle(world, 0.375f, 1.0f,
                 ConvertUnits.ToSimUnits(Position));
-            this.PhysicsBody = body11;
 
             PhysicsBody.UserData = this;
 

@@ -73,7 +73,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.FlipDirection();
 
-            Vector2 tLt_Position = PhysicsBody.Position;
+            Vector2 BodyPosition = PhysicsBody.Position;
             float Direction = 1;
 
             if (ItemDirection == ItemDirection.Right)
@@ -91,7 +91,7 @@ namespace Weldebex.App.CartoonPhysics
             shape.Add(ConvertUnits.ToSimUnits(new Vector2(Direction * -32, -32)));
 
             PhysicsBody = BodyFactory.CreatePolygon(PhysicsSimulation, shape, 1);
-            PhysicsBody.Position = tLt_Position;
+            PhysicsBody.Position = BodyPosition;
             PhysicsBody.FixedRotation = true;
             PhysicsBody.UserData = this;
 

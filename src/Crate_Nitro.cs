@@ -14,7 +14,7 @@ using Weldebex.Lib.Vrtc.Core.Entities;
 namespace Weldebex.App.CartoonPhysics {
 	public class Crate_Nitro:ExplosiveItemBase {
 		public static CrtnTexturePack Textures		= new CrtnTexturePack();
-		private int									i;
+		private int									runningUpdates;
 		public Crate_Nitro(vxEngine Engine, World world, Vector2 position)
 			: base(Engine, Textures.Main, world, position) {
 			ItemType									= ItemTypes.Crate_Nitro;
@@ -52,9 +52,9 @@ namespace Weldebex.App.CartoonPhysics {
 			base.Update(gameTime);
 
 			if (SimulationStatus== SimulationStatus.Running) {
-				i++;
+				runningUpdates++;
 			}
-			if (Acceleration.Length()>21 && SimulationStatus==SimulationStatus.Running && i>30) {
+			if (Acceleration.Length()>21 && SimulationStatus==SimulationStatus.Running && runningUpdates>30) {
 				Explode(this);
 			}
 			PreviousPosition							=Position;
@@ -69,7 +69,7 @@ namespace Weldebex.App.CartoonPhysics {
 		public override void StartSimulation() {
 			PhysicsBody.BodyType		= BodyType.Dynamic;
 			PhysicsBody.FixedRotation	= false;
-			i							= 0;
+			runningUpdates							= 0;
 			Acceleration				= Vector2.Zero;
 			base.StartSimulation();
 		}

@@ -137,7 +137,7 @@ namespace Weldebex.App.CartoonPhysics
             if ((fixtureB.Body.UserData as ItemBase)?.ItemType == ItemTypes.Prjtl_Flr)
             {
                 this.Temperature = MaxTemperature * 2f;
-                ((vxEntity)(ItemBase)fixtureB.Body.UserData).DisposeEntity();
+                ((ItemBase)fixtureB.Body.UserData).DisposeEntity();
             }
 
             return true;

@@ -19,8 +19,8 @@ namespace Weldebex.App.CartoonPhysics
             base.Update(gameTime);
 
             bool CheckShouldBeOn = false;
-            foreach (ItemBase tmp in this.ConnectedElectricalItems)
-                if (tmp.IsOn)
+            foreach (ItemBase item in this.ConnectedElectricalItems)
+                if (item.IsOn)
                 {
                     CheckShouldBeOn = true;
                     break;

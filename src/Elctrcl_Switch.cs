@@ -48,8 +48,8 @@ namespace Weldebex.App.CartoonPhysics
         {
             if (CurrentLevel.SimulationStatus == SimulationStatus.Stopped)
             {
-                var body = GetItem(fixtureB.Body) as ItemBase;
-                if (body != null && body.ItemStatus == ItemStatus.Created && body.IsCollidable)
+                var item = GetItem(fixtureB.Body);
+                if (item != null && item.ItemStatus == ItemStatus.Created && item.IsCollidable)
                 {
                     if (fixtureB.Body.Position.Y < PhysicsBody.Position.Y)
                     {

@@ -103,7 +103,7 @@ public class Env_LnchPd_Trgr : ItemBase
 					entities[i].PhysicsBody.ApplyForce(GetRotatedVector(Rotation + MathHelper.PiOver2) * -20000f);
 				}
 			}
-			Detector.PhysicsBody.Position = PhysicsBody.Position + (base.GetRotatedVector(Rotation + MathHelper.PiOver2) * ConvertUnits.ToSimUnits((-1 * 64)));
+			Detector.PhysicsBody.Position = PhysicsBody.Position + (base.GetRotatedVector(Rotation + MathHelper.PiOver2) * ConvertUnits.ToSimUnits((-1 * detectorOffset)));
 		}
 
 		public override void StartSimulation()

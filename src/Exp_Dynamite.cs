@@ -193,9 +193,9 @@ namespace Weldebex.App.CartoonPhysics
                     Farseer.ConvertUnits.ToDisplayUnits(SpecialPosition),
                     null,
                     Color.White,
-                    (float)rot,
+                    rot,
                     new Vector2(Sci_Laser.Texture_Glow.Width / 2.0f, Sci_Laser.Texture_Glow.Height / 2.0f),
-                    (float)1.0f,
+                    1.0f,
                     SpriteEffects.None,
                     0f);
 	        }

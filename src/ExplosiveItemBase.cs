@@ -72,7 +72,7 @@ namespace Weldebex.App.CartoonPhysics {
 		public virtual bool Body_OnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact) {
 			if ((fixtureB.Body.UserData as ItemBase)?.ItemType == ItemTypes.Prjtl_Flr) {
 				Temperature = MaxTemperature * 2;
-				((vxEntity)(ItemBase)fixtureB.Body.UserData).DisposeEntity();
+				((ItemBase)fixtureB.Body.UserData).DisposeEntity();
 			}
 			return true;
 		}

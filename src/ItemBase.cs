@@ -1047,7 +1047,7 @@ namespace Weldebex.App.CartoonPhysics
                 {
                     if (Texture != null)
                     {
-                        Engine.SpriteBatch.Draw(Texture, new Rectangle((int)ShadowPosition.X, (int)ShadowPosition.Y, (int)Texture.Width, (int)Texture.Height), null, Color.Black * 0.45f, PhysicsBody.Rotation, new Vector2(Texture.Width / 2, Texture.Height / 2), SpriteEffect, LayerDepth);
+                        Engine.SpriteBatch.Draw(Texture, new Rectangle((int)ShadowPosition.X, (int)ShadowPosition.Y, Texture.Width, Texture.Height), null, Color.Black * 0.45f, PhysicsBody.Rotation, new Vector2(Texture.Width / 2, Texture.Height / 2), SpriteEffect, LayerDepth);
                     }
                 }
             }

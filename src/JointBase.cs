@@ -118,38 +118,38 @@ namespace Weldebex.App.CartoonPhysics
 
         public override void InitisaiseItem(ItemStruct itemStruct)
         {
-            foreach (ItemBase tmp in CurrentLevel.List_ItemBase)
+            foreach (ItemBase item in CurrentLevel.List_ItemBase)
             {
-                if (tmp.Name == itemStruct.UserDefinedData01)
-                    body1 = tmp.PhysicsBody;
+                if (item.Name == itemStruct.UserDefinedData01)
+                    body1 = item.PhysicsBody;
 
-                if (tmp.Name == itemStruct.UserDefinedData02)
-                    body2 = tmp.PhysicsBody;
+                if (item.Name == itemStruct.UserDefinedData02)
+                    body2 = item.PhysicsBody;
             }
 
             if (body1 == null || body2 == null)
             {
                 vxConsole.WriteLine("Second Check...");
-                foreach (ItemBase tmp in CurrentLevel.List_ItemBase)
+                foreach (ItemBase item in CurrentLevel.List_ItemBase)
                 {
-                    if (tmp.ID == itemStruct.UserDefinedData04)
-                        body1 = tmp.PhysicsBody;
+                    if (item.ID == itemStruct.UserDefinedData04)
+                        body1 = item.PhysicsBody;
 
-                    if (tmp.ID == itemStruct.UserDefinedData05)
-                        body2 = tmp.PhysicsBody;
+                    if (item.ID == itemStruct.UserDefinedData05)
+                        body2 = item.PhysicsBody;
                 }
             }
 
             if (body1 == null || body2 == null)
             {
                 vxConsole.WriteLine("Third Check...");
-                foreach (ItemBase tmp in CurrentLevel.List_ItemBase)
+                foreach (ItemBase item in CurrentLevel.List_ItemBase)
                 {
-                    if (tmp.Name == itemStruct.UserDefinedData04)
-                        body1 = tmp.PhysicsBody;
+                    if (item.Name == itemStruct.UserDefinedData04)
+                        body1 = item.PhysicsBody;
 
-                    if (tmp.Name == itemStruct.UserDefinedData05)
-                        body2 = tmp.PhysicsBody;
+                    if (item.Name == itemStruct.UserDefinedData05)
+                        body2 = item.PhysicsBody;
                 }
             }
 

@@ -207,8 +207,8 @@ namespace Weldebex.App.CartoonPhysics
                 if (IsJointFailed)
                 {
                     FallOffsetWhenBroken++;
-                    float jumpHeight = 0.0835f;
-                    float delta = 9.81F * ((FallOffsetWhenBroken * jumpHeight) / (1)) * ((FallOffsetWhenBroken * jumpHeight) / (1));
+                    float time = 0.0835f;
+                    float delta = 9.81F * ((FallOffsetWhenBroken * time) / (1)) * ((FallOffsetWhenBroken * time) / (1));
                     r.Y += (int)delta;
                     r.Width = (int)BrokenDistance;
                 }
@@ -220,7 +220,7 @@ namespace Weldebex.App.CartoonPhysics
 
                 if (Direction.X < 0)
                 {
-                    angle = (float)MathHelper.Pi - angle;
+                    angle = MathHelper.Pi - angle;
                 }
 
                 Engine.SpriteBatch.Draw(BeamTexture, r, new Rectangle(0, 0, LineThickness, LineThickness), (Color.Black * 0.5f * Alpha),angle, new Vector2(0, LineThickness/2), SpriteEffects.None, 0);

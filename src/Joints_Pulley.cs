@@ -79,7 +79,7 @@ namespace Weldebex.App.CartoonPhysics
 
         private Misc_PulleyWheel GetWheelEntity(Body l_body)
         {
-                return (Misc_PulleyWheel) ((ItemBase) l_body.UserData).Wheel;
+                return ((ItemBase) l_body.UserData).Wheel;
         }
 
         public override bool JointCriteriaCallback(int PhysicsBodyIndex)

@@ -80,7 +80,7 @@ namespace Weldebex.App.CartoonPhysics
 
         public override void DisposeEntity()
         {
-               this.PhysicsSimulation.RemoveJoint((Joint)this.RopeJoint);
+               this.PhysicsSimulation.RemoveJoint(this.RopeJoint);
             base.DisposeEntity();
         }
 

@@ -85,8 +85,8 @@ namespace Weldebex.App.CartoonPhysics
                 ((ItemBase)body2.UserData).AddChildComponent(((ItemBase)body1.UserData));
             }
 
-            Entrance = (Sci_BlckHl)((ItemBase)body1.UserData);
-            Exit = (Sci_WhtHl)((ItemBase)body2.UserData);
+            Entrance = (Sci_BlckHl)body1.UserData;
+            Exit = (Sci_WhtHl)body2.UserData;
 
             Entrance.WormholeExit = Exit;
 
@@ -204,7 +204,7 @@ namespace Weldebex.App.CartoonPhysics
             if (body2 != null && body1 != null)
             {
 
-                this.Engine.LineBatch.Begin(this.Engine.Current2DSceneBase.Camera.SimProjection, (Matrix)this.Engine.Current2DSceneBase.Camera.SimView);
+                this.Engine.LineBatch.Begin(this.Engine.Current2DSceneBase.Camera.SimProjection, this.Engine.Current2DSceneBase.Camera.SimView);
                 this.Engine.LineBatch.DrawLine(body1.Position, body2.Position, Color.HotPink);
                 this.Engine.LineBatch.End();
 

@@ -247,10 +247,10 @@ namespace Weldebex.App.CartoonPhysics
 			int iHieght = (int)Font.MeasureString(label).Y;
 
 			Vector2 drawpos = scrnPos;
-			i += 0.05f;
+			bobPhase += 0.05f;
 			int iOffset = 5;
 
-			Rectangle backgroundRect = new Rectangle((int)(drawpos.X - (iWidth / 2) - iOffset), (int)(drawpos.Y - (iHieght / 2) - (iOffset * 2) - (Height) + Math.Cos(i) * iOffset),
+			Rectangle backgroundRect = new Rectangle((int)(drawpos.X - (iWidth / 2) - iOffset), (int)(drawpos.Y - (iHieght / 2) - (iOffset * 2) - (Height) + Math.Cos(bobPhase) * iOffset),
 				iWidth + (iOffset * 2), iHieght + (iOffset * 2));
 
 			lablealpha = vxMathHelper.Smooth(lablealpha, CurrentLevel.SimulationStatus == SimulationStatus.Running ? 0 : 1, 8);
@@ -262,7 +262,7 @@ namespace Weldebex.App.CartoonPhysics
 
 		}
 
-		float i, lablealpha;
+		float bobPhase, lablealpha;
 	}
 
 	public class LevelCriteriaFailureEntity : LevelCriteriaEntity

@@ -65,7 +65,7 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.Update(gameTime);
 
-            Direction = new Vector2((float)Math.Sin((double)this.PhysicsBody.Rotation), -1 * (float)Math.Cos((double)this.PhysicsBody.Rotation));
+            Direction = new Vector2((float)Math.Sin(this.PhysicsBody.Rotation), -1 * (float)Math.Cos(this.PhysicsBody.Rotation));
             Direction.Normalize();
 
             for (int i = 0; i < this.entities.Count; i++)

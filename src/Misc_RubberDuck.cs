@@ -65,11 +65,9 @@ namespace Weldebex.App.CartoonPhysics
               
                 cnt++;
 
-                int sp = cnt % 4;
-
                 sndfxwait = 0;
 
-                switch (sp)
+                switch (cnt % 4)
                 {
 
                     case 1:

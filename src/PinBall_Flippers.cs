@@ -22,9 +22,8 @@ namespace Weldebex.App.CartoonPhysics
         public PinBall_Flippers(vxEngine Engine, World world, Vector2 position)
             : base(Engine, Engine.InternalAssets.Textures.Blank, world, position, false)
         {
-            Body bodyA = Weldebex.Lib.Vrtc.Physics.Farseer.Factories.BodyFactory.CreateCircle(world, 0.75f, 1.0f,
+            PhysicsBody = Weldebex.Lib.Vrtc.Physics.Farseer.Factories.BodyFactory.CreateCircle(world, 0.75f, 1.0f,
                 ConvertUnits.ToSimUnits(Position));
-            PhysicsBody = bodyA;
             PhysicsBody.BodyType = Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Static;
             PhysicsBody.Restitution = 0f;
             PhysicsBody.FixedRotation = true;

@@ -104,7 +104,7 @@ namespace Weldebex.App.CartoonPhysics
                             off*=-1;
                             
                             Vector2 CFactor = GetRotatedVector(Rotation+MathHelper.PiOver2)*-50;
-                            Prjtl_FireExtngshr_Smoke smoke1 = new Prjtl_FireExtngshr_Smoke(Engine, PhysicsSimulation, Position + CFactor, dirn, off);
+                            new Prjtl_FireExtngshr_Smoke(Engine, PhysicsSimulation, Position + CFactor, dirn, off);
                         }
                     }
                     else

@@ -44,10 +44,10 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.Update(gameTime);
             
-			count+=(float)(0.1f);
+			count+=0.1f;
 			Alpha_Req-= 0.01f;            
  
-            Rotation +=off*(float)(0.167f)*Alpha;
+            Rotation +=off*0.167f*Alpha;
             Scale += 0.025f;
 			Position = OriginalPosition + (1f-Alpha_Req) * 100 * Dir + Dir * Scale;
         }

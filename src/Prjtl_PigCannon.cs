@@ -66,8 +66,8 @@ namespace Weldebex.App.CartoonPhysics
 					Ball_LilPiggy ball = new Ball_LilPiggy(Engine, PhysicsSimulation, Position, true);
 					PhysicsBody.IgnoreCollisionWith(ball.PhysicsBody);
 					ball.StartSimulation();
-					ball.PhysicsBody.Position += (FlipFactor * ConvertUnits.ToSimUnits(new Vector2((float)Math.Cos((double)PhysicsBody.Rotation), (float)Math.Sin((double)(PhysicsBody.Rotation)))) * 50);
-					ball.PhysicsBody.ApplyForce(new Vector2((float)Math.Cos((double)PhysicsBody.Rotation), (float)Math.Sin((double)(PhysicsBody.Rotation))) * 5000 * FlipFactor * ball.PhysicsBody.Mass);
+					ball.PhysicsBody.Position += (FlipFactor * ConvertUnits.ToSimUnits(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin(PhysicsBody.Rotation))) * 50);
+					ball.PhysicsBody.ApplyForce(new Vector2((float)Math.Cos(PhysicsBody.Rotation), (float)Math.Sin(PhysicsBody.Rotation)) * 5000 * FlipFactor * ball.PhysicsBody.Mass);
 
 			}
 		}
