@@ -116,18 +116,18 @@ namespace Weldebex.App.CartoonPhysics
             #region Grid Lines
 
             List<VertexPositionColor> strongLines = new List<VertexPositionColor>();
-            int maxsmth = (int)Math.Max(halfSimWidth, halfSimHeight);
-            for (int i = -maxsmth * 2; i <= maxsmth * 2; i++)
+            int maxHalfSimSize = (int)Math.Max(halfSimWidth, halfSimHeight);
+            for (int i = -maxHalfSimSize * 2; i <= maxHalfSimSize * 2; i++)
             {
                 Color col = GameColours.LightConstructionLine;
                 if (i % 4 == 0)
                 { col = GameColours.LightConstructionLine; continue; }
                 if (i % 2 == 0) { col = GameColours.StrongConstructionLine; }
-                strongLines.Add(new VertexPositionColor(new Vector3(i, -maxsmth * 2, 0), col));
-                strongLines.Add(new VertexPositionColor(new Vector3(i, maxsmth * 2, 0), col));
+                strongLines.Add(new VertexPositionColor(new Vector3(i, -maxHalfSimSize * 2, 0), col));
+                strongLines.Add(new VertexPositionColor(new Vector3(i, maxHalfSimSize * 2, 0), col));
 
-                strongLines.Add(new VertexPositionColor(new Vector3(-maxsmth * 2, i, 0), col));
-                strongLines.Add(new VertexPositionColor(new Vector3(maxsmth * 2, i, 0), col));
+                strongLines.Add(new VertexPositionColor(new Vector3(-maxHalfSimSize * 2, i, 0), col));
+                strongLines.Add(new VertexPositionColor(new Vector3(maxHalfSimSize * 2, i, 0), col));
             }
             _gridLines = strongLines.ToArray();
 
@@ -155,7 +155,6 @@ namespace Weldebex.App.CartoonPhysics
 
         public void Draw()
         {
-            var gd = Engine.GraphicsDevice;
             var linebatch = Engine.LineBatch;
             Alpha = vxMathHelper.Smooth(Alpha, CurrentLevel.SimulationStatus == SimulationStatus.NotStarted ? 0f : 0.35f, 5f);
 
@@ -177,13 +176,13 @@ namespace Weldebex.App.CartoonPhysics
         }
         private void DrawBlockText(string Title, string Text, Rectangle rectangle)
         {
-            var Draw = Engine.SpriteBatch;
+            var batch = Engine.SpriteBatch;
             TitleBlockAlpha = vxMathHelper.Smooth( TitleBlockAlpha, CurrentLevel.SimulationStatus == SimulationStatus.NotStarted ? 0f : 0.5f,8f );
             TtlBlkColour = Color.White * TitleBlockAlpha;
             // Title small
-            Draw.DrawString(Engine.InternalAssets.Fonts.ViewerFont, Title, rectangle.Location.ToVector2() + TtlBlkPding, TtlBlkColour,0f, Vector2.Zero, TtlBlkScale, SpriteEffects.None, 0f);
+            batch.DrawString(Engine.InternalAssets.Fonts.ViewerFont, Title, rectangle.Location.ToVector2() + TtlBlkPding, TtlBlkColour,0f, Vector2.Zero, TtlBlkScale, SpriteEffects.None, 0f);
             // Text
-            Draw.DrawString(TtlBlkFont, Text, rectangle.Location.ToVector2() + TtlBlkPding + new Vector2(TtlBlkPding.X*5, TtlBlkTinyFont.MeasureString(Title).Y*TtlBlkScale + TtlBlkPding.Y), TtlBlkColour,0f, Vector2.Zero, TtlBlkScale, SpriteEffects.None, 0f);
+            batch.DrawString(TtlBlkFont, Text, rectangle.Location.ToVector2() + TtlBlkPding + new Vector2(TtlBlkPding.X*5, TtlBlkTinyFont.MeasureString(Title).Y*TtlBlkScale + TtlBlkPding.Y), TtlBlkColour,0f, Vector2.Zero, TtlBlkScale, SpriteEffects.None, 0f);
         }
         public void SetTitleBoxSize()
         {

@@ -39,7 +39,7 @@ namespace Weldebex.App.CartoonPhysics
                     host.Echo("======================================");
 
                     int start = 1;
-                    int end = 50;
+                    int end = CrtnProfile.LevelCount;
                     
                     if (args.Count == 2)
                     {

@@ -97,13 +97,13 @@ namespace Weldebex.App.CartoonPhysics
         {
             base.Draw(gameTime);
             Engine.SpriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null);
-            int BU = 2;
+            int padding = 2;
             Engine.SpriteBatch.Draw(LevelBase.Texture_lvl_slct_bckgrnd,
                 new Microsoft.Xna.Framework.Rectangle(
-                    backgroundBounds.X - BU,
-                    backgroundBounds.Y - BU,
-                    backgroundBounds.Width + 2 * BU,
-                    backgroundBounds.Height + 2 * BU),
+                    backgroundBounds.X - padding,
+                    backgroundBounds.Y - padding,
+                    backgroundBounds.Width + 2 * padding,
+                    backgroundBounds.Height + 2 * padding),
                             Color.Black * TransitionAlpha);
 
             Engine.SpriteBatch.Draw(LevelBase.Texture_lvl_slct_bckgrnd,
@@ -159,9 +159,9 @@ namespace Weldebex.App.CartoonPhysics
 
 
             string txt = (NewChapterNumber).ToString();
-            Vector2 v2 = new Vector2(rct.X + rct.Width / 2, rct.Y + rct.Height / 2);
-            Engine.SpriteBatch.DrawString(Engine.GUITheme.Font, txt, v2 + new Vector2(2), Color.Black * TransitionAlpha * 0.25f, 0, new Vector2(Engine.GUITheme.Font.MeasureString(txt).X / 2, Engine.GUITheme.Font.MeasureString(txt).Y / 2), ScaleFactor, SpriteEffects.None, 1f);
-            Engine.SpriteBatch.DrawString(Engine.GUITheme.Font, txt, v2, Color.Black * TransitionAlpha, 0, new Vector2(Engine.GUITheme.Font.MeasureString(txt).X / 2, Engine.GUITheme.Font.MeasureString(txt).Y / 2), ScaleFactor, SpriteEffects.None, 1f);
+            Vector2 textCenter = new Vector2(rct.X + rct.Width / 2, rct.Y + rct.Height / 2);
+            Engine.SpriteBatch.DrawString(Engine.GUITheme.Font, txt, textCenter + new Vector2(2), Color.Black * TransitionAlpha * 0.25f, 0, new Vector2(Engine.GUITheme.Font.MeasureString(txt).X / 2, Engine.GUITheme.Font.MeasureString(txt).Y / 2), ScaleFactor, SpriteEffects.None, 1f);
+            Engine.SpriteBatch.DrawString(Engine.GUITheme.Font, txt, textCenter, Color.Black * TransitionAlpha, 0, new Vector2(Engine.GUITheme.Font.MeasureString(txt).X / 2, Engine.GUITheme.Font.MeasureString(txt).Y / 2), ScaleFactor, SpriteEffects.None, 1f);
             Engine.SpriteBatch.End();
             GUIManager.Draw();
         }

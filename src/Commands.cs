@@ -32,9 +32,7 @@ namespace Weldebex.App.CartoonPhysics
         // Places an item as the toolbox does; outside the editing mode the item takes itself from the level's allowed items
         public ItemBase PlaceItem(ItemTypes key, Vector2 position)
         {
-            ItemBase item = CurrentLevel.AddNewItem(key, position);
-
-            return item;
+            return CurrentLevel.AddNewItem(key, position);
         }
     }
 
@@ -55,22 +53,22 @@ namespace Weldebex.App.CartoonPhysics
         public override void Do()
         {
             base.Do();
-            ItemBase d = GetItemFromID(id);
+            ItemBase item = GetItemFromID(id);
 
-            if (d != null)
+            if (item != null)
             {
-                d.Position = NewPosition;
+                item.Position = NewPosition;
             }
         }
 
         public override void Undo()
         {
             base.Undo();
-            ItemBase d = GetItemFromID(id);
+            ItemBase item = GetItemFromID(id);
 
-            if (d != null)
+            if (item != null)
             {
-                d.Position = InitPosition;
+                item.Position = InitPosition;
             }
         }
     }
@@ -91,22 +89,22 @@ namespace Weldebex.App.CartoonPhysics
         public override void Do()
         {
             base.Do();
-            ItemBase d = PlaceItem(key, position);
+            ItemBase item = PlaceItem(key, position);
 
-            if (d != null)
+            if (item != null)
             {
-                id = d.ID;
+                id = item.ID;
             }
         }
 
         public override void Undo()
         {
             base.Undo();
-            ItemBase d = GetItemFromID(id);
+            ItemBase item = GetItemFromID(id);
 
-            if (d != null)
+            if (item != null)
             {
-                d.DisposeEntity();
+                item.DisposeEntity();
             }
         }
     }
@@ -132,27 +130,27 @@ namespace Weldebex.App.CartoonPhysics
         public override void Do()
         {
             base.Do();
-            ItemBase d = GetItemFromID(id);
+            ItemBase item = GetItemFromID(id);
 
-            if (d != null)
+            if (item != null)
             {
-                d.DisposeEntity();
+                item.DisposeEntity();
             }
         }
 
         public override void Undo()
         {
             base.Undo();
-            ItemBase d = PlaceItem(key, position);
+            ItemBase item = PlaceItem(key, position);
 
-            if (d != null)
+            if (item != null)
             {
-                d.Rotation = rotation;
+                item.Rotation = rotation;
                 if (direction == ItemDirection.Left)
                 {
-                    d.FlipDirection();
+                    item.FlipDirection();
                 }
-                id = d.ID;
+                id = item.ID;
             }
         }
     }

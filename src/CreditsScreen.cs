@@ -69,36 +69,36 @@ namespace Weldebex.App.CartoonPhysics
             aboutSpliter.Color_Normal = GameColours.BlueprintBlue;
             _CSP1.AddItem(aboutSpliter);
 
-            float StartingY = vxEngine.GetScaledSize(25);
+            float StartingX = vxEngine.GetScaledSize(25);
             float Spacing = iconHeight + vxEngine.GetScaledSize(5);
          
             float TextStart = vxEngine.GetScaledSize(20 + vrtxTitle.Width);
 
-            vxButtonImage buttonFB = new vxButtonImage(Engine, new Vector2(StartingY, TextStart),
+            vxButtonImage buttonFB = new vxButtonImage(Engine, new Vector2(StartingX, TextStart),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/fb/btn"),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/fb/btn_hover"), iconHeight, iconHeight);
             buttonFB.Clicked += (sender, e) => { Engine.OpenWebPage("https://www.facebook.com/studionimbus/"); };
             _CSP1.AddItem(buttonFB);
 
-            vxButtonImage buttonTwt = new vxButtonImage(Engine, new Vector2(StartingY + Spacing, TextStart),
+            vxButtonImage buttonTwt = new vxButtonImage(Engine, new Vector2(StartingX + Spacing, TextStart),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/twtr/btn"),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/twtr/btn_hover"), iconHeight, iconHeight);
             buttonTwt.Clicked += (sender, e) => { Engine.OpenWebPage("https://twitter.com/StudioNimbus/"); };
             _CSP1.AddItem(buttonTwt);
 
-            vxButtonImage buttonYTTb = new vxButtonImage(Engine, new Vector2(StartingY + Spacing + Spacing, TextStart),
+            vxButtonImage buttonYTTb = new vxButtonImage(Engine, new Vector2(StartingX + Spacing + Spacing, TextStart),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/yutb/btn"),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/yutb/btn_hover"), iconHeight, iconHeight);
             buttonYTTb.Clicked += (sender, e) => { Engine.OpenWebPage("https://www.youtube.com/channel/YOUR_CHANNEL_ID/"); };
             _CSP1.AddItem(buttonYTTb);
 
-            vxButtonImage buttonGithub = new vxButtonImage(Engine, new Vector2(StartingY + Spacing + Spacing + Spacing, TextStart),
+            vxButtonImage buttonGithub = new vxButtonImage(Engine, new Vector2(StartingX + Spacing + Spacing + Spacing, TextStart),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/git/btn"),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/git/btn_hover"), iconHeight, iconHeight);
             buttonGithub.Clicked += (sender, e) => { Engine.OpenWebPage("https://github.com/StudioNimbus"); };
             _CSP1.AddItem(buttonGithub);
 
-            vxButtonImage buttonReddit = new vxButtonImage(Engine, new Vector2(StartingY + Spacing + Spacing + Spacing + Spacing, TextStart),
+            vxButtonImage buttonReddit = new vxButtonImage(Engine, new Vector2(StartingX + Spacing + Spacing + Spacing + Spacing, TextStart),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/rdt/btn"),
                 Engine.Game.Content.Load<Texture2D>("credits/team/social/rdt/btn_hover"), iconHeight, iconHeight);
             buttonReddit.Clicked += (sender, e) => { Engine.OpenWebPage("https://www.reddit.com/r/studionimbus/"); };

@@ -25,13 +25,13 @@ namespace Weldebex.App.CartoonPhysics
             Height = 72;
             this.Engine = Engine;
             this.LevelCriteria = LevelCriteria;
-            var ttex = LevelCriteriaEntity.AddCriteriaPropertyTexture;
+            var triggerImage = LevelCriteriaEntity.AddCriteriaPropertyTexture;
             if (LevelCriteria.ItemType != ItemTypes.Item_None)
             {
-                ttex = CurrentLevel.TextureRegister[LevelCriteria.ItemType];
+                triggerImage = CurrentLevel.TextureRegister[LevelCriteria.ItemType];
             }
             guiTriggerType = new vxButtonImage(Engine, new Vector2(5,0),
-                ttex, LevelCriteriaEntity.AddCriteriaPropertyTexture_Hover, Height, Height);
+                triggerImage, LevelCriteriaEntity.AddCriteriaPropertyTexture_Hover, Height, Height);
             guiTriggerType.Position = Position + guiTriggerType.OriginalPosition;
             guiTriggerType.Clicked += new EventHandler<vxGuiItemClickEventArgs>(GuiTriggerType_Clicked);
             this.GUIItemList.Add(guiTriggerType);

@@ -22,10 +22,10 @@ namespace Weldebex.App.CartoonPhysics {
         public CrtnLevelStats() {
             //Default Constructor
         }
-        public CrtnLevelStats(int LevelNumber, int LevelScore, bool LevelAvailble) {
+        public CrtnLevelStats(int LevelNumber, int LevelScore, bool Locked) {
             this.LevelNumber = LevelNumber;
             this.LevelScore = LevelScore;
-            this.Locked = LevelAvailble;
+            this.Locked = Locked;
         }
     }
 }

@@ -102,13 +102,13 @@ namespace Weldebex.App.CartoonPhysics
 			GUIManager.Add(failXImage);
 
 			string whatsHappening = "Try Again!";
-			vxLabel wrongColour = new vxLabel(Engine, whatsHappening, new Vector2(backgroundBounds.X + backgroundBounds.Width / 2 - vxEngine.GetScaledSize(Engine.GUITheme.Font.MeasureString(whatsHappening).X) / 2, failXImage.Bounds.Bottom-vxEngine.GetScaledSize(24)))
+			vxLabel tryAgainLabel = new vxLabel(Engine, whatsHappening, new Vector2(backgroundBounds.X + backgroundBounds.Width / 2 - vxEngine.GetScaledSize(Engine.GUITheme.Font.MeasureString(whatsHappening).X) / 2, failXImage.Bounds.Bottom-vxEngine.GetScaledSize(24)))
 			{
 				DoShadow = true,
 			};
-			wrongColour.Colour_Text = Color.Black;
-			wrongColour.Scale = Math.Max(vxEngine.ScreenSizeScaler, 1);
-			GUIManager.Add(wrongColour);
+			tryAgainLabel.Colour_Text = Color.Black;
+			tryAgainLabel.Scale = Math.Max(vxEngine.ScreenSizeScaler, 1);
+			GUIManager.Add(tryAgainLabel);
 
 			PlaySound(this, SndFx_Fail, 1.0f, 0f);
 		}

@@ -29,13 +29,13 @@ namespace Weldebex.App.CartoonPhysics
             Height = vxEngine.GetScaledSize(48);
             Width = vxEngine.GetScaledSize(450) - ((int)Position.X);
 
-            int s = Height - (int)(Padding.X * 2);
+            int buttonSize = Height - (int)(Padding.X * 2);
             
-            Button = new vxButtonImage(Engine, new Vector2(Padding.X * 2, Padding.Y), texture, hovertexture, s, s);
+            Button = new vxButtonImage(Engine, new Vector2(Padding.X * 2, Padding.Y), texture, hovertexture, buttonSize, buttonSize);
             Button.Position = Position + Button.OriginalPosition;
             this.GUIItemList.Add(Button);
-            int l = (Height / 2) - (Engine.GUITheme.Font.LineSpacing/2);
-            Label = new vxLabel(Engine, text, new Vector2(Padding.X * 5 + s, Padding.Y + l));
+            int labelOffsetY = (Height / 2) - (Engine.GUITheme.Font.LineSpacing/2);
+            Label = new vxLabel(Engine, text, new Vector2(Padding.X * 5 + buttonSize, Padding.Y + labelOffsetY));
             Label.Position = Position + Label.OriginalPosition;
             Label.Scale = vxEngine.ScreenSizeScaler;
             this.GUIItemList.Add(Label);

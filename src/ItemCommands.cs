@@ -34,22 +34,22 @@ namespace Weldebex.App.CartoonPhysics
         public override void Do()
         {
             base.Do();
-            ItemBase d = GetItemFromID(id);
+            ItemBase item = GetItemFromID(id);
 
-            if (d != null)
+            if (item != null)
             {
-                d.Rotation = NewRotation;
+                item.Rotation = NewRotation;
             }
         }
 
         public override void Undo()
         {
             base.Undo();
-            ItemBase d = GetItemFromID(id);
+            ItemBase item = GetItemFromID(id);
 
-            if (d != null)
+            if (item != null)
             {
-                d.Rotation = InitRotation;
+                item.Rotation = InitRotation;
             }
         }
     }

@@ -507,13 +507,13 @@ namespace Weldebex.App.CartoonPhysics
 
             if (LevelNumber != 0)
             {
-                float f = (LevelNumber - 1) / 10f;
-                f = (float)Math.Floor(f);
-                f = Math.Max(f, 0);
+                float songIndex = (LevelNumber - 1) / 10f;
+                songIndex = (float)Math.Floor(songIndex);
+                songIndex = Math.Max(songIndex, 0);
 
-                if (CurrentSongIndex != (int)f)
+                if (CurrentSongIndex != (int)songIndex)
                 {
-                    CurrentSongIndex = (int)f;
+                    CurrentSongIndex = (int)songIndex;
                     MediaPlayer.Volume = Engine.Settings.Audio.Double_MUSIC_Volume;
                     MediaPlayer.Play(Songs[CurrentSongIndex]);
 
@@ -961,15 +961,15 @@ namespace Weldebex.App.CartoonPhysics
                     int starCount = CrtnGame.CrtnProfile.StarCount;
                     int sectionStarIncrememnt = LevelSelectScreen.chapterRequiredStarIncrememnt;
 
-                    int x = previousStarCount % sectionStarIncrememnt;
+                    int previousChapterStars = previousStarCount % sectionStarIncrememnt;
 
-                    if ((starCount % sectionStarIncrememnt < x) && starCount / sectionStarIncrememnt + 1 <= LevelSelectScreen.MaxChapterNumber)
+                    if ((starCount % sectionStarIncrememnt < previousChapterStars) && starCount / sectionStarIncrememnt + 1 <= LevelSelectScreen.MaxChapterNumber)
                     {
-                        int tstCnt = starCount / sectionStarIncrememnt + 1;
+                        int newChapterNumber = starCount / sectionStarIncrememnt + 1;
 
-                        if (tstCnt <= LevelSelectScreen.MaxChapterNumber)
+                        if (newChapterNumber <= LevelSelectScreen.MaxChapterNumber)
                         {
-                            SuccessDialog successDialogToChapter = new SuccessDialog(LevelInfo, tstCnt);
+                            SuccessDialog successDialogToChapter = new SuccessDialog(LevelInfo, newChapterNumber);
                             Engine.AddScreen(successDialogToChapter, PlayerIndex.One);
                         }
                     }
@@ -1039,7 +1039,7 @@ namespace Weldebex.App.CartoonPhysics
         #region Input Callbacks
         private void HandleCursor(vxInputManager input)
         {
-            Vector2 WorldToScreen = Camera.ConvertScreenToWorld(input.Cursor);
+            Vector2 cursorWorldPosition = Camera.ConvertScreenToWorld(input.Cursor);
 
             vxConsole.WriteToInGameDebug("Camera.Position: ", Camera.Position);
 
@@ -1094,7 +1094,7 @@ namespace Weldebex.App.CartoonPhysics
                                 }
 
                                 //See if a new item has been selelcted
-                                Fixture fixture = PhysicsSimulation.TestPoint(WorldToScreen);
+                                Fixture fixture = PhysicsSimulation.TestPoint(cursorWorldPosition);
 
                                 if (fixture != null)
                                 {
@@ -1106,7 +1106,7 @@ namespace Weldebex.App.CartoonPhysics
                                         OnItemSelected();
                                     }
 
-                                    OnNewMainInputDown(WorldToScreen);
+                                    OnNewMainInputDown(cursorWorldPosition);
                                 }
                                 else
                                 {
@@ -1116,7 +1116,7 @@ namespace Weldebex.App.CartoonPhysics
                                         if (SelectedItem.IsLocked == false)
                                         {
 
-                                            if ((float)Math.Abs(Vector2.Subtract(SelectedItem.PhysicsBody.Position, WorldToScreen).Length()) < 5f)
+                                            if (Math.Abs(Vector2.Subtract(SelectedItem.PhysicsBody.Position, cursorWorldPosition).Length()) < 5f)
                                             {
                                                 SelectedItem.ItemSelectionState = ItemSelectionState.Rotate;
 
@@ -1140,7 +1140,7 @@ namespace Weldebex.App.CartoonPhysics
 
                         if (_fixedMouseJoint != null)
                         {
-                            _fixedMouseJoint.WorldAnchorB = WorldToScreen;
+                            _fixedMouseJoint.WorldAnchorB = cursorWorldPosition;
                         }
 
                     }
@@ -1666,8 +1666,8 @@ namespace Weldebex.App.CartoonPhysics
 
             TextureRegister.Add(ItemType, ItemIcon);
 
-            EightBitSandBoxButton e = new EightBitSandBoxButton(Engine, ItemIcon, ItemType, EntityGroup, Vector2.Zero, 160, 160);
-            _itemPanel.AddItem(e);
+            EightBitSandBoxButton itemButton = new EightBitSandBoxButton(Engine, ItemIcon, ItemType, EntityGroup, Vector2.Zero, 160, 160);
+            _itemPanel.AddItem(itemButton);
 
             int currentStarCount = CrtnGame.CrtnProfile.StarCount;
 
@@ -1684,7 +1684,7 @@ namespace Weldebex.App.CartoonPhysics
 
                 if (currentStarCount < EightBitSandBoxButton.GetStarsNeededForGroup(EntityGroup))
                 {
-                    e.ForceDisable = true;
+                    itemButton.ForceDisable = true;
                     ItemRegister[ItemType].TotalAllowed = 0;
                 }
 
@@ -1887,13 +1887,13 @@ namespace Weldebex.App.CartoonPhysics
 
                 XmlSerializer serilizer = new XmlSerializer(typeof(CartoonPhysicsLevelFile));
                 TextReader textReader = new StreamReader(filePath);
-                CartoonPhysicsLevelFile abs;
+                CartoonPhysicsLevelFile levelFile;
                 try
                 {
                     XmlReader xmlReader = XmlReader.Create(textReader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
 
                     //Get the desirilased info
-                    abs=((CartoonPhysicsLevelFile)serilizer.Deserialize(xmlReader));
+                    levelFile=((CartoonPhysicsLevelFile)serilizer.Deserialize(xmlReader));
                 }
                 catch (InvalidOperationException)
                 {
@@ -1905,10 +1905,10 @@ namespace Weldebex.App.CartoonPhysics
                     textReader.Close();
                 }
                 
-                Texture2D thumbnailImg = abs.Thumbnail.ToTexture2D(Engine.GraphicsDevice);
+                Texture2D thumbnailImg = levelFile.Thumbnail.ToTexture2D(Engine.GraphicsDevice);
 
                 FileDialogItem fileDialogItem = 
-                    new FileDialogItem(Engine, abs, file, new Vector2((2 * _openFileDialog.ArtProvider.Padding.X), _openFileDialog.ArtProvider.Padding.Y + (_openFileDialog.ArtProvider.Padding.Y/10 + 68) * (i+1)), thumbnailImg, i);
+                    new FileDialogItem(Engine, levelFile, file, new Vector2((2 * _openFileDialog.ArtProvider.Padding.X), _openFileDialog.ArtProvider.Padding.Y + (_openFileDialog.ArtProvider.Padding.Y/10 + 68) * (i+1)), thumbnailImg, i);
                 fileDialogItem.Clicked += _openFileDialog.GetHighlitedItem;
 
                 fileDialogItem.Width = Engine.GraphicsDevice.Viewport.Width - (int)(4 * _openFileDialog.ArtProvider.Padding.X);
@@ -2036,9 +2036,8 @@ namespace Weldebex.App.CartoonPhysics
             }
 
             LevelFile.Thumbnail = new vxSerializableTexture2D( fullScreenShot.Resize(Engine,64,64));
-            SaveScreen ss = new SaveScreen(this, path);
 
-            Engine.AddScreen(ss);
+            Engine.AddScreen(new SaveScreen(this, path));
 
 
 

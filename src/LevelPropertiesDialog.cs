@@ -60,7 +60,7 @@ namespace Weldebex.App.CartoonPhysics
 
 		public override Vector2 GetBoundarySize()
 		{
-			return new Vector2(Engine.GraphicsDevice.Viewport.Width / 2, (float)Engine.GraphicsDevice.Viewport.Height);
+			return new Vector2(Engine.GraphicsDevice.Viewport.Width / 2, Engine.GraphicsDevice.Viewport.Height);
 		}
 
 

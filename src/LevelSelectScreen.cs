@@ -74,7 +74,7 @@ namespace Weldebex.App.CartoonPhysics
 
 
             int nextChapterButtonSize = (int)(72 * vxEngine.ScreenSizeScaler);
-            if (ChapterNumber < 5)
+            if (ChapterNumber < MaxChapterNumber)
             {
                 vxButtonImage NextChapter = new vxButtonImage(Engine,
                 new Vector2(backgroundBounds.Right, (backgroundBounds.Top + backgroundBounds.Bottom) / 2) - new Vector2(36),

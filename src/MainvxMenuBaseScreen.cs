@@ -38,14 +38,14 @@ namespace Weldebex.App.CartoonPhysics
                 vxMenuEntry mySolutionsMenuEntry = new vxMenuEntry(this, "Solutions");
                 vxMenuEntry sandboxMenuEntry = new vxMenuEntry(this, "Sandbox");
                 vxMenuEntry optionsMenuEntry = new vxMenuEntry(this, "Options");
-                vxMenuEntry creditsMenuEntry = new vxMenuEntry(this, "Exit");
+                vxMenuEntry exitMenuEntry = new vxMenuEntry(this, "Exit");
 
                 // Hook up menu event handlers.
                 playGameMenuEntry.Selected += PlayGameMenuEntrySelected;
                 mySolutionsMenuEntry.Selected += SolutionsMenuEntry_Selected;
                 sandboxMenuEntry.Selected += SandboxMenuEntry_Selected;
                 optionsMenuEntry.Selected += OptionsMenuEntrySelected;
-                creditsMenuEntry.Selected += OnCancel;
+                exitMenuEntry.Selected += OnCancel;
 
                 // Add entries to the menu.
                 MenuEntries.Add(playGameMenuEntry);
@@ -55,7 +55,7 @@ namespace Weldebex.App.CartoonPhysics
                 if ((Engine.PlatformType != Lib.Vrtc.Core.vxPlatformType.WinCE)
                     && (Engine.PlatformType != Lib.Vrtc.Core.vxPlatformType.Android))
                 {
-                    MenuEntries.Add(creditsMenuEntry);
+                    MenuEntries.Add(exitMenuEntry);
                 }
             }
 

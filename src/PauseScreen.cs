@@ -40,21 +40,21 @@ namespace Weldebex.App.CartoonPhysics
             vxMenuEntry MenuEntry_ResumeGame = new vxMenuEntry(this, LanguagePack.Get(vxLocalization.GameMenuEntrySelected));
             vxMenuEntry MenuEntry_LevelSelect = new vxMenuEntry(this, "Level Select");
             vxMenuEntry MenuEntry_Tutorials = new vxMenuEntry(this, "Tutorials");
-            vxMenuEntry ResumeMenuEntry_Graphics = new vxMenuEntry(this, LanguagePack.Get(vxLocalization.MenuEntry_Graphics));
+            vxMenuEntry MenuEntry_Graphics = new vxMenuEntry(this, LanguagePack.Get(vxLocalization.MenuEntry_Graphics));
             vxMenuEntry MainMenuEntry_Exit = new vxMenuEntry(this, LanguagePack.Get(vxLocalization.ExitGameMenuEntrySelected));
 
             // Hook up menu event handlers.
             MenuEntry_ResumeGame.Selected += OnCancel;
             MenuEntry_LevelSelect.Selected += LvlSelectGameMenuEntry_Selected;
             MenuEntry_Tutorials.Selected += TutorialGameMenuEntry_Selected;
-            ResumeMenuEntry_Graphics.Selected += MenuEntry_Graphics_Selected;
+            MenuEntry_Graphics.Selected += MenuEntry_Graphics_Selected;
             MainMenuEntry_Exit.Selected += QuitGameMenuEntrySelected;
 
             // Add entries to the menu
             MenuEntries.Add(MenuEntry_ResumeGame);
             MenuEntries.Add(MenuEntry_LevelSelect);
             MenuEntries.Add(MenuEntry_Tutorials);
-            MenuEntries.Add(ResumeMenuEntry_Graphics);
+            MenuEntries.Add(MenuEntry_Graphics);
             MenuEntries.Add(MainMenuEntry_Exit);
         
         }

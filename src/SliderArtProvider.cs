@@ -40,7 +40,7 @@ namespace Weldebex.App.CartoonPhysics
             slider.MarkerRec = 
                 new Rectangle(
                 (int)slider.Position.X, 
-                (int)slider.Position.Y + (int)slider.Height / 2 - (int)slider.TotalHeight / 2, 
+                (int)slider.Position.Y + slider.Height / 2 - (int)slider.TotalHeight / 2, 
                 (int)slider.TotalWidth, 
                 (int)slider.TotalHeight);
 

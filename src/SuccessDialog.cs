@@ -94,7 +94,7 @@ namespace Weldebex.App.CartoonPhysics
                     new Vector2(viewport.Bounds.Width / 2 - vxEngine.GetScaledSize(150),
                         backgroundBounds.Y + vxEngine.GetScaledSize(165))) { Colour_Text = textColor, DoShadow = true, ShadowAlpha=0.25f, Scale = vxEngine.ScreenSizeScaler });
 
-            var yOffset = (int)vxEngine.GetScaledSize(225);
+            var yOffset = vxEngine.GetScaledSize(225);
             var xOffset = (int)(210 * Math.Max(1, vxEngine.ScreenSizeScaler));
 
             var timeV = DateTime.Now - CurrentLevel.StartTime;
@@ -139,10 +139,10 @@ namespace Weldebex.App.CartoonPhysics
 
             GUIManager.Add(btnNext);
 
-            var btnLevelSelect = new vxButtonImage(Engine, new Vector2(backgroundBounds.Left - bottomButtonSize / 2, viewport.Height * 0.45f),
+            var btnRedo = new vxButtonImage(Engine, new Vector2(backgroundBounds.Left - bottomButtonSize / 2, viewport.Height * 0.45f),
                    LevelBase.Texture_btn_redo, LevelBase.Texture_btn_redo_hover, bottomButtonSize, bottomButtonSize);
 
-            btnLevelSelect.Clicked += delegate
+            btnRedo.Clicked += delegate
             {
                 if (DoNewChapterScreen && !hasShownNext)
                 {
@@ -156,7 +156,7 @@ namespace Weldebex.App.CartoonPhysics
                 }
             };
 
-            GUIManager.Add(btnLevelSelect);
+            GUIManager.Add(btnRedo);
 
             PlaySound(this, SndFx_Success, 0.5f, 0);
         }
