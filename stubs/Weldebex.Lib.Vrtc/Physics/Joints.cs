@@ -26,32 +26,32 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         internal virtual void SolveVelocity(float dt) { }
         internal virtual void SolvePosition() { }
 
-        protected static float M(Body b) { return b == null ? 0 : b.InvMass; }
-        protected static float I(Body b) { return b == null ? 0 : b.InvInertia; }
-        static Vector2 V(Body b, Vector2 r) { return b == null ? Vector2.Zero : b.VelocityAt(r); }
-        protected static Vector2 R(Body b, Vector2 local) { return b == null ? Vector2.Zero : Geo.Rotate(local, b.Rotation); }
+        protected static float InvMass(Body b) { return b == null ? 0 : b.InvMass; }
+        protected static float InvInertia(Body b) { return b == null ? 0 : b.InvInertia; }
+        static Vector2 VelocityAt(Body b, Vector2 r) { return b == null ? Vector2.Zero : b.VelocityAt(r); }
+        protected static Vector2 WorldVector(Body b, Vector2 local) { return b == null ? Vector2.Zero : Geo.Rotate(local, b.Rotation); }
 
         // From anchor A to anchor B.
         protected Vector2 Gap(out Vector2 rA, out Vector2 rB)
         {
-            rA = R(BodyA, LocalAnchorA); rB = R(BodyB, LocalAnchorB);
+            rA = WorldVector(BodyA, LocalAnchorA); rB = WorldVector(BodyB, LocalAnchorB);
             return BodyB.Position + rB - BodyA.Position - rA;
         }
 
         // Velocity of anchor B relative to anchor A.
-        protected Vector2 RelativeVelocity(Vector2 rA, Vector2 rB) { return V(BodyB, rB) - V(BodyA, rA); }
+        protected Vector2 RelativeVelocity(Vector2 rA, Vector2 rB) { return VelocityAt(BodyB, rB) - VelocityAt(BodyA, rA); }
 
         protected void Apply(Vector2 rA, Vector2 rB, Vector2 impulse)
         {
             if (BodyA != null)
             {
-                BodyA.LinearVelocity -= impulse * M(BodyA);
-                BodyA.AngularVelocity -= I(BodyA) * Geo.Cross(rA, impulse);
+                BodyA.LinearVelocity -= impulse * InvMass(BodyA);
+                BodyA.AngularVelocity -= InvInertia(BodyA) * Geo.Cross(rA, impulse);
             }
             if (BodyB != null)
             {
-                BodyB.LinearVelocity += impulse * M(BodyB);
-                BodyB.AngularVelocity += I(BodyB) * Geo.Cross(rB, impulse);
+                BodyB.LinearVelocity += impulse * InvMass(BodyB);
+                BodyB.AngularVelocity += InvInertia(BodyB) * Geo.Cross(rB, impulse);
             }
         }
 
@@ -59,20 +59,20 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         {
             if (BodyA != null)
             {
-                BodyA.Position -= impulse * M(BodyA);
-                BodyA.Rotation -= I(BodyA) * Geo.Cross(rA, impulse);
+                BodyA.Position -= impulse * InvMass(BodyA);
+                BodyA.Rotation -= InvInertia(BodyA) * Geo.Cross(rA, impulse);
             }
             if (BodyB != null)
             {
-                BodyB.Position += impulse * M(BodyB);
-                BodyB.Rotation += I(BodyB) * Geo.Cross(rB, impulse);
+                BodyB.Position += impulse * InvMass(BodyB);
+                BodyB.Rotation += InvInertia(BodyB) * Geo.Cross(rB, impulse);
             }
         }
 
         // The impulse that changes the relative anchor velocity (or offset) by -c.
         protected Vector2 PointImpulse(Vector2 rA, Vector2 rB, Vector2 c)
         {
-            float mA = M(BodyA), mB = M(BodyB), iA = I(BodyA), iB = I(BodyB);
+            float mA = InvMass(BodyA), mB = InvMass(BodyB), iA = InvInertia(BodyA), iB = InvInertia(BodyB);
             float k11 = mA + mB + iA * rA.Y * rA.Y + iB * rB.Y * rB.Y;
             float k12 = -iA * rA.X * rA.Y - iB * rB.X * rB.Y;
             float k22 = mA + mB + iA * rA.X * rA.X + iB * rB.X * rB.X;
@@ -81,40 +81,40 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
             return -new Vector2(k22 * c.X - k12 * c.Y, k11 * c.Y - k12 * c.X) / det;
         }
 
-        protected float LineMass(Vector2 rA, Vector2 rB, Vector2 u)
+        protected float InvLineMass(Vector2 rA, Vector2 rB, Vector2 u)
         {
             float ca = Geo.Cross(rA, u), cb = Geo.Cross(rB, u);
-            return M(BodyA) + M(BodyB) + I(BodyA) * ca * ca + I(BodyB) * cb * cb;
+            return InvMass(BodyA) + InvMass(BodyB) + InvInertia(BodyA) * ca * ca + InvInertia(BodyB) * cb * cb;
         }
 
-        protected float AngleMass { get { return I(BodyA) + I(BodyB); } }
+        protected float InvAngleMass { get { return InvInertia(BodyA) + InvInertia(BodyB); } }
         protected float RelativeAngle { get { return (BodyB?.Rotation ?? 0) - (BodyA?.Rotation ?? 0); } }
         protected float RelativeSpin { get { return (BodyB?.AngularVelocity ?? 0) - (BodyA?.AngularVelocity ?? 0); } }
 
         protected void Spin(float impulse)
         {
-            if (BodyA != null) BodyA.AngularVelocity -= I(BodyA) * impulse;
-            if (BodyB != null) BodyB.AngularVelocity += I(BodyB) * impulse;
+            if (BodyA != null) BodyA.AngularVelocity -= InvInertia(BodyA) * impulse;
+            if (BodyB != null) BodyB.AngularVelocity += InvInertia(BodyB) * impulse;
         }
 
         protected void Turn(float impulse)
         {
-            if (BodyA != null) BodyA.Rotation -= I(BodyA) * impulse;
-            if (BodyB != null) BodyB.Rotation += I(BodyB) * impulse;
+            if (BodyA != null) BodyA.Rotation -= InvInertia(BodyA) * impulse;
+            if (BodyB != null) BodyB.Rotation += InvInertia(BodyB) * impulse;
         }
 
         // Drives the relative spin towards speed with at most maxTorque; accumulated over a step.
         protected float Motor(float speed, float maxTorque, float dt, float accumulated)
         {
-            if (AngleMass <= 0) return accumulated;
-            float total = MathHelper.Clamp(accumulated + (speed - RelativeSpin) / AngleMass, -maxTorque * dt, maxTorque * dt);
+            if (InvAngleMass <= 0) return accumulated;
+            float total = MathHelper.Clamp(accumulated + (speed - RelativeSpin) / InvAngleMass, -maxTorque * dt, maxTorque * dt);
             Spin(total - accumulated);
             return total;
         }
 
         protected void HoldPoint()
         {
-            Vector2 rA = R(BodyA, LocalAnchorA), rB = R(BodyB, LocalAnchorB);
+            Vector2 rA = WorldVector(BodyA, LocalAnchorA), rB = WorldVector(BodyB, LocalAnchorB);
             Apply(rA, rB, PointImpulse(rA, rB, RelativeVelocity(rA, rB)));
         }
 
@@ -148,21 +148,21 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         internal override void SolveVelocity(float dt)
         {
             if (MotorEnabled) _motorImpulse = Motor(MotorSpeed, MaxMotorTorque, dt, _motorImpulse);
-            if (LimitEnabled && AngleMass > 0)
+            if (LimitEnabled && InvAngleMass > 0)
             {
                 float angle = RelativeAngle - ReferenceAngle;
-                if ((angle <= LowerLimit && RelativeSpin < 0) || (angle >= UpperLimit && RelativeSpin > 0)) Spin(-RelativeSpin / AngleMass);
+                if ((angle <= LowerLimit && RelativeSpin < 0) || (angle >= UpperLimit && RelativeSpin > 0)) Spin(-RelativeSpin / InvAngleMass);
             }
             HoldPoint();
         }
 
         internal override void SolvePosition()
         {
-            if (LimitEnabled && AngleMass > 0)
+            if (LimitEnabled && InvAngleMass > 0)
             {
                 float angle = RelativeAngle - ReferenceAngle;
-                if (angle < LowerLimit) Turn((LowerLimit - angle) / AngleMass);
-                else if (angle > UpperLimit) Turn((UpperLimit - angle) / AngleMass);
+                if (angle < LowerLimit) Turn((LowerLimit - angle) / InvAngleMass);
+                else if (angle > UpperLimit) Turn((UpperLimit - angle) / InvAngleMass);
             }
             PullPoint();
         }
@@ -181,8 +181,8 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         // Point and angle are held together (one 3x3 solve), so a long lever arm stays rigid.
         internal override void SolveVelocity(float dt)
         {
-            if (AngleMass <= 0) { HoldPoint(); return; }
-            Vector2 rA = R(BodyA, LocalAnchorA), rB = R(BodyB, LocalAnchorB);
+            if (InvAngleMass <= 0) { HoldPoint(); return; }
+            Vector2 rA = WorldVector(BodyA, LocalAnchorA), rB = WorldVector(BodyB, LocalAnchorB);
             Vector3 impulse = Block(rA, rB, new Vector3(RelativeVelocity(rA, rB), RelativeSpin));
             Apply(rA, rB, new Vector2(impulse.X, impulse.Y));
             Spin(impulse.Z);
@@ -190,7 +190,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
 
         internal override void SolvePosition()
         {
-            if (AngleMass <= 0) { PullPoint(); return; }
+            if (InvAngleMass <= 0) { PullPoint(); return; }
             Vector2 gap = Gap(out Vector2 rA, out Vector2 rB);
             Vector3 impulse = Block(rA, rB, new Vector3(gap, RelativeAngle - ReferenceAngle));
             Shift(rA, rB, new Vector2(impulse.X, impulse.Y));
@@ -200,7 +200,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         // The impulse (point x, y and angle) that changes the relative anchor velocity and spin (or offset and angle) by -c.
         Vector3 Block(Vector2 rA, Vector2 rB, Vector3 c)
         {
-            float mA = M(BodyA), mB = M(BodyB), iA = I(BodyA), iB = I(BodyB);
+            float mA = InvMass(BodyA), mB = InvMass(BodyB), iA = InvInertia(BodyA), iB = InvInertia(BodyB);
             float a11 = mA + mB + rA.Y * rA.Y * iA + rB.Y * rB.Y * iB, a12 = -rA.Y * rA.X * iA - rB.Y * rB.X * iB, a13 = -rA.Y * iA - rB.Y * iB;
             float a22 = mA + mB + rA.X * rA.X * iA + rB.X * rB.X * iB, a23 = rA.X * iA + rB.X * iB, a33 = iA + iB;
             var k = new Matrix(a11, a12, a13, 0, a12, a22, a23, 0, a13, a23, a33, 0, 0, 0, 0, 1);
@@ -218,7 +218,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
 
         internal override void SolveVelocity(float dt)
         {
-            if (AngleMass > 0) Spin((-0.2f * RelativeAngle / dt - RelativeSpin) * (1 - Softness) / AngleMass);
+            if (InvAngleMass > 0) Spin((-0.2f * RelativeAngle / dt - RelativeSpin) * (1 - Softness) / InvAngleMass);
         }
     }
 
@@ -243,7 +243,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
             float length = d.Length();
             if (length < MaxLength || length < 1e-6f) return;
             Vector2 u = d / length;
-            float k = LineMass(rA, rB, u);
+            float k = InvLineMass(rA, rB, u);
             if (k <= 0) return;
             float total = Math.Min(_impulse - Vector2.Dot(RelativeVelocity(rA, rB), u) / k, 0);
             Apply(rA, rB, u * (total - _impulse));
@@ -253,7 +253,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         internal override void SolvePosition()
         {
             Vector2 d = Gap(out Vector2 rA, out Vector2 rB);
-            float length = d.Length(), k = LineMass(rA, rB, d / Math.Max(length, 1e-6f));
+            float length = d.Length(), k = InvLineMass(rA, rB, d / Math.Max(length, 1e-6f));
             if (length > MaxLength && k > 0) Shift(rA, rB, d / length * -(length - MaxLength) / k);
         }
     }
@@ -289,7 +289,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         internal override void SolveVelocity(float dt)
         {
             Vector2 u = Axis(out Vector2 rA, out Vector2 rB, out float length);
-            float k = LineMass(rA, rB, u);
+            float k = InvLineMass(rA, rB, u);
             if (k <= 0) return;
             float target = Frequency > 0 ? -(length - Length) * MathHelper.TwoPi * Frequency * 0.5f : 0;
             float impulse = (target - Vector2.Dot(RelativeVelocity(rA, rB), u)) / k;
@@ -302,7 +302,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         {
             if (Frequency > 0) return;
             Vector2 u = Axis(out Vector2 rA, out Vector2 rB, out float length);
-            float k = LineMass(rA, rB, u);
+            float k = InvLineMass(rA, rB, u);
             if (k > 0) Shift(rA, rB, u * -(length - Length) / k);
         }
     }
@@ -328,7 +328,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         Vector2 Frame(out Vector2 rA, out Vector2 rB, out Vector2 across)
         {
             Gap(out rA, out rB);
-            Vector2 axis = R(BodyA, LocalAxis);
+            Vector2 axis = WorldVector(BodyA, LocalAxis);
             across = new Vector2(-axis.Y, axis.X);
             return axis;
         }
@@ -338,7 +338,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         {
             _motorImpulse = 0;
             Vector2 axis = Frame(out Vector2 rA, out Vector2 rB, out _);
-            float k = LineMass(rA, rB, axis), omega = MathHelper.TwoPi * Frequency;
+            float k = InvLineMass(rA, rB, axis), omega = MathHelper.TwoPi * Frequency;
             if (k <= 0 || Frequency <= 0) return;
             float offset = Vector2.Dot(Gap(out _, out _), axis), speed = Vector2.Dot(RelativeVelocity(rA, rB), axis);
             Apply(rA, rB, axis * -(offset * omega * omega + 2 * DampingRatio * omega * speed) * dt / k);
@@ -348,14 +348,14 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
         {
             if (MotorEnabled) _motorImpulse = Motor(MotorSpeed, MaxMotorTorque, dt, _motorImpulse);
             Frame(out Vector2 rA, out Vector2 rB, out Vector2 across);
-            float k = LineMass(rA, rB, across);
+            float k = InvLineMass(rA, rB, across);
             if (k > 0) Apply(rA, rB, across * -Vector2.Dot(RelativeVelocity(rA, rB), across) / k);
         }
 
         internal override void SolvePosition()
         {
             Frame(out Vector2 rA, out Vector2 rB, out Vector2 across);
-            float k = LineMass(rA, rB, across);
+            float k = InvLineMass(rA, rB, across);
             if (k > 0) Shift(rA, rB, across * -Vector2.Dot(Gap(out _, out _), across) / k);
         }
     }
@@ -375,7 +375,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Joints
 
         internal override void SolveVelocity(float dt)
         {
-            Vector2 rA = R(BodyA, LocalAnchorA), gap = WorldAnchorB - BodyA.Position - rA;
+            Vector2 rA = WorldVector(BodyA, LocalAnchorA), gap = WorldAnchorB - BodyA.Position - rA;
             BodyA.AngularVelocity *= 0.98f;
             Vector2 impulse = PointImpulse(rA, Vector2.Zero, gap * 10f - BodyA.VelocityAt(rA));
             float max = MaxForce * dt;

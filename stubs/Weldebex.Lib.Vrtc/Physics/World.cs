@@ -276,7 +276,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts
             }
         }
 
-        float Along(Vector2 rA, Vector2 rB, Vector2 d)
+        float InvLineMass(Vector2 rA, Vector2 rB, Vector2 d)
         {
             float ca = Geo.Cross(rA, d), cb = Geo.Cross(rB, d);
             return A.InvMass + B.InvMass + A.InvInertia * ca * ca + B.InvInertia * cb * cb;
@@ -297,7 +297,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts
             foreach (var p in Points)
             {
                 Vector2 rA = p.P - A.Position, rB = p.P - B.Position;
-                float k = Along(rA, rB, p.N);
+                float k = InvLineMass(rA, rB, p.N);
                 if (k <= 0) continue;
                 float vn = Vector2.Dot(B.VelocityAt(rB) - A.VelocityAt(rA), p.N);
                 float total = Math.Max(p.NormalImpulse + (p.Bounce - vn) / k, 0);
@@ -307,7 +307,7 @@ namespace Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.Contacts
                 var t = new Vector2(p.N.Y, -p.N.X);
                 float vt = Vector2.Dot(B.VelocityAt(rB) - A.VelocityAt(rA), t) - TangentSpeed;
                 float limit = friction * p.NormalImpulse;
-                float tangent = MathHelper.Clamp(p.TangentImpulse - vt / Along(rA, rB, t), -limit, limit);
+                float tangent = MathHelper.Clamp(p.TangentImpulse - vt / InvLineMass(rA, rB, t), -limit, limit);
                 Apply(rA, rB, t * (tangent - p.TangentImpulse));
                 p.TangentImpulse = tangent;
             }
