@@ -1,3 +1,2 @@
 // Stand-in for Android: the namespaces that MainActivity names and that hold nothing it uses.
 namespace Android.Widget { internal static class NamespaceMarker { } }
-namespace Android.Content { internal static class NamespaceMarker { } }

@@ -1,7 +1,6 @@
 // Stand-in for the maker's engine Weldebex.Lib.Vrtc: the namespaces that the game's using lines name and that hold
 // nothing the game uses. An assembly shows a namespace only where a type stands in it, so each holds a marker.
 
-namespace Weldebex.Lib.Vrtc { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Abstracts.Engine { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.AssetLoaders { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Assets { internal static class NamespaceMarker { } }
@@ -14,9 +13,7 @@ namespace Weldebex.Lib.Vrtc.Core.Constants { internal static class NamespaceMark
 namespace Weldebex.Lib.Vrtc.Core.Containers { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Draw { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Elements { internal static class NamespaceMarker { } }
-namespace Weldebex.Lib.Vrtc.Core.Entities.ParticleSystem { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Entities.ParticleSystem.Emitters { internal static class NamespaceMarker { } }
-namespace Weldebex.Lib.Vrtc.Core.Entities.Primitives2D { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Entities.Primitives2D.Drawable { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Geometry { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Graphics { internal static class NamespaceMarker { } }
@@ -25,13 +22,9 @@ namespace Weldebex.Lib.Vrtc.Core.InputManager { internal static class NamespaceM
 namespace Weldebex.Lib.Vrtc.Core.Inputs { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Interfaces { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Maths { internal static class NamespaceMarker { } }
-namespace Weldebex.Lib.Vrtc.Core.Object.Solid { internal static class NamespaceMarker { } }
-namespace Weldebex.Lib.Vrtc.Core.Object.Solid.Types { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Object.Solid.Types.Can { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Objects { internal static class NamespaceMarker { } }
-namespace Weldebex.Lib.Vrtc.Core.Resources { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Resources.AssetEntries { internal static class NamespaceMarker { } }
-namespace Weldebex.Lib.Vrtc.Core.Scene { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Scene.Levels { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.Scene2D { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Core.SceneManagement.Scene2D { internal static class NamespaceMarker { } }
@@ -64,7 +57,6 @@ namespace Weldebex.Lib.Vrtc.Input { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Interfaces.Components { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Parsing { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Particles { internal static class NamespaceMarker { } }
-namespace Weldebex.Lib.Vrtc.Physics { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Physics.Farseer.Common.ConvexHull { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Physics.Farseer.Common.Decomposition { internal static class NamespaceMarker { } }
 namespace Weldebex.Lib.Vrtc.Physics.Farseer.CustomPhysics { internal static class NamespaceMarker { } }
