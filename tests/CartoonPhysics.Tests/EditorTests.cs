@@ -19,7 +19,7 @@ namespace CartoonPhysics.Tests
     public class EditorTests
     {
         // The editor toolbar, in the order LevelBase lays it out.
-        const int New = 0, Open = 1, SaveAs = 3, Undo = 5, Redo = 6, TestLevel = 8, Settings = 9, Toolbox = 11, Snap = 15, Mirror = 16, Lock = 17, Trash = 18;
+        internal const int New = 0, Open = 1, SaveAs = 3, Undo = 5, Redo = 6, TestLevel = 8, Settings = 9, Toolbox = 11, Snap = 15, Mirror = 16, Lock = 17, Trash = 18;
 
         static vxGUIBaseItem Tool(LevelBase level, int index) { return level.toolbar.ToolbarItems[index]; }
 

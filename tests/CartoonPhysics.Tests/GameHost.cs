@@ -95,7 +95,7 @@ namespace CartoonPhysics.Tests
         // The editor's test button, then the Run button: the simulation starts as the user starts it in the sandbox.
         public void TestAndRun(LevelBase level)
         {
-            Click(level.toolbar.ToolbarItems[8]);
+            Click(level.toolbar.ToolbarItems[EditorTests.TestLevel]);
             Click((vxGUIBaseItem)typeof(LevelBase).GetField("_toggleSimBtn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level));
             Assert.Equal(SimulationStatus.Running, level.SimulationStatus);
         }

@@ -29,7 +29,7 @@ namespace CartoonPhysics.Tests
                 var level = host.OpenSandbox();
                 // a connection placed, then undone before its items are picked
                 level.CommandManager.Add(new cmdOnNewItem(host.Engine, ItemTypes.Joints_ElectCnctn, new Vector2(200, 0)));
-                host.Click(level.toolbar.ToolbarItems[5]);
+                host.Click(level.toolbar.ToolbarItems[EditorTests.Undo]);
                 var wallSwitch = level.AddNewItem(ItemTypes.Elctrcl_WallSwitch, new Vector2(-400, 0));
                 level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, -60));
                 var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(0, 100));
@@ -66,7 +66,7 @@ namespace CartoonPhysics.Tests
                 var motor = level.AddNewItem(ItemTypes.Elctrcl_Motor, new Vector2(0, 100));
                 Join<Joints_ElectCnctn>(level, ItemTypes.Joints_ElectCnctn, button, motor);
                 var ball = level.AddNewItem(ItemTypes.Ball_TennisBall, new Vector2(-400, 60));
-                host.Click(level.toolbar.ToolbarItems[8]);
+                host.Click(level.toolbar.ToolbarItems[EditorTests.TestLevel]);
                 // the editor's test button leaves the level Stopped, setting up; dragging an item makes it dynamic
                 // while the pointer holds it, as the level does: it presses the button
                 ball.PhysicsBody.BodyType = Weldebex.Lib.Vrtc.Physics.Farseer.Dynamics.BodyType.Dynamic;
@@ -250,8 +250,7 @@ namespace CartoonPhysics.Tests
                 var cart = level.AddNewItem(ItemTypes.Vehicle_Cart, new Vector2(500, -150));
                 host.TestAndRun(level);
                 Assert.True(host.Until(() => onRope.Position.X < 150 && Math.Abs(motor1.Wheel.PhysicsBody.Rotation) > 1, 60), "it swings down on the rope and the motor turns");
-                float rope = (onRope.Position - platform.Position).Length();
-                Assert.InRange(rope, 170, 185);
+                Assert.InRange((onRope.Position - platform.Position).Length(), 170, 185);
                 Assert.InRange((onMount.Position - platform.Position).Length(), 170, 185);
                 Assert.True(motor1.IsOn);
                 Assert.Equal(motor1.Wheel.PhysicsBody.Rotation, motor2.Wheel.PhysicsBody.Rotation, 1);

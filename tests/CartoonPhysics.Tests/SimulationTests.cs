@@ -143,7 +143,7 @@ namespace CartoonPhysics.Tests
         }
 
         [Fact]
-        public void MineDynamiteAndBarrelsExplodeEachTheirOwnWay()
+        public void MineAndDynamiteExplodeEachTheirOwnWay()
         {
             GameHost.Run(host =>
             {
@@ -162,7 +162,7 @@ namespace CartoonPhysics.Tests
         }
 
         [Fact]
-        public void SpringTrampolineLaunchPadBalloonAndCactusDoWhatTheySay()
+        public void SpringLaunchPadBalloonAndCactusDoWhatTheySay()
         {
             GameHost.Run(host =>
             {
